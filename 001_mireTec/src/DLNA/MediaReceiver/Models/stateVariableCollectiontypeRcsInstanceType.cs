@@ -1,0 +1,17 @@
+namespace mireTec.DLNA.MediaReceiver.Models
+{
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="urn:schemas-upnp-org:metadata-1-0/upnp/")]
+    public enum stateVariableCollectiontypeRcsInstanceType {
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("pre-mix")]
+        premix,
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlEnumAttribute("post-mix")]
+        postmix,
+    }
+}

@@ -1,0 +1,27 @@
+namespace mireTec.Services.Cloud
+{
+    public static class ActivitiesFactory
+    {
+        /// <summary>
+        /// Only IMediaActivities and ITenCentMailActivities map to an instance; for any other type
+        /// parameter the result is null, or default for a value type.
+        /// </summary>
+        public static TActivity A<TActivity>() where TActivity : IActivities
+        {
+            var expectedType = typeof (TActivity);
+            IActivities returner = null;
+
+            if (expectedType == typeof (IMediaActivities))
+            {
+                returner = new MediaActivities();
+            }
+
+            if (expectedType == typeof (ITenCentMailActivities))
+            {
+                returner = new TenCentMailActivities();
+            }
+
+            return (TActivity) returner;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace mireTec.Shared.Interfaces {
+    /// <summary>
+    /// Tip is zero, so an unset level reads as Tip.
+    /// </summary>
+    public enum NotificationLevel {
+        Tip,
+        Information,
+        Warning,
+        Error
+    }
+}

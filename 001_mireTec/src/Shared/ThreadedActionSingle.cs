@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using ZalsaVel.Core;
-using mireTec.Shared.Contracts;
 
 namespace mireTec.Shared
 {

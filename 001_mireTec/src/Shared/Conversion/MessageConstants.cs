@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace mireTec.Shared.Conversion {
     public static class MessageConstants {
@@ -11,9 +12,8 @@ namespace mireTec.Shared.Conversion {
 
         public static string ConversionFileStoragePath {
             get { 
-                // Built once and cached. No separator is inserted, so the storage path must
-                // already end with one; the result always ends with a backslash.
-                return _conversionFileStoragePath ?? (_conversionFileStoragePath = string.Format(@"{0}Conversion\",Utility.SystemStoragePath));
+                // Built once and cached; the result always ends with a separator.
+                return _conversionFileStoragePath ?? (_conversionFileStoragePath = Path.Combine(Utility.SystemStoragePath, "Conversion") + Path.DirectorySeparatorChar);
             }
         }
 

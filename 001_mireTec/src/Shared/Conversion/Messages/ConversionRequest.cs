@@ -3,6 +3,40 @@ namespace mireTec.Shared.Conversion.Messages {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://tempuri.org/ConversionRequest.xsd")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://tempuri.org/ConversionRequest.xsd", IsNullable=false)]
+    [global::System.Runtime.Serialization.DataContractAttribute(Name="ConversionRequest", Namespace="http://tempuri.org/ConversionRequest.xsd")]
+    public class ConversionRequest: EntityBase<ConversionRequest> {
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        private System.Collections.Generic.List<object> itemsField;
+        
+        [global::System.Xml.Serialization.XmlElementAttribute("ConvertTo", typeof(ConversionRequestConvertTo))]
+        [global::System.Xml.Serialization.XmlElementAttribute("System", typeof(ConversionRequestSystem))]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.Generic.List<object> Items {
+            get {
+                if ((this.itemsField == null)) {
+                    this.itemsField = new System.Collections.Generic.List<object>();
+                }
+                return this.itemsField;
+            }
+            set {
+                if ((this.itemsField != null)) {
+                    if ((this.itemsField.Equals(value) != true)) {
+                        this.itemsField = value;
+                        this.OnPropertyChanged("Items");
+                    }
+                }
+                else {
+                    this.itemsField = value;
+                    this.OnPropertyChanged("Items");
+                }
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://tempuri.org/ConversionRequest.xsd")]
     [global::System.Runtime.Serialization.DataContractAttribute(Name="ConversionRequestConvertTo", Namespace="http://tempuri.org/ConversionRequest.xsd")]
     public class ConversionRequestConvertTo: EntityBase<ConversionRequestConvertTo> {
         

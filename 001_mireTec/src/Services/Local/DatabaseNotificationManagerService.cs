@@ -8,7 +8,7 @@ using mireTec.Shared;
 
 namespace mireTec.Services.Local
 {
-    public class DatabaseNotificationManagerService : INotificationManager
+    public class DatabaseNotificationManagerService : Interfaces.INotificationManager
     {
         /// <summary>
         /// Maps each WCF session id to its Client. Several session ids map to the same Client when

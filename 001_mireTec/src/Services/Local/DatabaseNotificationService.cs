@@ -5,7 +5,7 @@ using System.Threading;
 
 namespace mireTec.Services.Local
 {
-    public class DatabaseNotificationManagerServiceHost : ServiceHoster<INotificationManager, DatabaseNotificationManagerService>
+    public class DatabaseNotificationManagerServiceHost : ServiceHoster<Interfaces.INotificationManager, DatabaseNotificationManagerService>
     {
         private static int _count;
         #region Singleton Access

@@ -238,7 +238,7 @@ namespace mireTec.Converter.Agent
                     {
                         Write("({0}) Conversion request.", Thread.CurrentThread.Name);
                         var req = (ConversionRequestConvertTo)request.ConversionRequest.Items[0];
-                        var type = MessageConstants.ConversionRequestType.WTV;
+                        var type = MessageConstants.ConversionRequestType.Wtv;
                         try
                         {
                             type = (MessageConstants.ConversionRequestType)Enum.Parse(typeof(MessageConstants.ConversionRequestType), req.type, true);
@@ -250,7 +250,7 @@ namespace mireTec.Converter.Agent
 
                         switch (type)
                         {
-                            case MessageConstants.ConversionRequestType.DVRMS:
+                            case MessageConstants.ConversionRequestType.Dvrms:
                                 {
                                     Write("({0}) dvr-ms Request received.", Thread.CurrentThread.Name);
                                     CleanupConversion(Thread.CurrentThread.Name);
@@ -275,13 +275,13 @@ namespace mireTec.Converter.Agent
                                     break;
                                 }
 
-                            case MessageConstants.ConversionRequestType.WMV:
+                            case MessageConstants.ConversionRequestType.Wmv:
                                 {
                                     result = "Conversion not supported.";
                                     break;
                                 }
 
-                            case MessageConstants.ConversionRequestType.WTV:
+                            case MessageConstants.ConversionRequestType.Wtv:
                                 {
                                     Write("({0}) wtv Request received.", Thread.CurrentThread.Name);
                                     CleanupConversion(Thread.CurrentThread.Name);
@@ -305,7 +305,7 @@ namespace mireTec.Converter.Agent
                                     break;
                                 }
 
-                            case MessageConstants.ConversionRequestType.CANCEL:
+                            case MessageConstants.ConversionRequestType.Cancel:
                                 {
                                     Write("({0}) Cancel request received for {1}.", Thread.CurrentThread.Name,
                                              req.outputPath);
@@ -325,7 +325,7 @@ namespace mireTec.Converter.Agent
                                     break;
                                 }
 
-                            case MessageConstants.ConversionRequestType.CANCELALL:
+                            case MessageConstants.ConversionRequestType.CancelAll:
                                 {
                                     Write("({0}) Cancel All request received.", Thread.CurrentThread.Name);
                                     if (CancelAllConversions())

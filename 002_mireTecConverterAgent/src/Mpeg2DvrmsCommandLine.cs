@@ -18,7 +18,7 @@ namespace mireTec.Converter.Agent
 
         private bool ConvertTo(Guid fileIdentifier, string inputPath, string outputPath, long contentLength, string contentTitle, string contentDescription, TimeSpan contentDuration)
         {
-            Logger.TraceInfo("calling Factory.Converter({0}, {1}, {2},  {3}, {4}, {5}, {6}, {7}",
+            Logger.TraceInfo("calling Factory.Converter({0}, {1}, {2},  {3}, {4}, {5}, {6})",
                 fileIdentifier, inputPath, outputPath, contentLength, contentTitle, contentDuration, contentDescription);            
             _converter = new Factory.Converter(fileIdentifier, inputPath, outputPath, contentLength, contentTitle, contentDuration, contentDescription);
             _runErrorCode = _converter.Execute();
@@ -62,8 +62,8 @@ namespace mireTec.Converter.Agent
         public bool GetExceptionInfo(out int error, out string errorString)
         {
             error = _runErrorCode;
-            errorString = null;
-            return false;
+            errorString = Factory.GetWindowsSystemErrorMessage(_runErrorCode);
+            return true;
         }
 
     }

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace mireTec.Tests
 {
+    [Collection("Conversion folder")]
     public class ConversionTests
     {
         [Fact]

@@ -203,7 +203,7 @@ namespace mireTec.Shared.Conversion
             ConversionRequestIn.Items.Add(new ConversionRequestConvertTo()
                 {
                     fileIdentifier = fileIdentifier.ToString(),
-                    type = MessageConstants.ConversionRequestType.Cancel.ToString(),
+                    type = MessageConstants.ConversionRequestType.CancelAll.ToString(),
                     source = string.Empty,
                     outputPath = string.Empty,
                     isUrl = false,
@@ -439,9 +439,9 @@ namespace mireTec.Shared.Conversion
                     startInfo.WorkingDirectory = Constants.PROCESS_IMPERSONATION_WORKING_DIRECTORY;
                 }
 
-                // The path is wrapped in quotes because the default folder is under Program Files
-                // and contains spaces.
-                startInfo.FileName = "\"" + GetRunMpeg2DvrmsCommandLinePath() + "\"";
+                // The path is not wrapped in quotes: FileName is taken whole, and a quoted one
+                // fails under Mono.
+                startInfo.FileName = GetRunMpeg2DvrmsCommandLinePath();
 
                 Logger.TraceInfo("Starting mpeg2dvrms process.");
                 Logger.TraceInfo("{0} {1}", startInfo.FileName, startInfo.Arguments);
@@ -533,9 +533,9 @@ namespace mireTec.Shared.Conversion
             string interruptName, 
             string contentTitle)
         {
-            // The trailing backslash is removed before quoting. Otherwise it would be doubled
+            // The trailing separator is removed before quoting. Otherwise it would be doubled
             // inside the quoted --interrupt-directory value.
-            string directoryPath = MessageConstants.ConversionFileStoragePath.TrimEnd('\\');
+            string directoryPath = MessageConstants.ConversionFileStoragePath.TrimEnd(Path.DirectorySeparatorChar);
 
             // The length is inserted as an unquoted number. All other values go through
             // QuoteArgument.

@@ -128,8 +128,9 @@ namespace mireTec.Shared
                     else
                     {
                         // Idle or paused: polls again after this delay, 50 ms by default, so a new
-                        // item can wait that long before it starts.
-                        Thread.Sleep( thiz.PauseTimeBetweenQueueCheckInMilliseconds );
+                        // item can wait that long before it starts. The wait lets go of the lock, so
+                        // Enqueue is not kept out while the queue idles.
+                        Monitor.Wait( itemQueue, thiz.PauseTimeBetweenQueueCheckInMilliseconds );
                     }
                 }
             }

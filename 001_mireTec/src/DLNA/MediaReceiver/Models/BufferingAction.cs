@@ -373,6 +373,51 @@ namespace mireTec.DLNA.MediaReceiver.Models
         }
 
         /// <summary>
+        /// Downloads the whole item into the buffered files directory on the calling thread.
+        /// </summary>
+        /// <param name="item">The item.</param>
+        /// <param name="baseFileNameGuid">The base file name unique identifier.</param>
+        public void Download(AVItem item, Guid baseFileNameGuid)
+        {
+            // The DownloadCompleted handler cleans up the entry of the current guid, so a buffered
+            // download must not be running.
+            if (_downloadGuid.ToString() != Guid.Empty.ToString()) throw new InvalidOperationException("Downloading should be explicitly stopped before starting a new download.");
+
+            try
+            {
+                if (!BufferedFilesDirectory.Exists) BufferedFilesDirectory.Create();
+                DownloadInformation download = new DownloadInformation(
+                    item,
+                    baseFileNameGuid,
+                    null,
+                    this,
+                    BufferedFilesDirectory)
+                {
+                    PreAllocateDownloadFile = PreAllocateFile,
+                    DefaultPreAllocationSizeInBytes = DefaultPreAllocationSizeInBytes
+                };
+
+                // Kept under Guid.Empty, the key the DownloadCompleted handler looks up while no
+                // buffered download runs; removed here too, as the completion may not be raised.
+                DownloadInformations.Add(Guid.Empty, download);
+                MediaServerModel.GetInstance().DownloadInformations.Add(download);
+                try
+                {
+                    download.Download();
+                }
+                finally
+                {
+                    DownloadInformations.Remove(Guid.Empty);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.TraceErr(ex);
+                throw new Exception(ex.Message, ex);
+            }
+        }
+
+        /// <summary>
         /// Downloads the asynchronous.
         /// </summary>
         /// <param name="item">The item.</param>

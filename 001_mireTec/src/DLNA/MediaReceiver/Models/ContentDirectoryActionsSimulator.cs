@@ -244,10 +244,10 @@ namespace mireTec.DLNA.MediaReceiver.Models
 								if (albumArtURIElement != null)
 								{
 									Uri imageUri = new Uri(albumArtURIElement.Value);
-									string relativePath = imageUri.PathAndQuery.Replace('/', '\\');
+									string relativePath = imageUri.PathAndQuery.Replace('/', Path.DirectorySeparatorChar);
 									// PathAndQuery starts with a slash, which would make
 									// Path.Combine treat it as rooted and discard the mock folder.
-									if (relativePath[0] == '\\')
+									if (relativePath[0] == Path.DirectorySeparatorChar)
 									{
 										relativePath = relativePath.Substring(1);
 									}

@@ -1,4 +1,3 @@
-using mireTec.DLNA.MediaReceiver.Properties;
 using mireTec.DLNA.MediaReceiver.Models.Interfaces;
 using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 using mireTec.Shared;

@@ -10,7 +10,6 @@ using mireTec.Shared.Interfaces;
 using mireTec.DLNA.MediaReceiver.Models.Interfaces;
 using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 using mireTec.DLNA.MediaReceiver.Models.EventArgs;
-using mireTec.DLNA.MediaReceiver.Properties;
 
 namespace mireTec.DLNA.MediaReceiver.Models
 {

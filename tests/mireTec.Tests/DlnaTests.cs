@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using mireTec.DLNA.MediaReceiver.Controllers;
+using mireTec.DLNA.MediaReceiver.Models;
+using mireTec.DLNA.MediaReceiver.Models.EventArgs;
+using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
+using mireTec.Shared;
+using OpenSource.UPnP;
+using Xunit;
+
+namespace mireTec.Tests
+{
+    /// <summary>
+    /// Browses the media server stand-in (bin/MediaServer.exe on port 52110, the address in the
+    /// UPnPDeviceLocations setting) serving a temporary folder.
+    /// </summary>
+    public class DlnaTests : IClassFixture<DlnaTests.MediaServerFixture>
+    {
+        private const string ServerName = "Test Media Server";
+
+        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(30);
+
+        private static readonly string Sep = Path.DirectorySeparatorChar.ToString();
+
+        [Fact]
+        public void ControllerFindsTheServerBrowsesItsFoldersAndActivatesAnItem()
+        {
+            var view = new TestView();
+            using (var controller = new ContentDirectoryController(view))
+            {
+                UPnPDevice device = FindDevice(() => view.Request(null));
+
+                List<AVItemBase> root = Browse(controller, view, device);
+                Assert.Equal(new[] { "Empty", "Shows", "Intro" }, root.Select(e => e.Title));
+                var intro = (AVItem)root[2];
+                Assert.True(intro.IsVideo);
+                Assert.Equal(1000UL, intro.Size);
+                Assert.Equal("video/mpeg", intro.PlaybackMimeType);
+                Assert.Equal("http://127.0.0.1:52110/media/Intro.mpg", intro.PlaybackUri.AbsoluteUri);
+                Assert.Equal(Sep + ServerName + Sep + "Intro", intro.Path);
+
+                var shows = (AVItemCollection)root[1];
+                Assert.Equal(Sep + ServerName + Sep + "Shows", shows.Path);
+                List<AVItemBase> episodes = Browse(controller, view, shows);
+                Assert.Equal(new[] { "Episode 1", "Episode 2" }, episodes.Select(e => e.Title));
+                Assert.Equal(shows.Path + Sep + "Episode 2", episodes[1].Path);
+                Assert.Same(shows, controller.CurrentViewStack[0].Item);
+
+                AVItem activated = null;
+                controller.ItemActivated += (sender, e) => activated = e.Item;
+                view.Request(episodes[0]);
+                Assert.Same(episodes[0], activated);
+            }
+        }
+
+        [Fact]
+        public void AnEmptyFolderShowsTheNoItemsEntry()
+        {
+            UPnPDevice device = FindDevice(MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint);
+            var empty = (AVItemCollection)Utility.GetItemFromPath(device, device.Path() + Sep + "Empty");
+            var view = new TestView();
+            using (var controller = new ContentDirectoryController(view, false, device))
+            {
+
+                AVItemBase firstItem = null;
+                controller.OpenContainerView += (sender, e) => firstItem = e.FirstItem;
+                AVItemBase entry = Assert.Single(Browse(controller, view, empty));
+
+                Assert.Same(AVItem.Empty, firstItem);
+                Assert.Equal("No items", entry.Title);
+                Assert.False(((AVItem)entry).IsVideo);
+            }
+        }
+
+        [Fact]
+        public void GetItemFromPathFindsAnItemAndReportsAMissingPath()
+        {
+            UPnPDevice device = FindDevice(MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint);
+            string path = device.Path() + Sep + "Shows" + Sep + "Episode 2";
+
+            Assert.Equal(ServerName, Utility.GetDeviceNameFromPath(path));
+            var item = Assert.IsType<AVItem>(Utility.GetItemFromPath(device, path));
+            Assert.Equal("Episode 2", item.Title);
+            Assert.Equal(path, item.Path);
+            Assert.Equal(3000UL, item.Size);
+
+            Assert.Null(Utility.GetItemFromPath(device, device.Path() + Sep + "Shows" + Sep + "Episode 9"));
+        }
+
+        /// <summary>
+        /// Runs the action that starts discovery and waits for the stand-in server to be reported.
+        /// </summary>
+        private static UPnPDevice FindDevice(Action discover)
+        {
+            UPnPDevice found = null;
+            var done = new ManualResetEvent(false);
+            EventHandler<NewDeviceFoundEventArgs> handler = (sender, e) =>
+            {
+                if (e.Device.FriendlyName == ServerName)
+                {
+                    found = e.Device;
+                    done.Set();
+                }
+            };
+
+            MediaServerModel.GetInstance().Actions.ContentDirectory.NewDeviceFound += handler;
+            try
+            {
+                discover();
+                Assert.True(done.WaitOne(Timeout), "the media server was not found");
+            }
+            finally
+            {
+                MediaServerModel.GetInstance().Actions.ContentDirectory.NewDeviceFound -= handler;
+            }
+
+            return found;
+        }
+
+        /// <summary>
+        /// Asks the view for the device or folder and returns the entries added to it.
+        /// </summary>
+        private static List<AVItemBase> Browse(ContentDirectoryController controller, TestView view, object target)
+        {
+            var entries = new List<AVItemBase>();
+            var done = new ManualResetEvent(false);
+            EventHandler<AddContainerToViewEventArgs> onContainer = (sender, e) => entries.Add(e.Container);
+            EventHandler<AddItemToViewEventArgs> onItem = (sender, e) => entries.Add(e.Item);
+            EventHandler<AddingItemsCompleteEventArgs> onComplete = (sender, e) => done.Set();
+            controller.AddContainerToView += onContainer;
+            controller.AddItemToView += onItem;
+            controller.AddingItemsComplete += onComplete;
+            try
+            {
+                view.Request(target);
+                Assert.True(done.WaitOne(Timeout), "browsing did not complete");
+            }
+            finally
+            {
+                controller.AddContainerToView -= onContainer;
+                controller.AddItemToView -= onItem;
+                controller.AddingItemsComplete -= onComplete;
+            }
+
+            return entries;
+        }
+
+        private class TestView : IMediaReceiverView
+        {
+            public event EventHandler<RequestViewEventArgs> ViewRequested;
+
+            public void Request(object item)
+            {
+                ViewRequested(this, new RequestViewEventArgs(item, null));
+            }
+        }
+
+        /// <summary>
+        /// Starts the stand-in server on a temporary folder: Intro.mpg, Shows/Episode 1.mpg,
+        /// Shows/Episode 2.mpg and an Empty folder; stops it and deletes the folder afterwards.
+        /// </summary>
+        public class MediaServerFixture : IDisposable
+        {
+            private readonly string _folder = Path.Combine(Path.GetTempPath(), "mireTec-dlna-" + Guid.NewGuid().ToString("N"));
+
+            private readonly Process _server;
+
+            public MediaServerFixture()
+            {
+                Directory.CreateDirectory(Path.Combine(_folder, "Shows"));
+                Directory.CreateDirectory(Path.Combine(_folder, "Empty"));
+                File.WriteAllBytes(Path.Combine(_folder, "Intro.mpg"), new byte[1000]);
+                File.WriteAllBytes(Path.Combine(_folder, "Shows", "Episode 1.mpg"), new byte[2000]);
+                File.WriteAllBytes(Path.Combine(_folder, "Shows", "Episode 2.mpg"), new byte[3000]);
+
+                var start = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MediaServer.exe"), "\"" + _folder + "\" 52110 \"" + ServerName + "\"")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                };
+                _server = Process.Start(start);
+                // The server writes its address once it listens.
+                _server.StandardOutput.ReadLine();
+            }
+
+            public void Dispose()
+            {
+                _server.Kill();
+                _server.WaitForExit();
+                _server.Dispose();
+                Directory.Delete(_folder, true);
+            }
+        }
+    }
+}

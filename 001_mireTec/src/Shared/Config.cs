@@ -1,8 +1,8 @@
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
-using System.Data.Objects;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
@@ -266,7 +266,7 @@ namespace mireTec.Shared
         [GeneratedCode("System.Data.Entity.Design.EntityClassGenerator", "4.0.0.0")]
         [DataMember()]
         [Browsable(false)]
-        public global::System.Data.Objects.DataClasses.EntityReference<global::mireTec.Shared.Application> ApplicationReference
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<global::mireTec.Shared.Application> ApplicationReference
         {
             get
             {

@@ -1,14 +1,11 @@
 using System;
 using System.Linq;
 using System.Runtime.Serialization;
-using mireTec.Config;
 using System.Windows.Forms;
-using System.Data.EntityClient;
-using System.Data.Objects;
-using System.Data.Objects.DataClasses;
-using DLNA.MediaReceiver.Models;
+using System.Data.Entity.Core.EntityClient;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.Core.Objects.DataClasses;
 using mireTec.Shared;
-using mireTec.Model.Local;
 using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 
 namespace mireTec.Shared

@@ -8,13 +8,17 @@ namespace mireTec.Shared
     using System.Collections.Generic;
     using System.Configuration;
     using System.Data;
-    using System.Data.EntityClient;
-    using System.Data.Objects;
+    using System.Data.Entity;
+    using System.Data.Entity.Core;
+    using System.Data.Entity.Core.EntityClient;
+    using System.Data.Entity.Core.Objects;
     using System.Diagnostics;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.Objects.DataClasses;
+    using System.Data.SQLite;
     using System.IO;
     using System.Linq;
     using System.Reflection;
+    using System.Text;
     using System.Web;
     using Environment = System.Environment;
 
@@ -167,6 +171,7 @@ namespace mireTec.Shared
                 if (HttpContext.Current == null)
                 {
                     // UtilityDataModel is in Terminal Mode
+                    EnsureUtilityDatabase();
                     context = new UtilityDataModel(GetUtilityDataModelConnectionString(Utility.UtilityDatabasePath));
                 }
                 else
@@ -322,7 +327,7 @@ namespace mireTec.Shared
         /// </summary>
         /// <param name="entity">The entity.</param>
         /// <returns>The number of objects in an Added, Modified, or Deleted state when SaveChanges was called.</returns>
-        /// <exception cref="System.Data.OptimisticConcurrencyException">
+        /// <exception cref="System.Data.Entity.Core.OptimisticConcurrencyException">
         ///     An OptimisticConcurrencyException exception is thrown when a
         ///     concurrency violation is encountered while saving during an optimistic concurrency operation
         /// </exception>
@@ -450,8 +455,8 @@ namespace mireTec.Shared
                 bool dllsAreTheSame = true;
                 foreach (string location in SQLiteInteropLocationList)
                 {
-                    var filePath = Path.Combine(directory, location + "\\SQLite.Interop.dll");
-                    var tempFilePath = Path.Combine(tempDirectory, location + "\\SQLite.Interop.dll");
+                    var filePath = Path.Combine(directory, location, "SQLite.Interop.dll");
+                    var tempFilePath = Path.Combine(tempDirectory, location, "SQLite.Interop.dll");
                     if (!Utility.FileCompare(filePath, tempFilePath))
                     {
                         Logger.TraceWarn("SQLite Interop DLLs have changed. Deleting old files.");
@@ -468,6 +473,24 @@ namespace mireTec.Shared
         }
 
         /// <summary>
+        /// Creates the database file and its tables where Utility.UtilityDatabasePath points, when the file is missing.
+        /// </summary>
+        private static void EnsureUtilityDatabase()
+        {
+            if (File.Exists(Utility.UtilityDatabasePath))
+                return;
+
+            Utility.UtilityDataStorageFolder.Create();
+            using (var connection = new SQLiteConnection(string.Format("Data Source={0};", Utility.UtilityDatabasePath)))
+            using (var command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText = Encoding.UTF8.GetString(Utility.ReadResource(LibraryNamespace + ".Shared.UtilityDataModel.SQLite.sql"));
+                command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
         /// Ensures the SQLITE provider factory.
         /// </summary>
         private static void EnsureSQLiteProviderFactory()
@@ -475,6 +498,7 @@ namespace mireTec.Shared
             if (!_addedSQLiteFactory)
             {
                 _addedSQLiteFactory = true;
+                DbConfiguration.SetConfiguration(new UtilityDataModelConfiguration());
                 try
                 {
                     var config = ConfigurationManager.GetSection("system.data") as DataSet;
@@ -515,11 +539,11 @@ namespace mireTec.Shared
 
             string programFiles = Environment.GetEnvironmentVariable("PROGRAMFILES(X86)") ??
                                   Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-            string defaultProgramFilesDirectory = Path.Combine(programFiles, LibraryCompanyName + "\\" + LibraryName);
+            string defaultProgramFilesDirectory = Path.Combine(programFiles, LibraryCompanyName, LibraryName);
 
             string tempDirectory = Utility.TemporaryStoragePath;
             var corePlatform = SQLiteInteropLocationList[0];
-            string interopFilePathSuffix = corePlatform + "\\" + InteropDllName;
+            string interopFilePathSuffix = Path.Combine(corePlatform, InteropDllName);
 
             if (File.Exists(Path.Combine(currentLocation, interopFilePathSuffix)))
             {
@@ -567,7 +591,7 @@ namespace mireTec.Shared
                     throw new InvalidOperationException("Could not read " + resourceName);
 
                 Directory.CreateDirectory(Path.Combine(tempDirectory, location));
-                File.WriteAllBytes(Path.Combine(tempDirectory, location + "\\SQLite.Interop.dll"), resourceBytes);
+                File.WriteAllBytes(Path.Combine(tempDirectory, location, "SQLite.Interop.dll"), resourceBytes);
             }
 
         }

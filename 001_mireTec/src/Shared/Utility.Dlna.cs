@@ -90,8 +90,16 @@ namespace mireTec.Shared
         /// </summary>
         public static void Logwatch(Stopwatch stopwatch, string message)
         {
+            Logwatch(new StackFrame(1).GetMethod(), stopwatch, message);
+        }
+
+        /// <summary>
+        /// Traces the time since Watch, with the given method and the message.
+        /// </summary>
+        public static void Logwatch(MethodBase method, Stopwatch stopwatch, string message)
+        {
             stopwatch.Stop();
-            Logger.Trace0(new StackFrame(1).GetMethod(), "Elapsed time: {0}. {1}", stopwatch.Elapsed, message);
+            Logger.Trace0(method, "Elapsed time: {0}. {1}", stopwatch.Elapsed, message);
         }
 
         /// <summary>

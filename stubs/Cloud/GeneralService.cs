@@ -124,13 +124,13 @@ namespace CloudService
 
         public PostSystemLogResponse PostSystemLog(PostSystemLogRequest request)
         {
-            Record("Logs", "-" + request.productName + ".log", request.errorLogData ?? new byte[0]);
+            Record("Logs", "-" + request.errorLog.ProductName + ".log", request.errorLog.ErrorLogData ?? new byte[0]);
             return new PostSystemLogResponse(true);
         }
 
         public PostSystemLogAndNotifyResponse PostSystemLogAndNotify(PostSystemLogAndNotifyRequest request)
         {
-            return new PostSystemLogAndNotifyResponse(PostSystemLog(new PostSystemLogRequest(request.productName, request.errorLogData)).PostSystemLogResult);
+            return new PostSystemLogAndNotifyResponse(PostSystemLog(new PostSystemLogRequest(request.errorLog)).PostSystemLogResult);
         }
 
         public RequestUpdateResponse RequestUpdate(RequestUpdateRequest request)

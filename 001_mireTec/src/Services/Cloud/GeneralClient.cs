@@ -117,7 +117,7 @@ namespace mireTec.Services.Cloud
                         data = copy.ToArray();
                     }
 
-                    bool accepted = Channel.PostSystemLog(new PostSystemLogRequest(Constants.ApplicationName, data)).PostSystemLogResult;
+                    bool accepted = Channel.PostSystemLog(new PostSystemLogRequest(new ErrorLogDto { ProductName = Constants.ApplicationName, ErrorLogData = data })).PostSystemLogResult;
                     message = accepted ? "The log file has been sent." : "The log file was not accepted.";
                 }
             }

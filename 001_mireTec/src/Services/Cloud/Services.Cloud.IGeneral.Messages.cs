@@ -662,19 +662,15 @@ namespace mireTec.Services.Cloud
     {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://tempuri.org/", Order=0)]
-        public string productName;
-        
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://tempuri.org/", Order=1)]
-        public byte[] errorLogData;
+        public mireTec.Services.Dto.ErrorLogDto errorLog;
         
         public PostSystemLogRequest()
         {
         }
         
-        public PostSystemLogRequest(string productName, byte[] errorLogData)
+        public PostSystemLogRequest(mireTec.Services.Dto.ErrorLogDto errorLog)
         {
-            this.productName = productName;
-            this.errorLogData = errorLogData;
+            this.errorLog = errorLog;
         }
     }
     
@@ -706,19 +702,15 @@ namespace mireTec.Services.Cloud
     {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://tempuri.org/", Order=0)]
-        public string productName;
-        
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://tempuri.org/", Order=1)]
-        public byte[] errorLogData;
+        public mireTec.Services.Dto.ErrorLogDto errorLog;
         
         public PostSystemLogAndNotifyRequest()
         {
         }
         
-        public PostSystemLogAndNotifyRequest(string productName, byte[] errorLogData)
+        public PostSystemLogAndNotifyRequest(mireTec.Services.Dto.ErrorLogDto errorLog)
         {
-            this.productName = productName;
-            this.errorLogData = errorLogData;
+            this.errorLog = errorLog;
         }
     }
     

@@ -1,7 +1,9 @@
 // Stand-in of the maker's cloud service on 127.0.0.1, for running and testing this project.
 // Usage: mono CloudService.exe <dataFolder> [port]
 // Serves http://127.0.0.1:<port>/General.svc (contract IGeneral, BasicHttpBinding) and the
-// external-IP look-up at http://127.0.0.1:<port>/ip. Runs until Ctrl-C or SIGTERM.
+// external-IP look-up at http://127.0.0.1:<port>/ip; the NDFD weather service at
+// http://127.0.0.1:<port>/NDFD.svc (contract ndfdXMLPortType), the ZIP-by-IP look-up at /zip and
+// the weather icons at /weather/icons/. Runs until Ctrl-C or SIGTERM.
 namespace CloudService
 {
     using System;
@@ -12,6 +14,7 @@ namespace CloudService
     using System.Threading;
     using System.Xml;
     using mireTec.Services.Cloud;
+    using mireTec.Services.Weather.NDFD;
 
     internal static class Program
     {
@@ -29,9 +32,12 @@ namespace CloudService
 
             var hosts = new List<ServiceHost>();
             hosts.Add(Host(new GeneralService(dataFolder), typeof(IGeneral), baseAddress + "General.svc"));
+            hosts.Add(Host(new WeatherService(dataFolder, baseAddress), typeof(ndfdXMLPortType), baseAddress + "NDFD.svc"));
 
             var lookup = new ExternalIPLookup(baseAddress + "ip/");
             lookup.Start();
+            var weatherLookups = new WeatherLookups(dataFolder, baseAddress);
+            weatherLookups.Start();
 
             Console.WriteLine("CloudService listening: " + baseAddress + " (data folder " + dataFolder + ")");
             Console.Out.Flush();
@@ -45,6 +51,7 @@ namespace CloudService
             stop.WaitOne();
 
             lookup.Stop();
+            weatherLookups.Stop();
             foreach (ServiceHost host in hosts)
             {
                 host.Close();

@@ -160,7 +160,7 @@ namespace tubeCore.Code
         /// Always returns before the action runs. The delay sleeps the new thread, never the
         /// caller.
         /// </summary>
-        public static void SafeLaunch(DeferredHandler action, Object args, int delayInMilliseconds = 0)
+        public static void SafeLaunch(DeferredHandler action, Object args = null, int delayInMilliseconds = 0)
         {
             var t = new Thread(() =>  
             {

@@ -1272,10 +1272,10 @@ namespace tubeCore.Code
             var installPath = Registry.GetValue(registryPath, "InstallLocation", null) as string ??
                 Registry.GetValue(registryWow64Path, "InstallLocation", null) as string;
 
-            var imagePath = string.Format(CultureInfo.CurrentCulture, "file://{0}\\{1}", installPath, "tubeCore.png");
+            var imagePath = string.Format(CultureInfo.CurrentCulture, "file://{0}{1}{2}", installPath, Path.DirectorySeparatorChar, "tubeCore.png");
             if (!File.Exists(imagePath.Substring("file://".Length)))
             {
-                imagePath = MediaBufferingFolder.FullName + @"\tubeCore.png";
+                imagePath = Path.Combine(MediaBufferingFolder.FullName, "tubeCore.png");
                 Resources.tubeCore.Save(imagePath);
                 imagePath = "file://" + imagePath;
             }

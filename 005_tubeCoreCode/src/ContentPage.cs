@@ -75,7 +75,7 @@ namespace tubeCore.Code
             // The parameter is an object so this method can be passed to DeferredInvoke. A
             // non-string argument throws InvalidCastException here.
             var state = (string)val;
-            if (Application.IsApplicationThread)
+            if (Microsoft.MediaCenter.UI.Application.IsApplicationThread)
             {
                 FirePropertyChanged(state);
             }
@@ -84,7 +84,7 @@ namespace tubeCore.Code
                 // Re-enters this method on the application thread with the same property name,
                 // after a delay of one tick. FirePropertyChanged therefore only runs on that
                 // thread.
-                Application.DeferredInvoke(
+                Microsoft.MediaCenter.UI.Application.DeferredInvoke(
                     NotifyPropertyChanged, state, new TimeSpan(1));
             }
         }

@@ -22,8 +22,6 @@ namespace tubeCore.Code
     using mireTec.Shared;
     using mireTec.Shared.Conversion;
 
-    using ThumbnailCommand = tubeCore.Controls.ThumbnailCommand;
-
     /// <summary>
     ///     A DLNA Application
     /// </summary>
@@ -586,7 +584,7 @@ namespace tubeCore.Code
                                     {
                                         DeferredHandler showUI = null;
                                         showUI = delegate(object o) { command.Image = icon; };
-                                        Application.DeferredInvoke(showUI);
+                                        Microsoft.MediaCenter.UI.Application.DeferredInvoke(showUI);
                                     }
                                 }
                             }
@@ -729,7 +727,7 @@ namespace tubeCore.Code
                                 {
                                     DeferredHandler showUI = null;
                                     showUI = delegate { command.Image = icon; };
-                                    Application.DeferredInvoke(showUI);
+                                    Microsoft.MediaCenter.UI.Application.DeferredInvoke(showUI);
                                 }
                             }
                         }
@@ -785,7 +783,7 @@ namespace tubeCore.Code
                                 {
                                     DeferredHandler showUI = null;
                                     showUI = delegate { details.Background = icon; };
-                                    Application.DeferredInvoke(showUI);
+                                    Microsoft.MediaCenter.UI.Application.DeferredInvoke(showUI);
                                 }
                             }
                         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Microsoft.MediaCenter.UI;
 using mireTec.Shared;
-using tubeCore.Properties;
 
 namespace tubeCore.Code
 {

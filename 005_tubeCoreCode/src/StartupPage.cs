@@ -53,10 +53,10 @@ namespace tubeCore.Code
 
             // Calls from a worker thread are posted to the application thread with a one-tick
             // delay, so listeners always see the change there.
-            if (Application.IsApplicationThread)
+            if (Microsoft.MediaCenter.UI.Application.IsApplicationThread)
                 FirePropertyChanged(property);
             else
-                Application.DeferredInvoke(NotifyPropertyChanged, property, new TimeSpan(1));
+                Microsoft.MediaCenter.UI.Application.DeferredInvoke(NotifyPropertyChanged, property, new TimeSpan(1));
         }
     }
 }

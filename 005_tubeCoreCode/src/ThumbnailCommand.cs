@@ -185,10 +185,10 @@ namespace tubeCore.Code
 
             // When called off the UI thread it reposts itself with a one-tick delay; the repost
             // runs on the application thread, so it fires there.
-            if (Application.IsApplicationThread)
+            if (Microsoft.MediaCenter.UI.Application.IsApplicationThread)
                 FirePropertyChanged(property);
             else
-                Application.DeferredInvoke(NotifyPropertyChanged, property, new TimeSpan(1));
+                Microsoft.MediaCenter.UI.Application.DeferredInvoke(NotifyPropertyChanged, property, new TimeSpan(1));
         }
 
 

@@ -114,7 +114,7 @@ namespace tubeCore.Code
                                                       Metadata1 = path,
                                                       Metadata2 = message,
                                                       Id = count++,
-                                                      DownloadProgress = item.PercentComplete / 100F,
+                                                      DownloadProgress = (float)item.PercentComplete / 100F,
                                                       Item = item,
                                                       Image = image,
                                                       Enabled = item.IsReadyForPlayback
@@ -133,7 +133,7 @@ namespace tubeCore.Code
                                 searchResult.Metadata1 = path;
                                 searchResult.Metadata2 = message;
                                 searchResult.Id = count++;
-                                searchResult.DownloadProgress = item.PercentComplete / 100F;
+                                searchResult.DownloadProgress = (float)item.PercentComplete / 100F;
                                 searchResult.Item = item;
                                 searchResult.Image = image;
                                 searchResult.Enabled = item.IsReadyForPlayback;

@@ -1,6 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using mireTec.DLNA.MediaReceiver.Models;
+using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 using mireTec.Shared;
 using Xunit;
 
@@ -44,6 +47,89 @@ namespace mireTec.Tests
 
                 Assert.True(changed.Wait(TimeSpan.FromSeconds(10)));
             }
+        }
+
+        [Fact]
+        public void AnItemAddedToFavoritesIsAFavoriteUntilRemoved()
+        {
+            AVItem item = ParseItem();
+
+            item.AddToFavorites();
+            Assert.True(item.IsFavorite());
+            Assert.Equal("Item", Favorite.Get(item.Path).Type);
+
+            item.RemoveFromFavorites();
+            Assert.False(item.IsFavorite());
+        }
+
+        [Fact]
+        public void AQueuedItemShowsItsDownloadAndClearDownloadErrorResetsIt()
+        {
+            AVItem item = ParseItem();
+
+            item.AddToDownloadQueue();
+            Assert.True(item.IsDownload());
+            Assert.Equal(item.Title, item.GetDownload().Title);
+
+            // A failed attempt, as the agent saves it.
+            using (UtilityDataModel context = UtilityDataModel.NewContext())
+            {
+                Download download = Download.Get(item.Path, context);
+                download.ErrorMessage = "Could not start the download.";
+                download.FilePath = "/tmp/download.dvr-ms";
+                context.SaveDataModel(context.Downloads);
+            }
+            Assert.Equal("/tmp/download.dvr-ms", item.DownloadedFilePath());
+
+            item.ClearDownloadError();
+            Assert.Equal(string.Empty, item.GetDownload().ErrorMessage);
+            Assert.Equal(string.Empty, item.DownloadedFilePath());
+
+            item.RemoveFromDownloadQueue();
+            Assert.False(item.IsDownload());
+            Assert.Null(item.GetDownload());
+            Assert.Null(item.DownloadedFilePath());
+        }
+
+        [Fact]
+        public void AnItemAddedToThePlaylistGoesToTheDefaultPlaylist()
+        {
+            AVItem item = ParseItem();
+
+            item.AddToPlaylist();
+
+            using (UtilityDataModel context = UtilityDataModel.NewContext())
+            {
+                Assert.Equal("Default", context.PlaylistPaths.Where(p => p.Path == item.Path).Select(p => p.Playlist.Name).Single());
+            }
+        }
+
+        [Fact]
+        public void ImageDisplayIsDisabledUntilEnabledAgain()
+        {
+            AVItem item = ParseItem();
+            Assert.False(PathItem.IsImageDisplayDisabled(item));
+
+            item.DisableImageDisplay();
+            Assert.True(PathItem.IsImageDisplayDisabled(item));
+
+            item.EnableImageDisplay();
+            Assert.False(PathItem.IsImageDisplayDisabled(item));
+        }
+
+        /// <summary>
+        /// A video item read from a DIDL-Lite listing, given the Path a browsed folder gives its children.
+        /// </summary>
+        private static AVItem ParseItem()
+        {
+            string title = "Trip " + Guid.NewGuid();
+            string didl = "<DIDL-Lite xmlns=\"urn:schemas-upnp-org:metadata-1-0/DIDL-Lite/\" xmlns:dc=\"http://purl.org/dc/elements/1.1/\" xmlns:upnp=\"urn:schemas-upnp-org:metadata-1-0/upnp/\">"
+                + "<item id=\"7\" parentID=\"3\" restricted=\"1\"><dc:title>" + title + "</dc:title><upnp:class>object.item.videoItem</upnp:class></item></DIDL-Lite>";
+            AVItem item = null;
+            DIDL.Parse(didl, null, (sender, e) => { }, (sender, e) => item = e.Item);
+            char sep = Path.DirectorySeparatorChar;
+            item.Path = sep + "Stand-in Media Server" + sep + "Videos" + sep + title;
+            return item;
         }
     }
 }

@@ -91,6 +91,28 @@ namespace mireTec.Tests
             Assert.Null(Utility.GetItemFromPath(device, device.Path() + Sep + "Shows" + Sep + "Episode 9"));
         }
 
+        [Fact]
+        public void QueuingAFolderQueuesEachOfItsItemsUnderItsOwnPath()
+        {
+            UPnPDevice device = FindDevice(MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint);
+            var shows = (AVItemCollection)Utility.GetItemFromPath(device, device.Path() + Sep + "Shows");
+
+            // As the add-in queues a folder: each direct item of it.
+            foreach (AVItem episode in shows.OfType<AVItem>())
+            {
+                episode.AddToDownloadQueue();
+            }
+            Assert.True(Download.IsDownload(shows.Path + Sep + "Episode 1"));
+            Assert.Equal("Item", Download.Get(shows.Path + Sep + "Episode 2").Type);
+            Assert.False(Download.IsDownload(shows.Path));
+
+            foreach (AVItem episode in shows.OfType<AVItem>())
+            {
+                episode.RemoveFromDownloadQueue();
+            }
+            Assert.False(Download.IsDownload(shows.Path + Sep + "Episode 1"));
+        }
+
         /// <summary>
         /// Runs the action that starts discovery and waits for the stand-in server to be reported.
         /// </summary>

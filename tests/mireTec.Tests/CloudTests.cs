@@ -2,8 +2,8 @@ using System;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
+using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 using mireTec.Services.Cloud;
-using mireTec.Services.Dto;
 using mireTec.Shared;
 using Xunit;
 
@@ -23,13 +23,10 @@ namespace mireTec.Tests
         {
             StartCloud();
 
-            using (GeneralClient client = GeneralClient.NewClient())
-            {
-                Assert.True(client.Activity(new ActivityDto(Constants.ApplicationName, "machine", "Activity=Hello;Version=1.0;", Guid.NewGuid(), "127.0.0.1")));
-            }
+            Assert.True(ActivitiesFactory.A<IMediaActivities>().PlaybackStarted(new AVItem { Path = "/Server/Intro" }));
 
             string record = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(_dataFolder, "Activities"))));
-            Assert.Contains("Data=Activity=Hello;Version=1.0;", record);
+            Assert.Contains("Data=Activity=PlaybackStarted;Path=/Server/Intro;Position=00:00:00;ExternalIPAddress=127.0.0.1;", record);
             Assert.Contains("CallerAddress=127.0.0.1", record);
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using mireTec.DLNA.MediaReceiver.Controllers;
-using mireTec.DLNA.MediaReceiver.Interfaces;
 using mireTec.DLNA.MediaReceiver.Models.EventArgs;
 using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 using mireTec.Shared;

@@ -35,5 +35,18 @@ namespace mireTec.Properties
         {
             get { return ResourceManager.GetString("Error_ConversionServiceNotResponding", Culture); }
         }
+
+        /// <summary>
+        /// The product's hidden key lists are not in Resources.resx (shared/PLAN.md): these read null.
+        /// </summary>
+        public static string tubeCoreV1_Keys
+        {
+            get { return ResourceManager.GetString("tubeCoreV1_Keys", Culture); }
+        }
+
+        public static string tubeCoreV2_Keys
+        {
+            get { return ResourceManager.GetString("tubeCoreV2_Keys", Culture); }
+        }
     }
 }

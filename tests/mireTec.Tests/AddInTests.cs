@@ -1,0 +1,103 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace mireTec.Tests
+{
+    /// <summary>
+    /// Starts the add-in as Media Center does: the stand-in host's shell calls tubeCore's entry class.
+    /// The shell runs as a process (a copy of bin/MediaCenterShell.exe with its own .exe.config) and is
+    /// driven through its standard input and output, with the media server stand-in on port 52170.
+    /// </summary>
+    public class AddInTests
+    {
+        private const string ServerName = "AddIn Test Server";
+
+        private const string ShellName = "MediaCenterShell.AddInTests.exe";
+
+        // No cloud in this test: its addresses lead to a port where nothing listens.
+        private const string Settings = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<configuration>
+  <appSettings>
+    <add key=""StorageFolder"" value=""testdata/addin"" />
+    <add key=""IPAddress"" value=""127.0.0.1"" />
+    <add key=""UPnPDeviceLocations"" value=""http://127.0.0.1:52170/description.xml"" />
+    <add key=""CloudServiceAddress"" value=""http://127.0.0.1:52171/General.svc"" />
+    <add key=""ExternalIPAddressLookup"" value=""http://127.0.0.1:52171/ip"" />
+    <add key=""WeatherServiceAddress"" value=""http://127.0.0.1:52171/NDFD.svc"" />
+    <add key=""ZipCodeByIPLookup"" value=""http://127.0.0.1:52171/zip"" />
+    <add key=""NotificationServicePort"" value=""52172"" />
+  </appSettings>
+</configuration>";
+
+        [Fact]
+        public void LaunchShowsTheStartupPageThenTheMainMenuWithTheMediaServer()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string folder = Path.Combine(Path.GetTempPath(), "mireTec-addin-" + Guid.NewGuid().ToString("N"));
+            string shellPath = Path.Combine(bin, ShellName);
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "Intro.mpg"), new byte[1000]);
+            File.Copy(Path.Combine(bin, "MediaCenterShell.exe"), shellPath, true);
+            File.WriteAllText(shellPath + ".config", Settings);
+
+            var output = new StringBuilder();
+            string listed = "Page.Content[0]: command \"" + ServerName + "\"";
+            Process server = Process.Start(new ProcessStartInfo(Path.Combine(bin, "MediaServer.exe"), "\"" + folder + "\" 52170 \"" + ServerName + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            Process shell = null;
+            try
+            {
+                Assert.NotNull(server.StandardOutput.ReadLine());
+                shell = Process.Start(new ProcessStartInfo(shellPath) { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+                shell.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+                shell.BeginOutputReadLine();
+
+                // The page is printed again on "show"; the server is listed once the add-in has found it.
+                DateTime deadline = DateTime.Now.AddSeconds(60);
+                while (!Text(output).Contains(listed) && DateTime.Now < deadline)
+                {
+                    shell.StandardInput.WriteLine("show");
+                    Thread.Sleep(1000);
+                }
+
+                shell.StandardInput.WriteLine("quit");
+                Assert.True(shell.WaitForExit(20000));
+                shell.WaitForExit();
+            }
+            finally
+            {
+                if (shell != null && !shell.HasExited)
+                {
+                    shell.Kill();
+                }
+
+                if (!server.HasExited)
+                {
+                    server.Kill();
+                }
+
+                server.WaitForExit();
+                File.Delete(shellPath);
+                File.Delete(shellPath + ".config");
+                Directory.Delete(folder, true);
+            }
+
+            string text = Text(output);
+            int startup = text.IndexOf("page StartupPage", StringComparison.Ordinal);
+            int menu = text.IndexOf("page MainMenu", StringComparison.Ordinal);
+            Assert.True(startup >= 0 && startup < menu, text);
+            Assert.True(text.IndexOf(listed, menu, StringComparison.Ordinal) > menu, text);
+        }
+
+        private static string Text(StringBuilder output)
+        {
+            lock (output)
+            {
+                return output.ToString();
+            }
+        }
+    }
+}

@@ -89,6 +89,8 @@ namespace mireTec.Tests
             int startup = text.IndexOf("page StartupPage", StringComparison.Ordinal);
             int menu = text.IndexOf("page MainMenu", StringComparison.Ordinal);
             Assert.True(startup >= 0 && startup < menu, text);
+            // No licence key lists ship: the status is the new store's trial, not Unknown.
+            Assert.Contains("Application.LicenseStatus = \"Trial (14 days remaining)\"", text);
             Assert.True(text.IndexOf(listed, menu, StringComparison.Ordinal) > menu, text);
         }
 

@@ -37,16 +37,17 @@ namespace mireTec.Properties
         }
 
         /// <summary>
-        /// The product's hidden key lists are not in Resources.resx (shared/PLAN.md): these read null.
+        /// The product's hidden key lists are not in Resources.resx (shared/PLAN.md): an absent list
+        /// reads as empty, a list with no keys.
         /// </summary>
         public static string tubeCoreV1_Keys
         {
-            get { return ResourceManager.GetString("tubeCoreV1_Keys", Culture); }
+            get { return ResourceManager.GetString("tubeCoreV1_Keys", Culture) ?? string.Empty; }
         }
 
         public static string tubeCoreV2_Keys
         {
-            get { return ResourceManager.GetString("tubeCoreV2_Keys", Culture); }
+            get { return ResourceManager.GetString("tubeCoreV2_Keys", Culture) ?? string.Empty; }
         }
     }
 }

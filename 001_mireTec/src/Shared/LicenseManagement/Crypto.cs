@@ -54,6 +54,12 @@ namespace mireTec.Shared.LicenseManagement
 
         public static byte[] DecryptBytes(byte[] data)
         {
+            // Nothing encrypted decrypts to nothing.
+            if (data.Length == 0)
+            {
+                return data;
+            }
+
             using (T algorithm = new T())
             using (ICryptoTransform transform = algorithm.CreateDecryptor(_key, _iv))
             {

@@ -16,7 +16,7 @@ namespace MediaCenterShell
 {
     internal class Shell
     {
-        public const string Help = "commands: <n> invoke item n | choose <n> <option-number> | type <n> <text> | dialog <button> | back | show | call <method> [args] | help | quit";
+        public const string Help = "commands: <n> invoke item n | choose <n> <option-number> | type <n> <text> | get <path> | set <path> [text] | dialog <button> | back | show | call <method> [args] (an argument n takes item n where the method wants an object) | help | quit";
 
         private readonly AddInHost _host;
         private readonly object _lock = new object();
@@ -134,6 +134,14 @@ namespace MediaCenterShell
                         });
                     }
 
+                    break;
+
+                case "get":
+                case "set":
+                    // A path from a page property, as the page's markup binds it: Application.CreditCardInfo.CardNumber
+                    var setArgs = rest.Split(new[] { ' ' }, 2);
+                    var path = setArgs[0].Split('.');
+                    Run(() => GetOrSet(path, command == "set" ? (setArgs.Length > 1 ? setArgs[1] : string.Empty) : null));
                     break;
 
                 case "call":
@@ -378,7 +386,8 @@ namespace MediaCenterShell
                 var values = new object[args.Length];
                 for (var i = 0; i < args.Length; i++)
                 {
-                    values[i] = Convert.ChangeType(args[i], parameters[i].ParameterType);
+                    var item = parameters[i].ParameterType == typeof(string) ? null : Item(args[i]);
+                    values[i] = parameters[i].ParameterType.IsInstanceOfType(item) ? item : Convert.ChangeType(args[i], parameters[i].ParameterType);
                 }
 
                 var result = method.Invoke(target, values);
@@ -387,6 +396,35 @@ namespace MediaCenterShell
             }
 
             Console.WriteLine("no object on this page has a method {0} taking {1} arguments", name, args.Length);
+        }
+
+        private void GetOrSet(string[] path, string value)
+        {
+            object target;
+            lock (_lock)
+            {
+                target = _properties != null && _properties.ContainsKey(path[0]) ? _properties[path[0]] : null;
+            }
+
+            for (var i = 1; i < path.Length - 1 && target != null; i++)
+            {
+                var info = target.GetType().GetProperty(path[i]);
+                target = info == null ? null : info.GetValue(target, null);
+            }
+
+            var property = target == null || path.Length < 2 ? null : target.GetType().GetProperty(path[path.Length - 1]);
+            if (property == null)
+            {
+                Console.WriteLine("usage: get <path> | set <path> [text], the path leading from a page property to a property");
+                return;
+            }
+
+            if (value != null)
+            {
+                property.SetValue(target, Convert.ChangeType(value, property.PropertyType), null);
+            }
+
+            Console.WriteLine("{0} = {1}", string.Join(".", path), Format(property.GetValue(target, null)));
         }
 
         private static object Read(object target, string property)

@@ -88,6 +88,7 @@ namespace mireTec.Services.Cloud
                 message = "The update check failed.";
             }
 
+            Raise(OnCheckForUpdateProgress, message);
             Raise(OnCheckForUpdateProgressCompleted, message);
             return newer;
         }

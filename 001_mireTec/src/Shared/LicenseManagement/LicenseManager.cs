@@ -341,6 +341,7 @@ namespace mireTec.Shared.LicenseManagement
             // These setters run while AutoUpdate is still false, so the defaults exist only in
             // memory until a Save.
             StreamingPort = 80;
+            ServerStreamingAddress = Utility.GetIPAddress().ToString();
             // 32 * 1024 * 1024 = 33,554,432 bytes. The product is computed in int range and then
             // widened to ulong.
             DefaultBufferingSizeInBytes = Convert.ToUInt64(32 /*mb*/ * 1024 /*kb*/ * 1024 /*b*/);

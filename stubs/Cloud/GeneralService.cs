@@ -22,7 +22,7 @@ namespace CloudService
         /// The status of every payment: "code,subcode,reason code,text", the form the purchase
         /// pages split on commas to show the text.
         /// </summary>
-        private const string Unpaid = "2,1,2,Not paid: the stand-in cloud service takes no payments.";
+        private const string Unpaid = "2,1,2,Not paid: the stand-in cloud service takes no payments";
 
         private readonly string _dataFolder;
 

@@ -94,6 +94,69 @@ namespace mireTec.Tests
             Assert.True(text.IndexOf(listed, menu, StringComparison.Ordinal) > menu, text);
         }
 
+        /// <summary>
+        /// Runs a copy of the shell (bin/<name>.exe, with the settings as its .exe.config and a
+        /// registry of its own: HOME is a new temporary folder), sends it the lines one at a time,
+        /// then quit, and returns all it printed. A line "?text" is not sent: the line before it is
+        /// sent again each second until the output since that line holds the text (60 s at most).
+        /// </summary>
+        internal static string RunShell(string name, string settings, params string[] lines)
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string shellPath = Path.Combine(bin, name + ".exe");
+            string home = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            File.Copy(Path.Combine(bin, "MediaCenterShell.exe"), shellPath, true);
+            File.WriteAllText(shellPath + ".config", settings);
+
+            var output = new StringBuilder();
+            var start = new ProcessStartInfo(shellPath) { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            start.EnvironmentVariables["HOME"] = home;
+            Process shell = Process.Start(start);
+            try
+            {
+                shell.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+                shell.BeginOutputReadLine();
+                string last = "show";
+                int mark = 0;
+                foreach (string line in lines)
+                {
+                    if (line.StartsWith("?", StringComparison.Ordinal))
+                    {
+                        DateTime deadline = DateTime.Now.AddSeconds(60);
+                        while (Text(output).IndexOf(line.Substring(1), mark, StringComparison.Ordinal) < 0 && DateTime.Now < deadline)
+                        {
+                            Thread.Sleep(1000);
+                            shell.StandardInput.WriteLine(last);
+                        }
+
+                        continue;
+                    }
+
+                    mark = Text(output).Length;
+                    last = line;
+                    shell.StandardInput.WriteLine(line);
+                }
+
+                shell.StandardInput.WriteLine("quit");
+                shell.WaitForExit(20000);
+            }
+            finally
+            {
+                if (!shell.HasExited)
+                {
+                    shell.Kill();
+                }
+
+                shell.WaitForExit();
+                File.Delete(shellPath);
+                File.Delete(shellPath + ".config");
+                Directory.Delete(home, true);
+            }
+
+            return Text(output);
+        }
+
         private static string Text(StringBuilder output)
         {
             lock (output)

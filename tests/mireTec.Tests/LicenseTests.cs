@@ -16,9 +16,10 @@ namespace mireTec.Tests
         [Fact]
         public void ANewStoreIsInItsTrialUntilTheTrialDatePasses()
         {
-            // A new store: no trial or licence rows yet.
+            // A new store: no trial, licence or streaming address rows yet.
             Config.Remove(Constants.ApplicationName, "Binary2");
             Config.Remove(Constants.ApplicationName, "Binary3");
+            Config.Remove(Constants.ApplicationName, "ServerStreamingAddress");
             LicenseManager manager = LicenseManager.Load();
             manager.GetLicense().LicenseKey = "ABCDE-12345-FGHIJ-67890";
 
@@ -26,6 +27,7 @@ namespace mireTec.Tests
             // key is not the key made for the name, so the trial's days decide.
             Assert.NotEqual(manager.GetLicense().LicenseKey, manager.GetLicense().GenerateLicenseKey("Jane Doe", null, new List<Guid>()));
             Assert.Equal(14, DaysLeft(manager));
+            Assert.Equal("127.0.0.1", manager.ServerStreamingAddress);
 
             // The first run moved 30 days back: the trial ended 16 days ago.
             LicenseManager.InitializeFirstRunData(DateTime.Now.AddDays(-30));

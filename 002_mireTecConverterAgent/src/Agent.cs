@@ -115,7 +115,7 @@ namespace mireTec.Converter.Agent
                         continue;
                     }
 
-                    throw;
+                    break;
                 }
             }      
         }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.IO;
 using System.Threading;
 using System.Linq;
@@ -152,9 +152,9 @@ namespace mireTec.DlnaDownloader.Agent
                         }
                         catch (PathLocateException plx)
                         {
-                            // Only the last backslash-separated segment is shown, e.g.
-                            // "C:\\Rec\\show.ts" becomes "show.ts".
-                            var name = plx.Path.Split('\\').Last();
+                            // Only the last segment of the item path is shown, e.g.
+                            // "/Server/Rec/show" becomes "show".
+                            var name = plx.Path.Split(Path.DirectorySeparatorChar).Last();
                             UpdateDownloadStoreWithError(dl, string.Format("Cannot find media '{0}'", name));
                             Logger.TraceErr(plx);
                         }
@@ -236,6 +236,18 @@ namespace mireTec.DlnaDownloader.Agent
             private bool _done;
 
             #region Private Methods
+
+            /// <summary>
+            /// The queued rows a download may start on, oldest first: not being downloaded, not
+            /// flagged for reset after too many attempts, and below the 95 percent counted as done.
+            /// </summary>
+            private static List<Download> GetDownloadables(UtilityDataModel tdm)
+            {
+                return (from dl in tdm.Downloads
+                        where !dl.IsDownloading && !dl.NeedsReset && dl.PercentComplete < 95
+                        orderby dl.Created
+                        select dl).ToList();
+            }
 
             private Download GetNextAvailableItemToDownload()
             {

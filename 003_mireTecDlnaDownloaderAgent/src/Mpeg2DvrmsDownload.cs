@@ -1,10 +1,9 @@
 namespace mireTec.DlnaDownloader.Agent
 {
     using System;
-    using System.Data.Objects;
+    using System.Data.Entity.Core.Objects;
     using System.IO;
     using System.Threading;
-    using CarverLab.Core;
     using OpenSource.UPnP;
     using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
     using mireTec.Shared;
@@ -303,6 +302,13 @@ namespace mireTec.DlnaDownloader.Agent
                     Thread.Sleep(5000);
                 }
 
+                // Polling may stop while the converter still runs (past 100 %, or between two
+                // passes): its end is awaited, so that the outcome saved below is the final one.
+                while (startConversion.IsConversionActive && !this.Interrupted)
+                {
+                    Thread.Sleep(100);
+                }
+
                 // if we stopped the download,
                 // we need to make sure we either kill the file,
                 // or mark this download as completed...
@@ -345,6 +351,7 @@ namespace mireTec.DlnaDownloader.Agent
                 {
                     // On completion IsDownloading keeps the last value set in the loop, which is
                     // false only if the conversion had already become inactive during a pass.
+                    this.SyncDownloadInfo(startConversion.GetDownloadedStatus());
                     this.OnSaveProgress();
                     this.Write("Completed " + path);
                 }

@@ -365,13 +365,6 @@ namespace mireTec.Shared.Conversion
                 Logger.TraceErr(ex);
                 MessageBox(ex.Message, "Playback Error", 60, true);
                 InternalStopConversion(false, State);
-
-                // Storage-only callers get an exception instead of only the message box and stop
-                // event.
-                if (ForStorageOnly)
-                {
-                    throw new DownloadInterruptedException("Download was cancelled.", ex);
-                }
             }
         }
         private class ConvertToThreadData

@@ -6,6 +6,9 @@ namespace mireTec.Shared.Interfaces {
         Tip,
         Information,
         Warning,
-        Error
+        Error,
+        Normal,
+        Progress,
+        Verbose
     }
 }

@@ -118,11 +118,19 @@ namespace mireTec.Tests
         /// </summary>
         private static UPnPDevice FindDevice(Action discover)
         {
+            return FindDevice(ServerName, discover);
+        }
+
+        /// <summary>
+        /// Runs the action that starts discovery and waits for the server of that name to be reported.
+        /// </summary>
+        internal static UPnPDevice FindDevice(string serverName, Action discover)
+        {
             UPnPDevice found = null;
             var done = new ManualResetEvent(false);
             EventHandler<NewDeviceFoundEventArgs> handler = (sender, e) =>
             {
-                if (e.Device.FriendlyName == ServerName)
+                if (e.Device.FriendlyName == serverName)
                 {
                     found = e.Device;
                     done.Set();

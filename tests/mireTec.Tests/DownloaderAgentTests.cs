@@ -93,7 +93,7 @@ namespace mireTec.Tests
                     context.SaveDataModel(context.Downloads);
                 }
 
-                UPnPDevice device = FindDevice();
+                UPnPDevice device = DlnaTests.FindDevice(ServerName, MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint);
                 Utility.GetItemFromPath(device, ClipPath).AddToDownloadQueue();
                 Utility.GetItemFromPath(device, GonePath).AddToDownloadQueue();
                 File.Delete(Path.Combine(_folder, "Gone.mpg"));
@@ -116,26 +116,6 @@ namespace mireTec.Tests
                 _server.WaitForExit();
                 _server.Dispose();
                 Directory.Delete(_folder, true);
-            }
-
-            private static UPnPDevice FindDevice()
-            {
-                UPnPDevice found = null;
-                var done = new ManualResetEvent(false);
-                EventHandler<NewDeviceFoundEventArgs> handler = (sender, e) =>
-                {
-                    if (e.Device.FriendlyName == ServerName)
-                    {
-                        found = e.Device;
-                        done.Set();
-                    }
-                };
-
-                MediaServerModel.GetInstance().Actions.ContentDirectory.NewDeviceFound += handler;
-                MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint();
-                done.WaitOne(TimeSpan.FromSeconds(30));
-                MediaServerModel.GetInstance().Actions.ContentDirectory.NewDeviceFound -= handler;
-                return found;
             }
         }
     }

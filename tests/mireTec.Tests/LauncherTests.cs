@@ -33,7 +33,7 @@ namespace mireTec.Tests
             {
                 // The server writes its address once it listens.
                 server.StandardOutput.ReadLine();
-                UPnPDevice device = FindDevice();
+                UPnPDevice device = DlnaTests.FindDevice(ServerName, MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint);
                 var item = (AVItem)Utility.GetItemFromPath(device, device.Path() + Path.DirectorySeparatorChar + "Clip");
 
                 // As the downloader agent does: the file is written to the media storage folder.
@@ -80,33 +80,6 @@ namespace mireTec.Tests
         private static Process Run(string program, string arguments, bool readOutput)
         {
             return Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = readOutput });
-        }
-
-        private static UPnPDevice FindDevice()
-        {
-            UPnPDevice found = null;
-            var done = new ManualResetEvent(false);
-            EventHandler<NewDeviceFoundEventArgs> handler = (sender, e) =>
-            {
-                if (e.Device.FriendlyName == ServerName)
-                {
-                    found = e.Device;
-                    done.Set();
-                }
-            };
-
-            MediaServerModel.GetInstance().Actions.ContentDirectory.NewDeviceFound += handler;
-            try
-            {
-                MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint();
-                Assert.True(done.WaitOne(TimeSpan.FromSeconds(30)), "the media server was not found");
-            }
-            finally
-            {
-                MediaServerModel.GetInstance().Actions.ContentDirectory.NewDeviceFound -= handler;
-            }
-
-            return found;
         }
     }
 }

@@ -7,7 +7,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
     /// <summary>
     /// Provides DLNA connection information functionality.
     /// </summary>
-    internal class ConnectionInfo : IConnectionInfo
+    internal class ConnectionInfo : IConnectionInfo, IRenderConnectionInfo
     {
         /// <summary>
         /// Gets the connection ID.

@@ -239,7 +239,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
                         service.InvokeSync(action.Name, action.ArgumentList);
 
-                        info = RenderConnectionInfo.Parse(action);
+                        info = ConnectionInfo.Parse(action);
                     }
                 }
             }

@@ -34,10 +34,8 @@ namespace CloudService
             hosts.Add(Host(new GeneralService(dataFolder), typeof(IGeneral), baseAddress + "General.svc"));
             hosts.Add(Host(new WeatherService(dataFolder, baseAddress), typeof(ndfdXMLPortType), baseAddress + "NDFD.svc"));
 
-            var lookup = new ExternalIPLookup(baseAddress + "ip/");
-            lookup.Start();
-            var weatherLookups = new WeatherLookups(dataFolder, baseAddress);
-            weatherLookups.Start();
+            var lookups = new Lookups(dataFolder, baseAddress);
+            lookups.Start();
 
             Console.WriteLine("CloudService listening: " + baseAddress + " (data folder " + dataFolder + ")");
             Console.Out.Flush();
@@ -50,8 +48,7 @@ namespace CloudService
             };
             stop.WaitOne();
 
-            lookup.Stop();
-            weatherLookups.Stop();
+            lookups.Stop();
             foreach (ServiceHost host in hosts)
             {
                 host.Close();

@@ -1,5 +1,5 @@
-// Stand-in of the ZIP-by-IP look-up and of the NDFD conditions icons, for running and testing this
-// project: plain HTTP GETs. zip/ answers the ZIP code of the caller's address from the data
+// Stand-in of the external-IP and ZIP-by-IP look-ups and of the NDFD conditions icons, for running
+// and testing this project: plain HTTP GETs. ip/ answers the caller's address; zip/ answers the ZIP code of the caller's address from the data
 // folder's zipbyip.txt (lines "<address> <zip>"), or 404 when it lists none; weather/icons/<name>
 // answers a blank placeholder image whatever the name.
 namespace CloudService
@@ -12,15 +12,16 @@ namespace CloudService
     using System.Net;
     using System.Text;
 
-    internal class WeatherLookups
+    internal class Lookups
     {
         private readonly HttpListener _listener = new HttpListener();
         private readonly string _zipByIPFile;
         private readonly byte[] _blankIcon;
 
-        public WeatherLookups(string dataFolder, string baseAddress)
+        public Lookups(string dataFolder, string baseAddress)
         {
             _zipByIPFile = Path.Combine(dataFolder, "zipbyip.txt");
+            _listener.Prefixes.Add(baseAddress + "ip/");
             _listener.Prefixes.Add(baseAddress + "zip/");
             _listener.Prefixes.Add(baseAddress + "weather/icons/");
 
@@ -65,6 +66,11 @@ namespace CloudService
             {
                 context.Response.ContentType = "image/png";
                 body = _blankIcon;
+            }
+            else if (context.Request.Url.AbsolutePath.StartsWith("/ip", StringComparison.Ordinal))
+            {
+                context.Response.ContentType = "text/plain";
+                body = Encoding.ASCII.GetBytes(context.Request.RemoteEndPoint.Address.ToString());
             }
             else
             {

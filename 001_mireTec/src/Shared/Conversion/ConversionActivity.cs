@@ -65,6 +65,8 @@ namespace mireTec.Shared.Conversion
         /// </summary>
         public static ConversionActivity CreateWriter(string directory, string name, string source, string output)
         {
+            // A named map needs no folder; its file does.
+            Directory.CreateDirectory(directory);
             ConversionActivity writer = new ConversionActivity(Path.Combine(directory, name + ACTIVITY_EXTENSION));
             writer.Source = source;
             writer.Output = output;

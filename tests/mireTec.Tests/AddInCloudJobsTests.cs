@@ -186,8 +186,6 @@ namespace mireTec.Tests
             Directory.CreateDirectory(folder);
             Process.Start(new ProcessStartInfo("ffmpeg", "-nostdin -y -loglevel error -f lavfi -i testsrc=duration=5:size=160x120 -c:v mpeg2video -f mpeg \"" + Path.Combine(folder, "Clip.mpg") + "\"") { UseShellExecute = false }).WaitForExit();
 
-            // The conversion folder, made by the service's converter agent when it runs.
-            Directory.CreateDirectory(Path.Combine(Utility.SystemStoragePath, "Conversion"));
             Process server = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MediaServer.exe"), "\"" + folder + "\" 52160 \"" + serverName + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
             string text;
             try

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using mireTec.Shared;
 using mireTec.Shared.LicenseManagement;
@@ -178,37 +179,79 @@ namespace mireTec.Tests
         }
 
         [Fact]
-        public void HelloAndPlaybackStartedAndStoppedAreRecorded()
+        public void HelloPlaybackAndDownloadReportsAreRecorded()
         {
-            // A new server name each time: its item has no resume point from an earlier run.
+            // A new server name each time: its item has no resume point or queue row from an earlier run.
             string serverName = "Activity Test Server " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string path = "/" + serverName + "/Clip";
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
             string folder = Path.Combine(Path.GetTempPath(), "mireTec-activity-" + Guid.NewGuid().ToString("N"));
+            string servicePath = Path.Combine(bin, "mireTec.Service.Activity.exe");
             Directory.CreateDirectory(folder);
             Process.Start(new ProcessStartInfo("ffmpeg", "-nostdin -y -loglevel error -f lavfi -i testsrc=duration=5:size=160x120 -c:v mpeg2video -f mpeg \"" + Path.Combine(folder, "Clip.mpg") + "\"") { UseShellExecute = false }).WaitForExit();
+            File.Copy(Path.Combine(bin, "mireTec.Service.exe"), servicePath, true);
+            File.WriteAllText(servicePath + ".config", Settings(null));
 
-            Process server = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MediaServer.exe"), "\"" + folder + "\" 52160 \"" + serverName + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            // The queue holds only this run's row.
+            using (UtilityDataModel context = UtilityDataModel.NewContext())
+            {
+                foreach (Download row in context.Downloads.ToList())
+                {
+                    context.DeleteObject(row);
+                }
+
+                context.SaveDataModel(context.Downloads);
+            }
+
+            Process server = Process.Start(new ProcessStartInfo(Path.Combine(bin, "MediaServer.exe"), "\"" + folder + "\" 52160 \"" + serverName + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            Process service = null;
             string text;
+            string[] activities = new string[0];
             try
             {
                 server.StandardOutput.ReadLine();
                 text = AddInTests.RunShell("MediaCenterShell.Activity", Settings("20910"),
                     "show", "?Page.Content[0]: command \"" + serverName + "\"", "8",
                     "show", "?Page.Content[0]: command \"Clip\"", "8",
-                    "1", "show", "?playing Video", "3");
+                    "1", "show", "?playing Video", "3", "2", "dialog Ok");
+
+                // The service's downloader takes the item queued by Watch later when it starts.
+                service = Process.Start(new ProcessStartInfo(servicePath, "--console") { UseShellExecute = false, RedirectStandardOutput = true });
+                for (int i = 0; i < 120 && !activities.Any(a => a.StartsWith("Data=Activity=DownloadStopped;", StringComparison.Ordinal)); i++)
+                {
+                    Thread.Sleep(500);
+                    activities = Directory.GetFiles(Path.Combine(_cloudData, "Activities")).OrderBy(f => f)
+                        .Select(f => File.ReadAllLines(f).First(l => l.StartsWith("Data=", StringComparison.Ordinal))).ToArray();
+                }
             }
             finally
             {
+                if (service != null)
+                {
+                    service.Kill();
+                    service.WaitForExit();
+                }
+
                 server.Kill();
                 server.WaitForExit();
                 Directory.Delete(folder, true);
+                File.Delete(servicePath);
+                File.Delete(servicePath + ".config");
+                Download download = Download.Get(path);
+                if (download != null && !string.IsNullOrEmpty(download.FilePath))
+                {
+                    File.Delete(download.FilePath);
+                }
+
+                Download.Remove(path);
             }
 
-            Assert.Contains("page DetailsPage", text);
-            string[] activities = Directory.GetFiles(Path.Combine(_cloudData, "Activities")).OrderBy(f => f)
-                .Select(f => File.ReadAllLines(f).First(l => l.StartsWith("Data=", StringComparison.Ordinal))).ToArray();
+            Assert.Contains("dialog \"Watch Later\": The item was added to the Watch Later queue.", text);
             Assert.StartsWith("Data=Activity=Hello;", activities[0]);
-            Assert.Contains("Data=Activity=PlaybackStarted;Path=/" + serverName + "/Clip;Position=00:00:00;ExternalIPAddress=127.0.0.1;", activities);
-            Assert.Contains(activities, a => a.StartsWith("Data=Activity=PlaybackStopped;Path=/" + serverName + "/Clip;", StringComparison.Ordinal));
+            Assert.Contains("Data=Activity=PlaybackStarted;Path=" + path + ";Position=00:00:00;ExternalIPAddress=127.0.0.1;", activities);
+            Assert.Contains(activities, a => a.StartsWith("Data=Activity=PlaybackStopped;Path=" + path + ";", StringComparison.Ordinal));
+            Assert.Contains("Data=Activity=DownloadStarted;Path=" + path + ";ExternalIPAddress=127.0.0.1;", activities);
+            Assert.Contains("Data=Activity=DownloadStopped;Path=" + path + ";ExternalIPAddress=127.0.0.1;", activities);
         }
 
         public void Dispose()
@@ -220,8 +263,9 @@ namespace mireTec.Tests
         }
 
         /// <summary>
-        /// The shell's settings: the tests' store, the cloud stand-in of the test, the media server
-        /// on port 52160 (running only in the activity test) and the user's postal code, if any.
+        /// The shell's (and the service's) settings: the tests' store, the cloud stand-in of the test,
+        /// the media server on port 52160 (running only in the activity test) and the user's postal
+        /// code, if any.
         /// </summary>
         private static string Settings(string postalCode)
         {

@@ -145,6 +145,12 @@ namespace Microsoft.MediaCenter
 
             DialogResult result;
             dialog.Result = Enum.TryParse(name, out result) ? result : DialogResult.None;
+            // Closed at once, so the next command does not find it still open.
+            lock (_dialogs)
+            {
+                _dialogs.Remove(dialog);
+            }
+
             dialog.Answered.Set();
             return true;
         }

@@ -1,10 +1,12 @@
 // Stand-in DLNA media server on 127.0.0.1, for running and testing this project.
 // ContentDirectory over one folder: object "0" is the folder, subfolders are storage folders,
-// video files are video items; other object IDs are the relative paths with '/' separators.
+// video files are video items (with their date and, read by ffprobe, their duration); other
+// object IDs are the relative paths with '/' separators.
 namespace MediaServer
 {
     using System;
     using System.Collections.Generic;
+    using System.Diagnostics;
     using System.Globalization;
     using System.IO;
     using System.Linq;
@@ -184,11 +186,47 @@ namespace MediaServer
                 new XAttribute("restricted", "1"),
                 new XElement(DcNs + "title", Path.GetFileNameWithoutExtension(path)),
                 new XElement(UpnpNs + "class", "object.item.videoItem"),
+                new XElement(DcNs + "date", File.GetLastWriteTime(path).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)),
                 new XElement(
                     DidlNs + "res",
+                    Duration(path),
                     new XAttribute("size", new FileInfo(path).Length),
                     new XAttribute("protocolInfo", "http-get:*:" + MimeType(path) + ":*"),
                     url));
+        }
+
+        /// <summary>
+        /// The res duration attribute (H:MM:SS.FFF) as ffprobe reads it from the file, or null
+        /// when ffprobe can't tell.
+        /// </summary>
+        private static XAttribute Duration(string path)
+        {
+            ProcessStartInfo startInfo = new ProcessStartInfo("ffprobe", "-v error -show_entries format=duration -of csv=p=0 \"" + path + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            try
+            {
+                using (Process ffprobe = Process.Start(startInfo))
+                {
+                    string output = ffprobe.StandardOutput.ReadToEnd().Trim();
+                    ffprobe.WaitForExit();
+                    double seconds;
+                    if (!double.TryParse(output, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                    {
+                        return null;
+                    }
+
+                    TimeSpan duration = TimeSpan.FromSeconds(Math.Round(seconds, 3));
+                    return new XAttribute("duration", string.Format(CultureInfo.InvariantCulture, "{0}:{1:00}:{2:00}.{3:000}", (int)duration.TotalHours, duration.Minutes, duration.Seconds, duration.Milliseconds));
+                }
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                return null;
+            }
         }
 
         /// <summary>

@@ -102,9 +102,25 @@ namespace mireTec.Tests
         /// </summary>
         internal static string RunShell(string name, string settings, params string[] lines)
         {
+            string home = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            try
+            {
+                return RunShellAt(home, name, settings, lines);
+            }
+            finally
+            {
+                Directory.Delete(home, true);
+            }
+        }
+
+        /// <summary>
+        /// RunShell with HOME, and so the registry, in the given folder, which stays for the next run.
+        /// </summary>
+        internal static string RunShellAt(string home, string name, string settings, params string[] lines)
+        {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             string shellPath = Path.Combine(bin, name + ".exe");
-            string home = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
             File.Copy(Path.Combine(bin, "MediaCenterShell.exe"), shellPath, true);
             File.WriteAllText(shellPath + ".config", settings);
@@ -151,7 +167,6 @@ namespace mireTec.Tests
                 shell.WaitForExit();
                 File.Delete(shellPath);
                 File.Delete(shellPath + ".config");
-                Directory.Delete(home, true);
             }
 
             return Text(output);

@@ -463,7 +463,23 @@ namespace MediaCenterShell
                 return "text " + Format(text.Value);
             }
 
-            return "command " + Format(Read(item, "Description"));
+            return "command " + Format(Read(item, "Description")) + Details(item);
+        }
+
+        /// <summary>
+        /// The texts, numbers and flags that a kind of command adds to Command (a tile's metadata,
+        /// a queue row's progress and status), those that have a value: " (Name value, ...)".
+        /// </summary>
+        private static string Details(object item)
+        {
+            var details = item.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.DeclaringType != typeof(Command) && typeof(Command).IsAssignableFrom(p.DeclaringType) && p.GetIndexParameters().Length == 0
+                            && (p.PropertyType == typeof(string) || p.PropertyType.IsPrimitive))
+                .Select(p => new { p.Name, Value = Read(item, p.Name) })
+                .Where(p => p.Value != null && !string.Empty.Equals(p.Value))
+                .Select(p => p.Name + " " + Format(p.Value))
+                .ToList();
+            return details.Count == 0 ? string.Empty : " (" + string.Join(", ", details) + ")";
         }
 
         private static string Format(object value)

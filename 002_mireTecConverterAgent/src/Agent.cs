@@ -18,6 +18,10 @@ namespace mireTec.Converter.Agent
         private bool _done;
         private readonly Thread _fileWatcherThread;
 
+        // Taken around each read and write of ConversionModels and ConversionFileToThread, which
+        // the file server threads share.
+        private readonly object _conversionsLock = new object();
+
         private Dictionary<string, IMpeg2Dvrms> ConversionModels { get; set; }
 
         private Dictionary<string, string> ConversionFileToThread { get; set; }
@@ -254,10 +258,14 @@ namespace mireTec.Converter.Agent
                                 {
                                     Write("({0}) dvr-ms Request received.", Thread.CurrentThread.Name);
                                     CleanupConversion(Thread.CurrentThread.Name);
-                                    ConversionModels[Thread.CurrentThread.Name] = CreateConverter();
-                                                                        
-                                    var model = ConversionModels[Thread.CurrentThread.Name];
-                                    ConversionFileToThread[Thread.CurrentThread.Name] = req.outputPath;
+                                    IMpeg2Dvrms model;
+                                    lock (_conversionsLock)
+                                    {
+                                        ConversionModels[Thread.CurrentThread.Name] = CreateConverter();
+
+                                        model = ConversionModels[Thread.CurrentThread.Name];
+                                        ConversionFileToThread[Thread.CurrentThread.Name] = req.outputPath;
+                                    }
 
                                     Write("({0}) Transmitting control to mpeg2dvrms. source: {1}, output: {2}, isurl: {3}, length: {4}",
                                         Thread.CurrentThread.Name, req.source, req.outputPath, req.isUrl, req.contentLength);
@@ -285,10 +293,14 @@ namespace mireTec.Converter.Agent
                                 {
                                     Write("({0}) wtv Request received.", Thread.CurrentThread.Name);
                                     CleanupConversion(Thread.CurrentThread.Name);
-                                    ConversionModels[Thread.CurrentThread.Name] = CreateConverter();
+                                    IMpeg2Dvrms model;
+                                    lock (_conversionsLock)
+                                    {
+                                        ConversionModels[Thread.CurrentThread.Name] = CreateConverter();
 
-                                    var model = ConversionModels[Thread.CurrentThread.Name];
-                                    ConversionFileToThread[Thread.CurrentThread.Name] = req.outputPath;
+                                        model = ConversionModels[Thread.CurrentThread.Name];
+                                        ConversionFileToThread[Thread.CurrentThread.Name] = req.outputPath;
+                                    }
 
                                     Write("({0}) Transmitting control to mpeg2dvrms. source: {1}, output: {2}, isurl: {3}, length: {4}",
                                         Thread.CurrentThread.Name, req.source, req.outputPath, req.isUrl, req.contentLength);
@@ -380,15 +392,12 @@ namespace mireTec.Converter.Agent
 
         private void CleanupConversion(string threadName)
         {
-            if (ConversionModels.ContainsKey(threadName))
+            IMpeg2Dvrms model;
+            lock (_conversionsLock)
             {
-                Write("({0}) cleaning up.", Thread.CurrentThread.Name);
-                var model = ConversionModels[threadName];
-                if (model.IsActive())
-                {
-                    Write("({0}) conversion is active, interrupting with a timeout of up to 30 seconds.", Thread.CurrentThread.Name);
-                    model.Interrupt(30000);
-                }
+                if (!ConversionModels.TryGetValue(threadName, out model))
+                    return;
+
                 ConversionModels.Remove(threadName);
 
                 if (ConversionFileToThread.ContainsKey(threadName))
@@ -396,13 +405,23 @@ namespace mireTec.Converter.Agent
                     ConversionFileToThread.Remove(threadName);
                 }
             }
+
+            Write("({0}) cleaning up.", Thread.CurrentThread.Name);
+            if (model.IsActive())
+            {
+                Write("({0}) conversion is active, interrupting with a timeout of up to 30 seconds.", Thread.CurrentThread.Name);
+                model.Interrupt(30000);
+            }
         }
 
         private string FindThreadWithFile(string fileName)
         {
             string threadName = null;
-            foreach (var source in ConversionFileToThread.Where(obj => obj.Value == fileName))
-                threadName = source.Key;
+            lock (_conversionsLock)
+            {
+                foreach (var source in ConversionFileToThread.Where(obj => obj.Value == fileName))
+                    threadName = source.Key;
+            }
 
             return threadName;
         }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using mireTec.Converter.Agent;
@@ -43,18 +44,36 @@ namespace mireTec.Tests
         }
 
         [Fact]
-        public void MissingInputIsAnsweredWithItsError()
+        public void RequestsPutInTogetherAreEachAnswered()
         {
-            Guid id = Guid.NewGuid();
+            // Four good requests and one with a missing input, taken up by the file server
+            // threads at the same time.
+            string input = MakeMpeg2File();
+            string[] outputs = new[] { ".wtv", ".wtv", ".dvr-ms", ".dvr-ms" }.Select(extension => Path.Combine(Folder, Guid.NewGuid() + extension)).ToArray();
+            Guid[] ids = outputs.Select(output => Guid.NewGuid()).ToArray();
+            Guid missingId = Guid.NewGuid();
 
-            ConversionResponseResponse response = RunAgent(agent =>
+            ConversionResponseResponse missing = RunAgent(agent =>
             {
-                Factory.WriteConversionRequestFile(id, MessageConstants.ConversionRequestType.Dvrms, Path.Combine(Folder, "missing.mpg"), Path.Combine(Folder, id + ".dvr-ms"), 0);
-                return WaitForResponse(id);
+                for (int i = 0; i < ids.Length; i++)
+                {
+                    MessageConstants.ConversionRequestType type = outputs[i].EndsWith(".wtv") ? MessageConstants.ConversionRequestType.Wtv : MessageConstants.ConversionRequestType.Dvrms;
+                    Factory.WriteConversionRequestFile(ids[i], type, input, outputs[i], new FileInfo(input).Length);
+                }
+
+                Factory.WriteConversionRequestFile(missingId, MessageConstants.ConversionRequestType.Dvrms, Path.Combine(Folder, "missing.mpg"), Path.Combine(Folder, missingId + ".dvr-ms"), 0);
+                for (int i = 0; i < ids.Length; i++)
+                {
+                    ConversionResponseResponse response = WaitForResponse(ids[i]);
+                    Assert.True(response.successful, response.errorMessage);
+                    Assert.True(new FileInfo(outputs[i]).Length > 0);
+                }
+
+                return WaitForResponse(missingId);
             });
 
-            Assert.False(response.successful);
-            Assert.Equal(new Win32Exception(2).Message, response.errorMessage);
+            Assert.False(missing.successful);
+            Assert.Equal(new Win32Exception(2).Message, missing.errorMessage);
         }
 
         [Fact]

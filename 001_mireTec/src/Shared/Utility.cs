@@ -27,7 +27,8 @@ namespace mireTec.Shared
 
         /// <summary>
         /// The folder that holds the program's data, ending with a separator: the StorageFolder
-        /// setting (relative to the program's folder), else the common application data folder.
+        /// setting (relative to the folder this library was loaded from, the programs' folder), else
+        /// the common application data folder.
         /// </summary>
         public static string SystemStoragePath
         {
@@ -36,7 +37,7 @@ namespace mireTec.Shared
                 string folder = GetSetting("StorageFolder");
                 folder = folder == null
                     ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Constants.CompanyName, Constants.ApplicationName)
-                    : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
+                    : Path.Combine(Path.GetDirectoryName(typeof(Utility).Assembly.Location), folder);
                 return Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             }
         }

@@ -86,6 +86,13 @@ namespace tubeCore.Code
             set{}
         }
 
+        public override bool IsImageDisplayDisabled
+        {
+            // Computed from Item on every read, as IsFavorite is.
+            get { return Item != null && PathItem.IsImageDisplayDisabled(Item); }
+            set { }
+        }
+
         public override Command AddToDownloads
         {
             get

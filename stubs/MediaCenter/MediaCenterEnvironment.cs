@@ -100,7 +100,7 @@ namespace Microsoft.MediaCenter
 
         /// <summary>
         /// Plays the media at once (addToQueue false) and records it; there is no renderer, so the
-        /// transport only counts the time.
+        /// transport only counts the time, up to the media's length.
         /// </summary>
         public bool PlayMedia(MediaType mediaType, string media, bool addToQueue)
         {
@@ -112,7 +112,7 @@ namespace Microsoft.MediaCenter
             AddInHost.Tell(string.Format("{0} {1}: {2}", addToQueue ? "queued" : "playing", mediaType, media));
             if (!addToQueue)
             {
-                MediaExperience.Transport.Start();
+                MediaExperience.Transport.Start(media);
             }
 
             return true;

@@ -1,6 +1,6 @@
 // Stand-in of the Windows Media Center host for running tubeCore here: the media experience and
 // its transport, whose play state and position change and notify (no renderer: playing only
-// counts the time).
+// counts the time, up to the media's length as ffprobe reads it).
 using System;
 using System.Threading;
 using Microsoft.MediaCenter.Hosting;
@@ -38,7 +38,8 @@ namespace Microsoft.MediaCenter
 
     /// <summary>
     /// PlayRate 0 stops and closes the media (PlayState Undefined), 1 pauses, 2 or more plays.
-    /// While playing, Position grows by a second each second.
+    /// While playing, Position grows by a second each second; at the media's end the play state is
+    /// Finished, with Position back at zero and PlayRate 0.
     /// </summary>
     public class MediaTransport : IPropertyObject
     {
@@ -47,6 +48,8 @@ namespace Microsoft.MediaCenter
         private float _playRate;
         private TimeSpan _position;
         private PlayState _playState;
+        private string _media;
+        private TimeSpan? _length;
 
         internal MediaTransport()
         {
@@ -114,8 +117,14 @@ namespace Microsoft.MediaCenter
         /// <summary>
         /// Host side: new media plays from the start.
         /// </summary>
-        internal void Start()
+        internal void Start(string media)
         {
+            lock (_lock)
+            {
+                _media = media;
+                _length = null;
+            }
+
             Position = TimeSpan.Zero;
             PlayRate = 2;
         }
@@ -138,6 +147,7 @@ namespace Microsoft.MediaCenter
 
         private void Tick()
         {
+            bool finished;
             lock (_lock)
             {
                 if (_playState != PlayState.Playing)
@@ -146,9 +156,30 @@ namespace Microsoft.MediaCenter
                 }
 
                 _position += TimeSpan.FromSeconds(1);
+
+                // The length is read again when the position reaches it (or while it is not
+                // known): a file being converted still grows.
+                if (_length == null || _position >= _length)
+                {
+                    _length = MediaServer.Ffprobe.Duration(_media);
+                }
+
+                finished = _position >= _length;
+                if (finished)
+                {
+                    _position = TimeSpan.Zero;
+                    _playRate = 0;
+                    _playState = PlayState.Finished;
+                }
             }
 
             Fire("Position");
+            if (finished)
+            {
+                Fire("PlayRate");
+                Fire("PlayState");
+                AddInHost.Tell("play state: " + PlayState.Finished);
+            }
         }
 
         private void Fire(string property)

@@ -6,7 +6,6 @@ namespace MediaServer
 {
     using System;
     using System.Collections.Generic;
-    using System.Diagnostics;
     using System.Globalization;
     using System.IO;
     using System.Linq;
@@ -201,32 +200,14 @@ namespace MediaServer
         /// </summary>
         private static XAttribute Duration(string path)
         {
-            ProcessStartInfo startInfo = new ProcessStartInfo("ffprobe", "-v error -show_entries format=duration -of csv=p=0 \"" + path + "\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            try
-            {
-                using (Process ffprobe = Process.Start(startInfo))
-                {
-                    string output = ffprobe.StandardOutput.ReadToEnd().Trim();
-                    ffprobe.WaitForExit();
-                    double seconds;
-                    if (!double.TryParse(output, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
-                    {
-                        return null;
-                    }
-
-                    TimeSpan duration = TimeSpan.FromSeconds(Math.Round(seconds, 3));
-                    return new XAttribute("duration", string.Format(CultureInfo.InvariantCulture, "{0}:{1:00}:{2:00}.{3:000}", (int)duration.TotalHours, duration.Minutes, duration.Seconds, duration.Milliseconds));
-                }
-            }
-            catch (System.ComponentModel.Win32Exception)
+            TimeSpan? length = Ffprobe.Duration(path);
+            if (length == null)
             {
                 return null;
             }
+
+            TimeSpan duration = TimeSpan.FromSeconds(Math.Round(length.Value.TotalSeconds, 3));
+            return new XAttribute("duration", string.Format(CultureInfo.InvariantCulture, "{0}:{1:00}:{2:00}.{3:000}", (int)duration.TotalHours, duration.Minutes, duration.Seconds, duration.Milliseconds));
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace mireTec.Tests
     /// <summary>
     /// The add-in's jobs on a media server, run as a user runs them: in the stand-in host's shell
     /// (AddInTests.RunShell), against the media server stand-in on port 52150, serving Intro.mpg,
-    /// Movies/Clip.mpg and Shows/Ep1.mpg, Ep2.mpg under a new name per test. The shell keeps its
+    /// Movies/Clip.mpg and Shows/Ep1.mpg, Ep2.mpg (3 s each, Ep1 10 s) under a new name per test. The shell keeps its
     /// data in the tests' store (testdata), so a test reads what the add-in stored through the
     /// data model; the store is put in a new trial, its favorites and queue emptied, first.
     /// </summary>
@@ -30,7 +30,7 @@ namespace mireTec.Tests
             foreach (string file in new[] { "Intro.mpg", "Movies/Clip.mpg", "Shows/Ep1.mpg", "Shows/Ep2.mpg" })
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(_folder, file)));
-                Process.Start(new ProcessStartInfo("ffmpeg", "-nostdin -y -loglevel error -f lavfi -i testsrc=duration=3:size=160x120 -c:v mpeg2video -f mpegts \"" + Path.Combine(_folder, file) + "\"") { UseShellExecute = false }).WaitForExit();
+                Process.Start(new ProcessStartInfo("ffmpeg", "-nostdin -y -loglevel error -f lavfi -i testsrc=duration=" + (file == "Shows/Ep1.mpg" ? 10 : 3) + ":size=160x120 -c:v mpeg2video -f mpegts \"" + Path.Combine(_folder, file) + "\"") { UseShellExecute = false }).WaitForExit();
             }
 
             _mediaServer = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MediaServer.exe"), "\"" + _folder + "\" 52150 \"" + _server + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
@@ -95,18 +95,20 @@ namespace mireTec.Tests
         }
 
         [Fact]
-        public void DetailsShowTheMetadataPlayThroughTheConverterAndKeepTheStopPosition()
+        public void DetailsShowTheMetadataPlayThroughTheConverterToTheEndAndKeepThePosition()
         {
             string text = AddInTests.RunShell("MediaCenterShell.Playback", Settings, OpenServer.Concat(new[]
             {
-                "10", "call get_Metadata", "1", "show", "?(Playing, 00:00:03)", "3", "call get_Metadata", "?Resume at"
+                "10", "call get_Metadata", "1", "show", "?play state: Finished", "call get_Metadata", "?Resume at"
             }).ToArray());
 
             string date = File.GetLastWriteTime(Path.Combine(_folder, "Intro.mpg")).ToShortDateString();
             Assert.Contains("called DetailsPage.get_Metadata: \"" + date + "  |  00:00:03", text);
             // An MPEG item on HTTP is converted to WTV by the converter program, then played.
             Assert.Matches(new Regex(@"\* playing Video: /\S+\.wtv"), text);
-            AssertInOrder(text, "* play state: Playing", "* play state: Undefined", "  |  Resume at 00:00:0");
+            // The playback ends by itself at the end of the 3 s video, where the resume point is.
+            AssertInOrder(text, "* play state: Playing", "* play state: Finished", "Application.IsPlaying = False", "  |  Resume at 00:00:0");
+            Assert.True(TimeSpan.Parse(Regex.Match(text, @"Resume at (\d\d:\d\d:\d\d)").Groups[1].Value) <= TimeSpan.FromSeconds(3));
         }
 
         [Fact]
@@ -116,11 +118,11 @@ namespace mireTec.Tests
             {
                 "8", "show", "?command \"Clip\"",
                 "3", "dialog Ok", "call get_IsFavorite", "4", "dialog Ok", "call get_IsFavorite", "3", "dialog Ok",
-                "8", "6", "dialog Ok", "13", "show", "?command \"Clip\"", "10", "show", "?page DetailsPage"
+                "8", "6", "dialog Ok", "13", "show", "?command \"Clip\"", "10", "show", "?page DetailsPage", "call get_PrimaryTitle"
             }).ToArray());
 
             AssertInOrder(text, "The item was added to your favorites.", "called GalleryPage.get_IsFavorite: True", "The item was removed from your favorites.", "called GalleryPage.get_IsFavorite: False",
-                "page SearchPage", "[9] Page.Content[0]: command \"Movies\"", "[10] Page.Content[1]: command \"Clip\"", "page DetailsPage");
+                "page SearchPage", "[9] Page.Content[0]: command \"Movies\"", "[10] Page.Content[1]: command \"Clip\"", "page DetailsPage", "called DetailsPage.get_PrimaryTitle: \"Clip\"");
 
             File.Delete(Path.Combine(_folder, "Movies", "Clip.mpg"));
             text = AddInTests.RunShell("MediaCenterShell.Favorites", Settings, "show", "?command \"" + _server + "\"", "13", "show", "?command \"Clip\"", "10", "show", "?can no longer be found", "dialog Yes", "show", "?Page.Content: 1 items");
@@ -140,18 +142,29 @@ namespace mireTec.Tests
             File.Move(Path.Combine(_folder, "Shows", "Ep2.mpg"), Path.Combine(_folder, "Ep2.keep"));
             RunService(() => Download.IsDownloaded(Path1) && !string.IsNullOrEmpty(Download.Get(Path2).ErrorMessage));
             File.Move(Path.Combine(_folder, "Ep2.keep"), Path.Combine(_folder, "Shows", "Ep2.mpg"));
+            string file1 = Download.Get(Path1).FilePath;
+            // What a failed download may leave behind, which clearing its error deletes.
+            string file2 = Download.Get(Path2).FilePath;
+            File.WriteAllText(file2, "partial");
 
             text = AddInTests.RunShell("MediaCenterShell.WatchLater", Settings,
                 "show", "?command \"" + _server + "\"", "14", "show", "?Cannot find media",
-                "9", "show", "?page DetailsPage", "1", "show", "?(Playing, 00:00:03)", "5", "call get_Metadata", "?Resume at",
+                "9", "show", "?page DetailsPage", "call get_PrimaryTitle", "1", "show", "?(Playing, 00:00:03)", "5", "call get_Metadata", "?Resume at",
                 "1", "dialog Yes", "show", "?play state: Playing", "5", "back",
-                "10", "show", "?page DetailsPage", "call get_Alert", "3", "dialog Ok", "call get_Alert", "?Download is scheduled");
+                "10", "show", "?page DetailsPage", "call get_Alert", "3", "dialog Ok", "call get_Alert", "?Download is scheduled", "back",
+                "9", "show", "?page DetailsPage", "3", "dialog Ok", "?NotPlayingCommands.Count");
 
             AssertInOrder(text, "[9] Page.Content[0]: command \"Ep1\" (Enabled True", "Metadata2 \"Ready for Playback\", DownloadProgress 1)",
                 "[10] Page.Content[1]: command \"Ep2\" (Enabled False", "Metadata2 \"Cannot find media 'Ep2'\", DownloadProgress 0)",
-                "* playing Video: file://" + Download.Get(Path1).FilePath, "Resume at 00:00:0",
+                "called DetailsPage.get_PrimaryTitle: \"Ep1\"", "* playing Video: file://" + file1, "Resume at 00:00:0",
                 "dialog \"Continue?\": Press [Yes] to Continue playback from 00:00:0", "* play state: Playing",
-                "called DetailsPage.get_Alert: \"Cannot find media 'Ep2'\"", "The download error was cleared", "called DetailsPage.get_Alert: \"Download is scheduled\"");
+                "called DetailsPage.get_Alert: \"Cannot find media 'Ep2'\"", "The download error was cleared", "called DetailsPage.get_Alert: \"Download is scheduled\"",
+                "The item was removed from the Watch Later queue.");
+            // Removed and cleared, each takes its file along; the other row stays.
+            Assert.DoesNotContain("could not be deleted", text);
+            Assert.False(File.Exists(file1));
+            Assert.False(File.Exists(file2));
+            Assert.NotNull(Download.Get(Path2));
             // Continued: the first position shown is where it stopped, not the start.
             Match resumed = Regex.Match(text.Substring(text.IndexOf("dialog \"Continue?\"", StringComparison.Ordinal)), @"\(Playing, (\d\d:\d\d:\d\d)\)");
             Assert.True(TimeSpan.Parse(resumed.Groups[1].Value) >= TimeSpan.FromSeconds(3), resumed.Value);
@@ -161,14 +174,15 @@ namespace mireTec.Tests
         public void AFolderIsAddedToThePlaylistAndItsImagesAreHiddenAndShown()
         {
             string[] openShows = OpenServer.Concat(new[] { "9", "show", "?Page = tubeCore.Code.GalleryPage \"Shows\"" }).ToArray();
-            string path = "/" + _server + "/Shows";
+            string[] reopen = { "back", "9", "show", "?Page = tubeCore.Code.GalleryPage \"Shows\"", "get Page.IsImageDisplayDisabled" };
 
-            AddInTests.RunShell("MediaCenterShell.Playlist", Settings, openShows.Concat(new[] { "5", "7" }).ToArray());
-            Assert.NotNull(PlaylistPath.Get("Shows", path));
-            Assert.True(ImageDisplayDisabled(path));
+            string text = AddInTests.RunShell("MediaCenterShell.Playlist", Settings, openShows.Concat(new[] { "5", "7" }).Concat(reopen)
+                .Concat(new[] { "back", "8", "show", "?Page = tubeCore.Code.GalleryPage \"Movies\"", "get Page.IsImageDisplayDisabled" }).ToArray());
+            Assert.NotNull(PlaylistPath.Get("Shows", "/" + _server + "/Shows"));
+            AssertInOrder(text, "GalleryPage \"Shows\"", "Page.IsImageDisplayDisabled = True", "GalleryPage \"Movies\"", "Page.IsImageDisplayDisabled = False");
 
-            AddInTests.RunShell("MediaCenterShell.Playlist", Settings, openShows.Concat(new[] { "6" }).ToArray());
-            Assert.False(ImageDisplayDisabled(path));
+            text = AddInTests.RunShell("MediaCenterShell.Playlist", Settings, openShows.Concat(new[] { "6" }).Concat(reopen).ToArray());
+            Assert.Contains("Page.IsImageDisplayDisabled = False", text);
         }
 
         [Fact]
@@ -227,14 +241,6 @@ namespace mireTec.Tests
         private string Path2
         {
             get { return "/" + _server + "/Shows/Ep2"; }
-        }
-
-        private static bool ImageDisplayDisabled(string path)
-        {
-            using (UtilityDataModel context = UtilityDataModel.NewContext())
-            {
-                return context.PathItems.First(p => p.Path == path).DisableImageDisplay;
-            }
         }
 
         /// <summary>

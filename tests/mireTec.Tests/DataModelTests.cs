@@ -83,7 +83,9 @@ namespace mireTec.Tests
 
             item.ClearDownloadError();
             Assert.Equal(string.Empty, item.GetDownload().ErrorMessage);
-            Assert.Equal(string.Empty, item.DownloadedFilePath());
+            // The file it had is given once more, to the caller that deletes it.
+            Assert.Equal("/tmp/download.dvr-ms", item.DownloadedFilePath());
+            Assert.Null(item.DownloadedFilePath());
 
             item.RemoveFromDownloadQueue();
             Assert.False(item.IsDownload());

@@ -1,5 +1,6 @@
 namespace mireTec.Shared
 {
+    using System.Collections.Concurrent;
     using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 
     /// <summary>
@@ -8,6 +9,10 @@ namespace mireTec.Shared
     /// </summary>
     public static class AVItemBaseExtensions
     {
+        // The file of each row removed from the queue or cleared, by item path, kept until
+        // DownloadedFilePath gives it to the caller that deletes the file.
+        private static readonly ConcurrentDictionary<string, string> ReleasedFilePaths = new ConcurrentDictionary<string, string>();
+
         /// <summary>
         /// The kind of an item as the utility data stores it: a device, a collection or an item.
         /// </summary>
@@ -40,6 +45,7 @@ namespace mireTec.Shared
 
         public static void RemoveFromDownloadQueue(this AVItemBase item)
         {
+            KeepFilePath(item);
             Download.Remove(item.Path);
         }
 
@@ -60,12 +66,16 @@ namespace mireTec.Shared
         }
 
         /// <summary>
-        /// The file the agent downloads the item to, or null when it is not queued.
+        /// The file the agent downloads the item to; once its row is removed or cleared, the file
+        /// it had, given once; null when there is none.
         /// </summary>
         public static string DownloadedFilePath(this AVItem item)
         {
             Download download = item.GetDownload();
-            return download != null ? download.FilePath : null;
+            string released;
+            if (download != null && !string.IsNullOrEmpty(download.FilePath))
+                return download.FilePath;
+            return ReleasedFilePaths.TryRemove(item.Path, out released) ? released : null;
         }
 
         /// <summary>
@@ -73,7 +83,15 @@ namespace mireTec.Shared
         /// </summary>
         public static void ClearDownloadError(this AVItem item)
         {
+            KeepFilePath(item);
             Download.ClearForDownload(item.Path);
+        }
+
+        private static void KeepFilePath(AVItemBase item)
+        {
+            Download download = Download.Get(item.Path);
+            if (download != null && !string.IsNullOrEmpty(download.FilePath))
+                ReleasedFilePaths[item.Path] = download.FilePath;
         }
 
         public static void AddToPlaylist(this AVItemBase item)

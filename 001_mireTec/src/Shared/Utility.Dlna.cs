@@ -9,6 +9,7 @@ namespace mireTec.Shared
     using System.Reflection;
     using System.Xml.Linq;
     using OpenSource.UPnP;
+    using mireTec.DLNA.MediaReceiver.Models;
     using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 
     /// <summary>
@@ -114,7 +115,7 @@ namespace mireTec.Shared
         /// <summary>
         /// Finds the folder or item at the path by browsing the device from its root, one title at a
         /// time (the first entry with that title); null when the path is not there. The one found
-        /// has its Path set.
+        /// has its Path set, and an item its titles, as browsing gives it (AVItem.HuluProcessing).
         /// </summary>
         public static AVItemBase GetItemFromPath(UPnPDevice device, string path)
         {
@@ -128,6 +129,11 @@ namespace mireTec.Shared
                 AVItemCollection folder = found as AVItemCollection;
                 string name = names[i];
                 found = folder == null ? null : folder.FirstOrDefault(child => child.Title == name);
+            }
+
+            if (found is AVItem)
+            {
+                AVItem.HuluProcessing((AVItem)found, MediaServerModel.GetInstance());
             }
 
             return names.Length > 1 ? found : null;

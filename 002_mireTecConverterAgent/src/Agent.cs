@@ -16,7 +16,7 @@ namespace mireTec.Converter.Agent
     {
         private readonly List<Thread> _threads;
         private bool _done;
-        private readonly Thread _fileWatcherThread;
+        private Thread _fileWatcherThread;
 
         // Taken around each read and write of ConversionModels and ConversionFileToThread, which
         // the file server threads share.
@@ -130,7 +130,7 @@ namespace mireTec.Converter.Agent
             {
                 ConversionRequest cr;
                 var text = File.ReadAllText(file.FullName);
-                using (var stream = new MemoryStream(Encoding.ASCII.GetBytes(text)))
+                using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(text)))
                     cr = Factory.ReadRequest(new StreamReader(stream));
 
                 lock (ConversionRequestQueue)
@@ -157,6 +157,12 @@ namespace mireTec.Converter.Agent
                 throw new InvalidOperationException("Server already started.");
 
             _done = false;
+            for (var c = 0; c < _threads.Count; c++)
+                if (_threads[c].ThreadState != ThreadState.Unstarted)
+                    _threads[c] = new Thread(FileServerThread) { Name = _threads[c].Name, IsBackground = true, Priority = ThreadPriority.BelowNormal };
+            if (_fileWatcherThread.ThreadState != ThreadState.Unstarted)
+                _fileWatcherThread = new Thread(FileWatcherThreadHandler) { Name = _fileWatcherThread.Name, IsBackground = true, Priority = ThreadPriority.BelowNormal };
+
             foreach (var thread in _threads)
                 thread.Start();
 

@@ -25,7 +25,8 @@ namespace mireTec.Tests
         public void WtvRequestIsConvertedAndAnswered()
         {
             string input = MakeMpeg2File();
-            string output = Path.Combine(Folder, Guid.NewGuid() + ".wtv");
+            // A path beyond ASCII reaches the converter as written.
+            string output = Path.Combine(Folder, "Café " + Guid.NewGuid() + ".wtv");
             Guid id = Guid.NewGuid();
             ConversionActivity activity = ConversionActivity.CreateReader(id.ToString(), 4096, true);
 

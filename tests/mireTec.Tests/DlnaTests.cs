@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml;
+using System.Xml.Linq;
 using mireTec.DLNA.MediaReceiver.Controllers;
 using mireTec.DLNA.MediaReceiver.Models;
 using mireTec.DLNA.MediaReceiver.Models.EventArgs;
@@ -111,6 +114,65 @@ namespace mireTec.Tests
                 episode.RemoveFromDownloadQueue();
             }
             Assert.False(Download.IsDownload(shows.Path + Sep + "Episode 1"));
+        }
+
+        [Fact]
+        public void AWeekdayDateIsReadUnderANonEnglishCulture()
+        {
+            AVItem item = InCulture("ar-SA", () => AVItem.Parse(XElement.Parse("<item id=\"1\" parentID=\"0\"><date>Tue, 15 Nov 1994 08:12:31 GMT</date></item>"), null));
+
+            Assert.Equal(new DateTime(1994, 11, 15, 8, 12, 31), item.Date);
+        }
+
+        [Fact]
+        public void AWeekdayDateIsReadFromAReaderUnderANonEnglishCulture()
+        {
+            AVItem item = AVItem.Parse(XElement.Parse("<item id=\"1\" parentID=\"0\" />"), null);
+            InCulture("ar-SA", () => ParseElement(item, "<date>Tue, 15 Nov 1994 08:12:31 GMT</date>"));
+
+            Assert.Equal(new DateTime(1994, 11, 15, 8, 12, 31), item.Date);
+        }
+
+        [Fact]
+        public void ADescReadFromAReaderKeepsItsText()
+        {
+            AVItem item = AVItem.Parse(XElement.Parse("<item id=\"1\" parentID=\"0\" />"), null);
+            ParseElement(item, "<desc id=\"cds\" nameSpace=\"urn:schemas-dlna-org:metadata-1-0/\">DLNA.ORG_PN=MPEG_PS_NTSC</desc>");
+            ParseElement(item, "<desc>plain</desc>");
+
+            Assert.Equal("cds", item.DescList[0].Id);
+            Assert.Equal(new[] { "DLNA.ORG_PN=MPEG_PS_NTSC", "plain" }, item.DescList.Select(d => d.Value));
+        }
+
+        /// <summary>
+        /// Runs the parse with the test thread in the given culture.
+        /// </summary>
+        private static T InCulture<T>(string culture, Func<T> parse)
+        {
+            CultureInfo current = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                return parse();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = current;
+            }
+        }
+
+        /// <summary>
+        /// Puts a reader on the element's text and hands it to the item, as a DIDL reader does.
+        /// </summary>
+        private static AVItem ParseElement(AVItem item, string xml)
+        {
+            using (XmlReader reader = XmlReader.Create(new StringReader(xml)))
+            {
+                reader.MoveToContent();
+                item.ParseElement(reader);
+            }
+
+            return item;
         }
 
         /// <summary>

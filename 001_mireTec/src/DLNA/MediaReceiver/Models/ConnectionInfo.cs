@@ -130,7 +130,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
                 info.Direction = (Direction)Enum.Parse(typeof(Direction), (string)arg.DataValue);
             }
 
-            arg = action.GetArg("ConnectionStatus");
+            // GetCurrentConnectionInfo names its status argument Status.
+            arg = action.GetArg("Status");
             if (arg != null)
             {
                 info.Status = (ConnectionStatus)Enum.Parse(typeof(ConnectionStatus), (string)arg.DataValue);

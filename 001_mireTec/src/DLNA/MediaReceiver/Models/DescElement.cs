@@ -158,11 +158,13 @@ namespace mireTec.DLNA.MediaReceiver.Models
                             break;
                     }
                 } while (reader.MoveToNextAttribute());
-                // This moves the reader from the last attribute back onto the desc element, where
-                // the caller positioned it.
-                reader.MoveToElement();
-                desc.Value = reader.Value;
             }
+
+            // This moves the reader from the last attribute back onto the desc element, where
+            // the caller positioned it. As in the XElement overload, Value joins the text of all
+            // descendant nodes; reading the element leaves the reader past its end tag.
+            reader.MoveToElement();
+            desc.Value = ((XElement)XNode.ReadFrom(reader)).Value;
 
             return desc;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.ComponentModel;
 using System.Xml;
@@ -674,10 +675,12 @@ namespace mireTec.DLNA.MediaReceiver.Models
                         resElement.Size = Convert.ToUInt64(value);
                         break;
                     case "duration":
-                        // TimeSpan.Parse reads forms such as "0:03:25.500" as 3 minutes 25.5
+                        // H+:MM:SS[.F+]: the hours are read apart, as they may be 24 or more, and
+                        // TimeSpan.Parse reads the rest, so "0:03:25.500" is 3 minutes 25.5
                         // seconds. The rational F0/F1 fraction form is not accepted and throws
                         // FormatException.
-                        resElement.Duration = TimeSpan.Parse(value);
+                        resElement.Duration = TimeSpan.FromHours(int.Parse(value.Split(':')[0], CultureInfo.InvariantCulture))
+                            + TimeSpan.Parse("0" + value.Substring(value.IndexOf(':')), CultureInfo.InvariantCulture);
                         break;
                     case "bitrate":
                         // Convert.ToUInt32 throws OverflowException for values above 4294967295 or
@@ -706,13 +709,13 @@ namespace mireTec.DLNA.MediaReceiver.Models
                         resElement.AllowedUse = value;
                         break;
                     case "validityStart":
-                        // DateTime.Parse uses the current culture and throws FormatException on
-                        // text it cannot read. The Kind of the result depends on whether the text
-                        // carries an offset.
-                        resElement.ValidityStart = DateTime.Parse(value);
+                        // DateTime.Parse uses the invariant culture (Gregorian years, whatever the
+                        // current culture) and throws FormatException on text it cannot read. The
+                        // Kind of the result depends on whether the text carries an offset.
+                        resElement.ValidityStart = DateTime.Parse(value, CultureInfo.InvariantCulture);
                         break;
                     case "validityEnd":
-                        resElement.ValidityEnd = DateTime.Parse(value);
+                        resElement.ValidityEnd = DateTime.Parse(value, CultureInfo.InvariantCulture);
                         break;
                     case "remainingTime":
                         resElement.RemainingTime = value;
@@ -762,12 +765,12 @@ namespace mireTec.DLNA.MediaReceiver.Models
                 throw new InvalidOperationException("XmlReader is not positioned on a res Element");
             }
 
-            // A res element with no attributes returns this instance with every property at its
-            // default, including a null Value.
+            // A res element with no attributes returns this instance with every property but
+            // Value at its default.
             var resElement = new ResElement();
 
-            // The element's text is read into Value only inside this branch, so it is read only
-            // when the res element carries at least one attribute.
+            // The attributes are read only when there is at least one; the element's text is read
+            // into Value after this branch in either case.
             if (reader.MoveToFirstAttribute())
             {
                 // Attributes are visited by index. MoveToAttribute(i) positions the reader
@@ -800,7 +803,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
                             resElement.Size = Convert.ToUInt64(value);
                             break;
                         case "duration":
-                            resElement.Duration = TimeSpan.Parse(value);
+                            resElement.Duration = TimeSpan.FromHours(int.Parse(value.Split(':')[0], CultureInfo.InvariantCulture))
+                                + TimeSpan.Parse("0" + value.Substring(value.IndexOf(':')), CultureInfo.InvariantCulture);
                             break;
                         case "bitrate":
                             resElement.Bitrate = Convert.ToUInt32(value);
@@ -827,10 +831,10 @@ namespace mireTec.DLNA.MediaReceiver.Models
                             resElement.AllowedUse = value;
                             break;
                         case "validityStart":
-                            resElement.ValidityStart = DateTime.Parse(value);
+                            resElement.ValidityStart = DateTime.Parse(value, CultureInfo.InvariantCulture);
                             break;
                         case "validityEnd":
-                            resElement.ValidityEnd = DateTime.Parse(value);
+                            resElement.ValidityEnd = DateTime.Parse(value, CultureInfo.InvariantCulture);
                             break;
                         case "remainingTime":
                             resElement.RemainingTime = value;
@@ -858,17 +862,17 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
                     }
                 }
-
-                Uri uri2;
-                // The attribute loop leaves the reader on the last attribute, so it has to return
-                // to the owning element before the content can be read.
-                reader.MoveToElement();
-                // ReadElementContentAsString needs the reader on an element node and leaves it
-                // after the element's end tag. Callers must continue reading from there, not from
-                // the res start tag.
-                Uri.TryCreate(reader.ReadElementContentAsString(), UriKind.RelativeOrAbsolute, out uri2);
-                resElement.Value = uri2;
             }
+
+            Uri uri2;
+            // The attribute loop leaves the reader on the last attribute, so it has to return
+            // to the owning element before the content can be read.
+            reader.MoveToElement();
+            // ReadElementContentAsString needs the reader on an element node and leaves it
+            // after the element's end tag. Callers must continue reading from there, not from
+            // the res start tag.
+            Uri.TryCreate(reader.ReadElementContentAsString(), UriKind.RelativeOrAbsolute, out uri2);
+            resElement.Value = uri2;
 
             return resElement;
         }

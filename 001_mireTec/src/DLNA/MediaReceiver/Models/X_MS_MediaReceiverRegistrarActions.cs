@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using OpenSource.UPnP;
 
 using mireTec.Shared;
@@ -57,9 +59,10 @@ namespace mireTec.DLNA.MediaReceiver.Models
                     s.InvokeSync(isAuthorizedAction.Name, isAuthorizedAction.ArgumentList);
 
                     argsArg = isAuthorizedAction.GetArg("Result");
-                    // bool.Parse accepts only "True"/"False" in any case; a reply such as "1"
-                    // throws and is reported as not authorized.
-                    retVal = bool.Parse((string)argsArg.DataValue);
+                    // The result is an int, such as 1 (any number but 0 is true); a reply that is
+                    // neither a number nor "True"/"False" in any case throws and is reported as
+                    // not authorized.
+                    retVal = ParseResult(argsArg.DataValue);
                 }
             }
             catch
@@ -107,8 +110,9 @@ namespace mireTec.DLNA.MediaReceiver.Models
                     s.InvokeSync(isValidatedAction.Name, isValidatedAction.ArgumentList);
 
                     argsArg = isValidatedAction.GetArg("Result");
-                    // As in IsAuthorized, a reply that bool.Parse rejects counts as not validated.
-                    retVal = bool.Parse((string)argsArg.DataValue);
+                    // As in IsAuthorized, a reply that is neither a number nor a boolean counts
+                    // as not validated.
+                    retVal = ParseResult(argsArg.DataValue);
                 }
             }
             catch
@@ -165,5 +169,16 @@ namespace mireTec.DLNA.MediaReceiver.Models
         }
 
         #endregion
+
+        /// <summary>
+        /// Reads the Result of IsAuthorized or IsValidated: an int (boxed, or as text), where any
+        /// number but 0 is true, or a boolean word.
+        /// </summary>
+        private static bool ParseResult(object result)
+        {
+            string text = Convert.ToString(result, CultureInfo.InvariantCulture).Trim();
+            int number;
+            return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number) ? number != 0 : bool.Parse(text);
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Xml;
 using mireTec.Shared;
 using System.Drawing;
@@ -415,23 +416,23 @@ namespace mireTec.DLNA.MediaReceiver.Models.Entities
                     Creator = reader.ReadElementContentAsString();
                     break;
                 case "date":
-                    // Change "Sat, 14 May 2005 19:10:39 GMT" into "14 May 2005 19:10:39"
+                    // Change "Sat, 14 May 2005 19:10:39 GMT" into "14 May 2005 19:10:39 GMT"
                     var dateString = reader.ReadElementContentAsString();
                     // A comma at index 3 marks a three-letter day-name prefix such as "Sat,". Only
                     // then is the text trimmed; any other date text is passed to the parser
                     // unchanged.
                     if (dateString.IndexOf(',') == 3)
                     {
-                        // This drops the first 5 characters ("Sat, ") and the last 4 (" GMT"). For
-                        // the 29-character example, Substring(5, 20) gives "14 May 2005 19:10:39".
-                        // A string shorter than 9 characters that still has its comma at index 3
-                        // throws here.
-                        dateString = dateString.Substring(5, dateString.Length - 9);
+                        // This drops the first 5 characters ("Sat, ") and keeps the zone (" GMT"
+                        // or an offset such as " +0200"). A string shorter than 5 characters that
+                        // still has its comma at index 3 throws here.
+                        dateString = dateString.Substring(5);
                     }
-                    // The zone suffix has been removed, so the result has an unspecified kind. It
-                    // is parsed with the current culture, and text that cannot be parsed throws a
-                    // FormatException out of ParseElement.
-                    Date = DateTime.Parse(dateString);
+                    // A zone or offset, when given, is honoured and the result is local time. It
+                    // is parsed with the invariant culture (servers write English month names and
+                    // Gregorian years), and text that cannot be parsed throws a FormatException
+                    // out of ParseElement.
+                    Date = DateTime.Parse(dateString, CultureInfo.InvariantCulture);
                     break;
                 case "description":
                     Description = reader.ReadElementContentAsString();
@@ -515,16 +516,16 @@ namespace mireTec.DLNA.MediaReceiver.Models.Entities
                 case "parentID":
                     ParentID = value;
 
-                    // Root item
-                    if ("0".Equals(value))
+                    // Root item: the root container "0" is the only object whose parent is "-1"
+                    if ("-1".Equals(value))
                         IsRoot = true;
                     break;
                 case "restricted":
-                    // Only the exact string "1" gives true. Any other text, or null, gives false.
-                    Restricted = ("1".Equals(value));
+                    // An XML boolean: "1" or "true" gives true. Any other text, or null, gives false.
+                    Restricted = ("1".Equals(value) || "true".Equals(value));
                     break;
                 case "neverPlayable":
-                    NeverPlayable = ("1".Equals(value));
+                    NeverPlayable = ("1".Equals(value) || "true".Equals(value));
                     break;
             }
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Net;
 using System.Threading;
 using System.Xml;
@@ -572,16 +573,16 @@ namespace mireTec.DLNA.MediaReceiver.Models.LegacyEntities
                     Id = value; break;
                 case "parentID":
                     ParentId = value;
-                    // Only the literal "0" marks a root. IsRoot is never set back to false here,
-                    // so it stays true once set.
-                    if (value == "0")
+                    // The root container "0" is the only object whose parent is "-1". IsRoot is
+                    // never set back to false here, so it stays true once set.
+                    if (value == "-1")
                         IsRoot = true;
                     break;
                 case "restricted":
-                    // Only "1" is read as true; any other text, including "true", becomes false.
-                    Restricted = (value == "1"); break;
+                    // An XML boolean: "1" or "true" is true; any other text becomes false.
+                    Restricted = (value == "1" || value == "true"); break;
                 case "neverPlayable":
-                    NeverPlayable = (value == "1"); break;
+                    NeverPlayable = (value == "1" || value == "true"); break;
                 // Unknown attributes are ignored without logging, unlike unknown elements.
                 default:
                     break;
@@ -638,10 +639,11 @@ namespace mireTec.DLNA.MediaReceiver.Models.LegacyEntities
                     if ((temp).IndexOf(',') == 3) // has day of week first with a comma
                         temp = temp.Substring(5, temp.Length - 9);
 
-                    // DateTime.Parse uses the current culture and throws FormatException on
-                    // unparsable text. The exception is not caught here, so it leaves
-                    // ParseElement.
-                    Date = DateTime.Parse(temp);
+                    // Servers write English month names and Gregorian years, so the text is read
+                    // with the invariant culture, whatever the current one. DateTime.Parse throws
+                    // FormatException on unparsable text. The exception is not caught here, so it
+                    // leaves ParseElement.
+                    Date = DateTime.Parse(temp, CultureInfo.InvariantCulture);
                     break;
 
                 case "description":
@@ -781,7 +783,7 @@ namespace mireTec.DLNA.MediaReceiver.Models.LegacyEntities
                     if ((temp).IndexOf(',') == 3) // has day of week first with a comma
                         temp = temp.Substring(5, temp.Length - 9);
 
-                    Date = DateTime.Parse(temp);
+                    Date = DateTime.Parse(temp, CultureInfo.InvariantCulture);
                     break;
 
                 case "description":
@@ -974,9 +976,11 @@ namespace mireTec.DLNA.MediaReceiver.Models.LegacyEntities
             try
             {
                 using (var imageStream = ImageFromUriWebClient.OpenRead(uri))
+                // The second argument asks Bitmap to apply embedded colour management data.
+                using (var image = imageStream != null ? new Bitmap(imageStream, true) : null)
                 {
-                    // The second argument asks Bitmap to apply embedded colour management data.
-                    bitmap = imageStream != null ? new Bitmap(imageStream, true) : null;
+                    // A copy, as a Bitmap read from a stream needs the stream as long as it lives.
+                    bitmap = image != null ? new Bitmap(image) : null;
                 }
             }
             catch (WebException ex)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -104,6 +105,51 @@ namespace mireTec.Tests
             {
                 Assert.Equal("Default", context.PlaylistPaths.Where(p => p.Path == item.Path).Select(p => p.Playlist.Name).Single());
             }
+        }
+
+        [Fact]
+        public void AnItemAddedToThePlaylistAgainUnderAnotherTitleKeepsOneRow()
+        {
+            AVItem item = ParseItem();
+            item.AddToPlaylist();
+
+            PlaylistPath.Add(item.Path, "Trip, renamed", UtilityDataModel.ItemType.Item);
+
+            using (UtilityDataModel context = UtilityDataModel.NewContext())
+            {
+                Assert.Equal("Trip, renamed", context.PlaylistPaths.Single(p => p.Path == item.Path).Title);
+            }
+        }
+
+        [Fact]
+        public void AnItemIsRemovedFromThePlaylistByItsPath()
+        {
+            AVItem item = ParseItem();
+            item.AddToPlaylist();
+
+            PlaylistPath.Remove(item.Path);
+
+            using (UtilityDataModel context = UtilityDataModel.NewContext())
+            {
+                Assert.False(context.PlaylistPaths.Any(p => p.Path == item.Path));
+            }
+        }
+
+        [Fact]
+        public void RowsEqualByPathsThatDifferInCaseHashAlike()
+        {
+            Assert.Single(new HashSet<Favorite> { new Favorite { Path = "/Server/Videos/Trip" }, new Favorite { Path = "/server/videos/TRIP" } });
+            Assert.Single(new HashSet<PlaylistPath> { new PlaylistPath { Path = "/Server/Videos/Trip" }, new PlaylistPath { Path = "/server/videos/TRIP" } });
+        }
+
+        [Fact]
+        public void SettingsOfTheSameNameInTwoApplicationsAreDistinct()
+        {
+            Config first = Config.CreateConfig("tubeCore", "DebugMode", DateTime.Now);
+            Config second = Config.CreateConfig("mireTec Service", "DebugMode", DateTime.Now);
+
+            Assert.NotEqual(first, second);
+            Assert.Equal(2, new HashSet<Config> { first, second }.Count);
         }
 
         [Fact]

@@ -62,7 +62,11 @@ namespace mireTec.Shared
                         LastUpdated = DateTime.Now
                     });
                 }
-                else config.Value = val;
+                else
+                {
+                    config.Value = val;
+                    config.LastUpdated = DateTime.Now;
+                }
             });
         }
 
@@ -103,7 +107,7 @@ namespace mireTec.Shared
 
         public override int GetHashCode()
         {
-            return Name == null ? 0 : _Name.GetHashCode();
+            return unchecked(((ApplicationName == null ? 0 : _ApplicationName.GetHashCode()) * 397) ^ (Name == null ? 0 : _Name.GetHashCode()));
         }
 
         #endregion
@@ -150,7 +154,7 @@ namespace mireTec.Shared
         {
             if (ReferenceEquals(null, config)) return false;
             if (ReferenceEquals(this, config)) return true;
-            return Equals(config.Name, Name);
+            return Equals(config.ApplicationName, ApplicationName) && Equals(config.Name, Name);
         }
 
         #region Equality/Inequality

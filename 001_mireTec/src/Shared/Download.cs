@@ -351,7 +351,7 @@ namespace mireTec.Shared {
         }
 
         public override int GetHashCode() {
-            return (_Path != null ? _Path.GetHashCode() : 0);
+            return (_Path != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(_Path) : 0);
         }
 
         public static void Remove(string path) {

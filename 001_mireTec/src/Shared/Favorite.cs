@@ -125,7 +125,7 @@ namespace mireTec.Shared {
         }
 
         public override int GetHashCode() {
-            return (Path != null ? Path.GetHashCode() : 0);
+            return (Path != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(Path) : 0);
         }
 
         public static bool IsFavorite(string path) {

@@ -66,7 +66,7 @@ namespace mireTec.Shared
         public override int GetHashCode()
         {
             // A null Name hashes to 0 so unsaved instances can go into hash sets.
-            return Name == null ? 0 : Name.GetHashCode();
+            return Name == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(Name);
         }
 
         /// <summary>

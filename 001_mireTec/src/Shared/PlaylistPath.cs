@@ -36,17 +36,17 @@ namespace mireTec.Shared
         }
 
         /// <summary>
-        /// Matches on both title and path. A row with the same path but another title is not
-        /// returned, and null is returned when nothing matches.
+        /// Matches on the path, the key, whatever title the row was stored with; null is returned
+        /// when nothing matches.
         /// </summary>
         public static PlaylistPath Get(string title, string path, UtilityDataModel context = null)
         {
-            return UtilityDataModel.SmartContextFunc(context, ctx => (from d in ctx.PlaylistPaths where d.Title == title && d.Path == path select d).FirstOrDefault());
+            return UtilityDataModel.SmartContextFunc(context, ctx => (from d in ctx.PlaylistPaths where d.Path == path select d).FirstOrDefault());
         }
 
         /// <summary>
-        /// Inserts a new row into the default playlist, or refreshes Type and Updated on the row
-        /// already matching this title and path. The save runs in both cases.
+        /// Inserts a new row into the default playlist, or refreshes Title, Type and Updated on the
+        /// row already stored with this path. The save runs in both cases.
         /// </summary>
         public static void Add(string path, string title, UtilityDataModel.ItemType type)
         {
@@ -72,8 +72,7 @@ namespace mireTec.Shared
                     }
                     else
                     {
-                        // Title was part of the match, so this assignment leaves the value
-                        // unchanged.
+                        // The row may have been stored under another title.
                         playlistPath.Title = title;
                         playlistPath.Type = type.ToString();
                         playlistPath.Updated = DateTime.Now;
@@ -101,7 +100,7 @@ namespace mireTec.Shared
         /// </summary>
         public override int GetHashCode()
         {
-            return Path == null ? 0 : Path.GetHashCode();
+            return Path == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(Path);
         }
 
         /// <summary>
@@ -132,7 +131,7 @@ namespace mireTec.Shared
         }
 
         /// <summary>
-        /// Fixes the title to "Default", so only a row stored with that title is removed.
+        /// Removes the row stored with this path, whatever its title.
         /// </summary>
         public static void Remove(string path)
         {

@@ -179,7 +179,7 @@ namespace mireTec.Shared
                     // UtilityDataModel is in http Mode, get the utilityDataModel file from the 
                     // data directory path. Set it if it does not exist.
                     const string appDataDirectoryName = "DataDirectory";
-                    string appDataDirectory = AppDomain.CurrentDomain.GetData(appDataDirectoryName).ToString();
+                    string appDataDirectory = Convert.ToString(AppDomain.CurrentDomain.GetData(appDataDirectoryName));
 
                     if (string.IsNullOrEmpty(appDataDirectory))
                         // DataDirectory has not been set
@@ -449,7 +449,12 @@ namespace mireTec.Shared
             {
                 _setSQLiteBaseDirectory = true;
                 string directory = GetSQLiteBaseDirectory();
-                string tempDirectory = Path.Combine(directory, "temp");
+                if (directory == null)
+                    return;
+
+                // Extracted to the program's own temporary storage, as the directory found may be
+                // a read-only program folder.
+                string tempDirectory = Path.Combine(Utility.TemporaryStoragePath, "temp");
                 ExtractSQLiteInteropDlls(tempDirectory);
 
                 bool dllsAreTheSame = true;
@@ -542,20 +547,21 @@ namespace mireTec.Shared
             string defaultProgramFilesDirectory = Path.Combine(programFiles, LibraryCompanyName, LibraryName);
 
             string tempDirectory = Utility.TemporaryStoragePath;
-            var corePlatform = SQLiteInteropLocationList[0];
-            string interopFilePathSuffix = Path.Combine(corePlatform, InteropDllName);
+            // A directory counts only with the interop of every platform, so one deleted as changed
+            // is extracted again.
+            Func<string, bool> hasInteropDlls = folder => SQLiteInteropLocationList.All(location => File.Exists(Path.Combine(folder, location, InteropDllName)));
 
-            if (File.Exists(Path.Combine(currentLocation, interopFilePathSuffix)))
+            if (hasInteropDlls(currentLocation))
             {
                 Logger.TraceInfo("SQL Interop Assemblies directory: " + currentLocation);
                 return currentLocation;
             }
-            if (File.Exists(Path.Combine(defaultProgramFilesDirectory, interopFilePathSuffix)))
+            if (hasInteropDlls(defaultProgramFilesDirectory))
             {
                 Logger.TraceInfo("SQL Interop Assemblies directory: " + defaultProgramFilesDirectory);
                 return defaultProgramFilesDirectory;
             }
-            if (File.Exists(Path.Combine(tempDirectory, interopFilePathSuffix)))
+            if (hasInteropDlls(tempDirectory))
             {
                 Logger.TraceInfo("SQL Interop Assemblies directory: " + tempDirectory);
                 return tempDirectory;

@@ -91,9 +91,9 @@ namespace mireTec.Services.Cloud
         public bool Error(Exception exception, string errorMessage)
         {
             // Semicolons separate the fields, so they are turned into "__" to keep the exception
-            // text from splitting into extra fields.
+            // and message texts from splitting into extra fields.
             string oneLineException = exception.ToString().Replace(";", "__");
-            return SendActivity(string.Format("Exception={0};ErrorMessage={1}", oneLineException, errorMessage));
+            return SendActivity(string.Format("Exception={0};ErrorMessage={1}", oneLineException, (errorMessage ?? string.Empty).Replace(";", "__")));
 
         }
 

@@ -73,8 +73,8 @@ namespace mireTec.Services.Cloud
             try
             {
 
-                // This also reports PlaybackStartPosition, the same value PlaybackStarted sends,
-                // so both events carry the same Position.
+                // PlaybackStartPosition is the item's resume point, which the playback monitor has
+                // moved to where playback stopped, so this reports the stop position.
                 var data = string.Format("Activity=PlaybackStopped;Path={0};Position={1}", item.Path.Replace(';', '_').Replace('\'', '`'), item.PlaybackStartPosition());
                 return this.SendActivity(data);
 

@@ -211,9 +211,9 @@ namespace mireTec.Shared.Conversion
         protected abstract void RequestConversionToDvrms(string input, string output, long contentLength, string contentTitle);
         protected abstract void RequestConversionToWtv(string input, string output, long contentLength, string contentTitle);
         /// <summary>
-        /// Asks the converter to cancel if the output exists, then deletes every file in the folder
-        /// with the same extension, not just this job's file. An error while deleting is logged and
-        /// the remaining files are skipped.
+        /// Asks the converter to cancel if the output exists, then deletes this job's file; the
+        /// other files of the folder (other items' conversions) stay. An error while deleting is
+        /// logged.
         /// </summary>
         private void CleanupConversion()
         {
@@ -230,7 +230,7 @@ namespace mireTec.Shared.Conversion
 
                 try
                 {
-                    var files = lpcFile.Directory.GetFiles("*" + GetConversionExtension());
+                    var files = lpcFile.Directory.GetFiles(lpcFile.Name);
                     foreach (var file in files)
                     {
                         Logger.TraceInfo("Deleting {0}", file.FullName);

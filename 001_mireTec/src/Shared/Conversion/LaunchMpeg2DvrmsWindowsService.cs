@@ -292,9 +292,9 @@ namespace mireTec.Shared.Conversion
                             Logger.TraceInfo("Invoking start playback event handler.");
                             if (OnReadyForPlayback != null)
                             {
-                                // The ready event is raised with null state here, unlike the
-                                // cached-file path, which passes State.
-                                OnReadyForPlayback.Invoke(this, new LaunchDlnaReadyForPlaybackEventArgs(playbackFile.FullName, null));
+                                // The ready event carries the caller's state, as on the
+                                // cached-file path.
+                                OnReadyForPlayback.Invoke(this, new LaunchDlnaReadyForPlaybackEventArgs(playbackFile.FullName, State));
                             }
                         }
                         else

@@ -160,7 +160,7 @@ namespace mireTec.Shared.Conversion
                 
                 Logger.TraceInfo("Initializing...");
                 UpdateConversionProgress("Initializing... ", true, 0);
-                // Clears leftover files from any earlier job, and cancels one still running,
+                // Clears this item's leftover file from an earlier run, and cancels one still running,
                 // before this request starts.
                 Cleanup();
 

@@ -7,11 +7,13 @@ using System.Linq;
 using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
+using System.Threading.Tasks;
 using mireTec.DLNA.MediaReceiver.Controllers;
 using mireTec.DLNA.MediaReceiver.Models;
 using mireTec.DLNA.MediaReceiver.Models.EventArgs;
 using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 using mireTec.Shared;
+using mireTec.Shared.Interfaces;
 using OpenSource.UPnP;
 using Xunit;
 
@@ -173,6 +175,55 @@ namespace mireTec.Tests
             }
 
             return item;
+        }
+
+        // The action queues that browsing (ThreadedActionQueue), downloads (ThreadedActionQueue)
+        // and item images (ThreadedActionQueueFast) run on.
+        private static IThreadedActionQueue<object> NewQueue(bool fast)
+        {
+            return fast ? new ThreadedActionQueueFast<object>("Test") : (IThreadedActionQueue<object>)new ThreadedActionQueue<object>("Test");
+        }
+
+        [Theory, InlineData(false), InlineData(true)]
+        public void AnActionQueueGoesOnAfterAnActionThrows(bool fast)
+        {
+            using (var queue = NewQueue(fast))
+            {
+                var ran = new ManualResetEvent(false);
+                queue.Enqueue(o => { throw new InvalidOperationException("action failed"); });
+                queue.Enqueue(o => ran.Set());
+                Assert.True(ran.WaitOne(Timeout));
+            }
+        }
+
+        [Theory, InlineData(false), InlineData(true)]
+        public void EnqueueDoesNotWaitForTheRunningAction(bool fast)
+        {
+            using (var queue = NewQueue(fast))
+            {
+                var started = new ManualResetEvent(false);
+                var release = new ManualResetEvent(false);
+                queue.Enqueue(o => { started.Set(); release.WaitOne(Timeout); });
+                Assert.True(started.WaitOne(Timeout));
+                Assert.True(Task.Run(() => queue.Enqueue(o => { })).Wait(2000));
+                release.Set();
+            }
+        }
+
+        [Fact]
+        public void TheFastQueueRunsEachItemEnqueuedFromSeveralThreads()
+        {
+            using (var queue = new ThreadedActionQueueFast<object>("Test", 1 << 17))
+            {
+                int ran = 0;
+                var producers = Enumerable.Range(0, 4).Select(p => Task.Run(() =>
+                {
+                    for (int i = 0; i < 25000; i++) queue.Enqueue(o => Interlocked.Increment(ref ran));
+                })).ToArray();
+                Task.WaitAll(producers);
+                SpinWait.SpinUntil(() => Volatile.Read(ref ran) >= 100000, Timeout);
+                Assert.Equal(100000, ran);
+            }
         }
 
         /// <summary>

@@ -1,6 +1,8 @@
+using System;
 using System.ServiceModel;
 using System.Threading;
 using mireTec.Services.Local;
+using mireTec.Shared;
 using Xunit;
 
 namespace mireTec.Tests
@@ -68,6 +70,94 @@ namespace mireTec.Tests
             finally
             {
                 host.Close();
+            }
+        }
+
+        [Fact]
+        public void EachSessionOfOneApplicationReceivesUpdates()
+        {
+            var host = DatabaseNotificationManagerServiceHost.Instance;
+            host.Open();
+            try
+            {
+                var first = new Subscriber();
+                var second = new Subscriber();
+                var sender = new Subscriber();
+                INotificationManager firstChannel = Connect(host, first, "Twice");
+                INotificationManager secondChannel = Connect(host, second, "Twice");
+                Assert.NotEqual(WaitHandle.WaitTimeout, WaitHandle.WaitAny(new WaitHandle[] { first.Greeted, second.Greeted }, 30000));
+                INotificationManager senderChannel = Connect(host, sender, "TwiceSender");
+                senderChannel.NotifyDatabaseUpdated("mireTec.Shared.Favorite");
+
+                Assert.True(first.Updated.WaitOne(30000));
+                Assert.True(second.Updated.WaitOne(30000));
+
+                ((ICommunicationObject)firstChannel).Abort();
+                ((ICommunicationObject)secondChannel).Abort();
+                ((ICommunicationObject)senderChannel).Abort();
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+
+        [Fact]
+        public void AnApplicationStartedAgainReceivesUpdates()
+        {
+            var host = DatabaseNotificationManagerServiceHost.Instance;
+            host.Open();
+            try
+            {
+                INotificationManager stoppedChannel = Connect(host, new Subscriber(), "Restarted");
+                stoppedChannel.Stop();
+                ((ICommunicationObject)stoppedChannel).Abort();
+
+                var restarted = new Subscriber();
+                var sender = new Subscriber();
+                INotificationManager restartedChannel = Connect(host, restarted, "Restarted");
+                INotificationManager senderChannel = Connect(host, sender, "RestartedSender");
+                Assert.NotEqual(WaitHandle.WaitTimeout, WaitHandle.WaitAny(new WaitHandle[] { restarted.Greeted, sender.Greeted }, 30000));
+                senderChannel.NotifyDatabaseUpdated("mireTec.Shared.Favorite");
+
+                Assert.True(restarted.Updated.WaitOne(30000));
+
+                ((ICommunicationObject)restartedChannel).Abort();
+                ((ICommunicationObject)senderChannel).Abort();
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+
+        [Fact]
+        public void TheSimpleNotifierDoesNotRaiseItsOwnNotifications()
+        {
+            // The first Notify comes right after the instance is made, before its listener runs.
+            SimpleNotifier.Instance.Notify();
+            for (int i = 0; i < 20; i++)
+            {
+                Thread.Sleep(10);
+                SimpleNotifier.Instance.Notify();
+            }
+            Thread.Sleep(500);
+
+            Assert.Equal(0, SimpleNotifier.Instance.NotificationsReceived);
+        }
+
+        // ThreadedActionSingle has no caller yet; its test sits here with the other local services.
+        [Fact]
+        public void ThreadedActionSingleGoesOnAfterAnActionThrows()
+        {
+            using (var single = new ThreadedActionSingle<object>("Test"))
+            {
+                var thrown = new ManualResetEvent(false);
+                var ran = new ManualResetEvent(false);
+                single.Submit(new ThreadedActionQueueItem<object>(o => { thrown.Set(); throw new InvalidOperationException("action failed"); }));
+                Assert.True(thrown.WaitOne(30000));
+                single.Submit(new ThreadedActionQueueItem<object>(o => ran.Set()));
+                Assert.True(ran.WaitOne(30000));
             }
         }
     }

@@ -98,9 +98,8 @@ namespace mireTec.Shared
             while ( !DoneWithThread )
             {
                 ThreadedActionQueueItem<T> item;
-                // The lock is held while the action runs and while sleeping, so Enqueue, Clear and
-                // Dispose on other threads wait for both; an action that enqueues onto this same
-                // queue does not block, because the lock is re-entrant on its own thread.
+                // The lock is held only while an item is taken and while idling, so Enqueue, Clear
+                // and Dispose on other threads do not wait for a running action.
                 lock ( itemQueue )
                 {
                     if ( !thiz.Paused && thiz.ThreadedItemQueue.Count > 0 )
@@ -108,22 +107,6 @@ namespace mireTec.Shared
                         Logger.Trace0( "ThreadedItemQueue {0} Size: {1}", thiz.Name, thiz.ThreadedItemQueue.Count );
                         item = itemQueue.Dequeue();
                         Logger.Trace0( "item dequeued {0}: {1}", thiz.Name, item );
-                        // A null item or action is logged and dropped; the item is still removed
-                        // from the queue.
-                        if ( item != null && item.Action != null )
-                        {
-                            item.Action.Invoke( item.Data );
-                            Logger.Trace0( "action executed {0}", thiz.Name );
-                        }
-                        else
-                        {
-                            Logger.TraceWarn( "invalid item or action not executed." );
-                        }
-
-                        if ( thiz.PauseTimeBetweenActionsInMilliseconds > 0 )
-                        {
-                            Thread.Sleep( thiz.PauseTimeBetweenActionsInMilliseconds );
-                        }
                     }
                     else
                     {
@@ -131,7 +114,32 @@ namespace mireTec.Shared
                         // item can wait that long before it starts. The wait lets go of the lock, so
                         // Enqueue is not kept out while the queue idles.
                         Monitor.Wait( itemQueue, thiz.PauseTimeBetweenQueueCheckInMilliseconds );
+                        continue;
                     }
+                }
+
+                // A null item or action is logged and dropped; the item is still removed from the
+                // queue. An action that throws is logged, and the queue goes on with the next item.
+                try
+                {
+                    if ( item != null && item.Action != null )
+                    {
+                        item.Action.Invoke( item.Data );
+                        Logger.Trace0( "action executed {0}", thiz.Name );
+                    }
+                    else
+                    {
+                        Logger.TraceWarn( "invalid item or action not executed." );
+                    }
+                }
+                catch ( Exception e )
+                {
+                    Logger.TraceErr( e );
+                }
+
+                if ( thiz.PauseTimeBetweenActionsInMilliseconds > 0 )
+                {
+                    Thread.Sleep( thiz.PauseTimeBetweenActionsInMilliseconds );
                 }
             }
             Logger.Trace0( "exit." );

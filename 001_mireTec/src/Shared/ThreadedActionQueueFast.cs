@@ -127,28 +127,41 @@ namespace mireTec.Shared
             while ( !DoneWithThread )
             {
                 ThreadedActionQueueItem<T> item;
+                // The lock is held only while an item is taken and while idling, so Enqueue and
+                // Clear on other threads do not wait for a running action.
                 lock ( itemRing )
                 {
                     if ( !thiz.Paused && !thiz.IsEmpty() )
                     {
                         item = thiz.Read();
                         Logger.Trace0( "item dequeued {0}: {1}", thiz.Name, item );
-                        // Null items or actions are skipped without a warning, unlike
-                        // ThreadedActionQueue.
-                        if ( item != null && item.Action != null )
-                        {
-                            item.Action.Invoke( item.Data );
-                            Logger.Trace0( "action executed {0}", thiz.Name );
-                        }
-                        if ( thiz.PauseTimeBetweenActionsInMilliseconds > 0 )
-                        {
-                            Thread.Sleep( thiz.PauseTimeBetweenActionsInMilliseconds );
-                        }
                     }
                     else
                     {
-                        Thread.Sleep( thiz.PauseTimeBetweenQueueCheckInMilliseconds );
+                        // The wait lets go of the lock, so Enqueue is not kept out while the queue
+                        // idles.
+                        Monitor.Wait( itemRing, thiz.PauseTimeBetweenQueueCheckInMilliseconds );
+                        continue;
                     }
+                }
+
+                // Null items or actions are skipped without a warning, unlike ThreadedActionQueue.
+                // An action that throws is logged, and the queue goes on with the next item.
+                try
+                {
+                    if ( item != null && item.Action != null )
+                    {
+                        item.Action.Invoke( item.Data );
+                        Logger.Trace0( "action executed {0}", thiz.Name );
+                    }
+                }
+                catch ( Exception e )
+                {
+                    Logger.TraceErr( e );
+                }
+                if ( thiz.PauseTimeBetweenActionsInMilliseconds > 0 )
+                {
+                    Thread.Sleep( thiz.PauseTimeBetweenActionsInMilliseconds );
                 }
             }
             Logger.Trace0( "exit." );
@@ -197,14 +210,19 @@ namespace mireTec.Shared
 
         private void Write( ThreadedActionQueueItem<T> item )
         {
-            ThreadedItemRing[_ringEnd] = item;
-            _ringEnd = ( _ringEnd + 1 ) % _ringSize;
-            // When the write makes the ring full, start moves on and the oldest item is lost. With
-            // ringSize 4: after three writes start is 0 and end 3; a fourth write sets end to 0,
-            // start moves to 1, and three items remain.
-            if ( _ringEnd == _ringStart )
+            // Under the lock the queue thread reads with, so producers and the reader never see
+            // the indices half-updated.
+            lock ( ThreadedItemRing )
             {
-                _ringStart = ( _ringStart + 1 ) % _ringSize;
+                ThreadedItemRing[_ringEnd] = item;
+                _ringEnd = ( _ringEnd + 1 ) % _ringSize;
+                // When the write makes the ring full, start moves on and the oldest item is lost.
+                // With ringSize 4: after three writes start is 0 and end 3; a fourth write sets end
+                // to 0, start moves to 1, and three items remain.
+                if ( _ringEnd == _ringStart )
+                {
+                    _ringStart = ( _ringStart + 1 ) % _ringSize;
+                }
             }
         }
 
@@ -231,7 +249,10 @@ namespace mireTec.Shared
         {
             // Resets both indices without clearing slots, so removed items stay referenced until
             // overwritten.
-            _ringStart = _ringEnd = 0;
+            lock ( ThreadedItemRing )
+            {
+                _ringStart = _ringEnd = 0;
+            }
         }
     }
 

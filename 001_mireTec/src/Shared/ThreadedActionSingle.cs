@@ -90,13 +90,13 @@ namespace mireTec.Shared
                 bool isLocked = false;
                 try
                 {
-                    // Only peeks while holding the lock and sleeps with it held, keeping the idle
-                    // loop to about one check per millisecond.
+                    // Only peeks while holding the lock; the wait lets go of it, so Submit is not
+                    // kept out, and keeps the idle loop to about one check per millisecond.
                     lock (_items)
                     {
                         if (_items.Count == 0)
                         {
-                            Thread.Sleep(1);
+                            Monitor.Wait(_items, 1);
                             continue;
                         }
                     }
@@ -119,10 +119,14 @@ namespace mireTec.Shared
                         if (item != null) 
                         {
                             // Runs outside the items lock so Submit is never blocked by a long
-                            // action; an exception here ends the worker loop.
+                            // action; an exception here is logged and the worker goes on.
                             item.Action(item.Data);
                         }
                     }
+                }
+                catch (Exception exc)
+                {
+                    Logger.TraceErr(exc);
                 }
                 finally
                 {

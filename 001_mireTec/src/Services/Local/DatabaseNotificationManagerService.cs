@@ -11,9 +11,8 @@ namespace mireTec.Services.Local
     public class DatabaseNotificationManagerService : Interfaces.INotificationManager
     {
         /// <summary>
-        /// Maps each WCF session id to its Client. Several session ids map to the same Client when
-        /// one application name starts more than once. Every access in this class is made under
-        /// ClientListLock.
+        /// Maps each WCF session id to its Client; each session has its own Client, as each has its
+        /// own callback. Every access in this class is made under ClientListLock.
         /// </summary>
         static readonly Dictionary<string, Client> ClientsBySessionId = new Dictionary<string, Client>();
         static readonly object ClientListLock = new object();
@@ -89,8 +88,8 @@ namespace mireTec.Services.Local
             }
 
             /// <summary>
-            /// One entry per application name. Entries are only added, in Create, and that runs
-            /// outside ClientListLock.
+            /// One entry per application name and callback. Entries are only added, in Create, and
+            /// that runs under ClientListLock.
             /// </summary>
             static List<Client> _clients;
 
@@ -103,9 +102,9 @@ namespace mireTec.Services.Local
             }
 
             /// <summary>
-            /// Reuses the first Client with the same name and appends the session id. The callback
-            /// is stored only when no such Client exists, so a later session of that application
-            /// shares the first session's callback.
+            /// Reuses the first Client with the same name and callback and appends the session id;
+            /// another session of that application, or the application started again, has a new
+            /// callback and so gets a Client of its own.
             /// </summary>
             public static Client Create(string sessionId, string applicationName, INotificationCallback callback)
             {
@@ -114,7 +113,7 @@ namespace mireTec.Services.Local
                 // The break means at most one matching Client gets the new session id.
                 foreach (Client client2 in Clients.Where((Func<Client, bool>)delegate (Client client1)
                 {
-                    return client1.Name == applicationName;
+                    return client1.Name == applicationName && client1.NotificationCallback == callback;
                 }))
                 {
                     client = client2;
@@ -142,13 +141,13 @@ namespace mireTec.Services.Local
             try
             {
                 var context = OperationContext.Current;
-                var client = Client.Create(context.Channel.SessionId, applicationName, context.GetCallbackChannel<INotificationCallback>());
 
                 // Dictionary.Add throws ArgumentException if this session already started. It is
                 // caught and logged below, so no Hello is queued, but Create has already added the
                 // id to client.SessionIds.
                 lock (ClientListLock)
                 {
+                    var client = Client.Create(context.Channel.SessionId, applicationName, context.GetCallbackChannel<INotificationCallback>());
                     ClientsBySessionId.Add(context.Channel.SessionId, client);
                 }
 

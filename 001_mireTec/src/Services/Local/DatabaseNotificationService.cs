@@ -50,6 +50,13 @@ namespace mireTec.Services.Local
 
         private SimpleNotifier()
         {
+            // Opened before the listener starts, so Notify can be called as soon as Instance
+            // returns.
+            NotifierWaitHandle = OpenOrCreateEventWaitHandle(NotifierName);
+            GateHandle = OpenOrCreateEventWaitHandle(GateName);
+            ExclusivityHandle = OpenOrCreateMutex(ExclusivityName);
+
+            HappenedHere = false;
             Thread = new Thread(ThreadHandler)
             {
                 IsBackground = true
@@ -84,6 +91,11 @@ namespace mireTec.Services.Local
                 // handles get a chance to run.
                 Thread.Sleep(0);
 
+                // The gate is closed before the pulse, so listeners woken by it park there until
+                // the notifier is reset, and do not catch the same pulse twice.
+                GateHandle.Reset();
+                Thread.Sleep(0);
+
                 // Set before signalling, so this process's own listener thread skips the pulse it
                 // caused.
                 HappenedHere = true;
@@ -96,12 +108,9 @@ namespace mireTec.Services.Local
                 NotifierWaitHandle.Reset();
                 Thread.Sleep(0);
 
-                // Woken listeners park on the gate; opening it only after the notifier is reset
-                // keeps them from catching the same pulse twice.
+                // The gate stays open until the next Notify closes it, so a woken listener that
+                // reaches it late still passes and waits for the next pulse.
                 GateHandle.Set();
-                Thread.Sleep(0);
-
-                GateHandle.Reset();
                 Thread.Sleep(0);
             }
             finally
@@ -125,29 +134,23 @@ namespace mireTec.Services.Local
 
         private void ThreadHandler()
         {
-            NotifierWaitHandle = OpenOrCreateEventWaitHandle(NotifierName);
-            GateHandle = OpenOrCreateEventWaitHandle(GateName);
-            ExclusivityHandle = OpenOrCreateMutex(ExclusivityName);
-
-            HappenedHere = false;
             while (!Done)
             {
                 try
                 {
                     NotifierWaitHandle.WaitOne();
 
-                    if (HappenedHere)
-                        continue;
-
-                    // Handlers run on the pool so the listener reaches the gate wait without
-                    // delay.
-                    ThreadPool.QueueUserWorkItem(state => InvokeNotified(EventArgs.Empty));
+                    // This process's own pulse is skipped, but the listener still parks on the
+                    // gate, so it does not wake again on the same pulse. Handlers run on the pool
+                    // so the listener reaches the gate wait without delay.
+                    if (!HappenedHere)
+                        ThreadPool.QueueUserWorkItem(state => InvokeNotified(EventArgs.Empty));
 
                     GateHandle.WaitOne();
                 }
                 finally
                 {
-                    // Also runs after continue, so one own notice suppresses only one wake.
+                    // One own notice suppresses only one wake.
                     HappenedHere = false;
                 }
             }

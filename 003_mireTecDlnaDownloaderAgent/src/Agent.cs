@@ -101,6 +101,8 @@ namespace mireTec.DlnaDownloader.Agent
                         // save still frees the path for selection.
                         ActiveDownloads.Remove(download.Path);
                         tdm.Attach(download);
+                        // A row deleted in the middle of a download is not found, and not saved.
+                        tdm.Downloads.First(d => d.Path == download.Path);
                         download.IsDownloading = false;
                         tdm.SaveAndRefreshDataModel(tdm.Downloads, RefreshMode.ClientWins);
                         tdm.Detach(download);
@@ -203,12 +205,14 @@ namespace mireTec.DlnaDownloader.Agent
                     try
                     {
                         // Attaching the same detached entity in a fresh context keeps this usable
-                        // from the downloader's callback thread.
+                        // from the downloader's callback thread; the look-up fails for a row that
+                        // is no longer in the store.
                         tdm.Attach(download);                        
+                        tdm.Downloads.First(d => d.Path == download.Path);
                     } 
                     catch (InvalidOperationException )
                     {
-                        //could not attach means object has been deleted in the middle of a download
+                        //could not attach or find means object has been deleted in the middle of a download
                         downloadInfo.Downloader.Cancel();
                         return;
                     }
@@ -387,6 +391,8 @@ namespace mireTec.DlnaDownloader.Agent
                         List<Download> downloadables = GetDownloadables(tdm);
                         count = downloadables.Count;
                     }
+                    // A stop leaves _done set; it is cleared so that the new loop thread runs.
+                    _done = false;
                     // Start always uses the polling thread, not the file watcher.
                     RunDownloader(false);
                     IsStarted = true;
@@ -483,6 +489,7 @@ namespace mireTec.DlnaDownloader.Agent
                 // The handler is removed whether or not the device was found, so later searches do
                 // not keep writing to this call's locals.
                 mediaServer.Actions.ContentDirectory.NewDeviceFound -= deviceFoundHandler;
+                doneEvent.Close();
                 var retValue = localDeviceFound;
                 Write(retValue == null ? "No device found." : string.Format("Device {0} found", retValue.FriendlyName));
                 return retValue;

@@ -235,7 +235,7 @@ namespace mireTec.DlnaDownloader.Agent
                 Thread.Sleep(100);
             }
 
-            if (!this.Interrupted)
+            if (!this.Interrupted && startConversion.IsConversionActive)
             {
                 // The status may not exist yet right after activation, so a second wait of up to
                 // 60 seconds follows; this wait does not check Interrupted.
@@ -314,6 +314,9 @@ namespace mireTec.DlnaDownloader.Agent
                 // or mark this download as completed...
                 if (this.Interrupted)
                 {
+                    // The conversion is stopped first, so that it no longer writes the file.
+                    startConversion.Interrupt(30000);
+
                     // The file path is cleared in the saved record only when the delete succeeds,
                     // so a leftover partial file stays referenced and can be found later.
                     var deleted = false;
@@ -349,19 +352,21 @@ namespace mireTec.DlnaDownloader.Agent
                 }
                 else
                 {
-                    // On completion IsDownloading keeps the last value set in the loop, which is
-                    // false only if the conversion had already become inactive during a pass.
+                    // The completed record is saved as no longer downloading.
                     this.SyncDownloadInfo(startConversion.GetDownloadedStatus());
+                    this.DownloadInfo.Download.IsDownloading = false;
                     this.OnSaveProgress();
                     this.Write("Completed " + path);
                 }
             }
             else
             {
-                var error = "Download was interrupted " + path;
+                var error = (this.Interrupted ? "Download was interrupted " : "Download did not start ") + path;
                 this.Write(error);
-                // The interrupt came before the conversion became active; nothing is deleted and
-                // no reset is saved on this path.
+                // The interrupt came, or the minute passed, before the conversion became active; a
+                // conversion that has started since is stopped, nothing is deleted and no reset is
+                // saved on this path.
+                startConversion.Interrupt(30000);
                 throw new DownloadInterruptedException(error);
             }
         }

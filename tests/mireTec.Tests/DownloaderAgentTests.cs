@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using mireTec.DlnaDownloader.Agent;
 using mireTec.DLNA.MediaReceiver.Models;
 using mireTec.DLNA.MediaReceiver.Models.EventArgs;
 using mireTec.Shared;
@@ -14,8 +15,10 @@ namespace mireTec.Tests
 {
     /// <summary>
     /// The DLNA downloader agent as the service runs it: the media server stand-in (bin/MediaServer.exe
-    /// on port 52130, in the UPnPDeviceLocations setting) serves Clip.mpg and Gone.mpg; both are queued
-    /// as the add-in's Watch Later does, Gone.mpg is then deleted, and the agent is started.
+    /// on port 52130, in the UPnPDeviceLocations setting) serves Clip.mpg, Gone.mpg and the other tests'
+    /// clips; Clip and Gone are queued as the add-in's Watch Later does, Gone.mpg is then deleted, and
+    /// the agent is started. Once Gone has failed the agent is stopped and Gone taken out of the queue,
+    /// so that the other tests, which queue their own items, are not held up by its retries.
     /// </summary>
     [Collection("Conversion folder")]
     public class DownloaderAgentTests : IClassFixture<DownloaderAgentTests.AgentRun>
@@ -25,6 +28,23 @@ namespace mireTec.Tests
         private const string ClipPath = "/" + ServerName + "/Clip";
 
         private const string GonePath = "/" + ServerName + "/Gone";
+
+        private const string AgainPath = "/" + ServerName + "/Again";
+
+        private const string DirectPath = "/" + ServerName + "/Direct";
+
+        private const string RemovedPath = "/" + ServerName + "/Removed";
+
+        private const string NextPath = "/" + ServerName + "/Next";
+
+        private static readonly string[] Paths = { ClipPath, GonePath, AgainPath, DirectPath, RemovedPath, NextPath };
+
+        private readonly AgentRun _run;
+
+        public DownloaderAgentTests(AgentRun run)
+        {
+            _run = run;
+        }
 
         [Fact]
         public void AQueuedDownloadIsCompletedByTheAgent()
@@ -39,11 +59,63 @@ namespace mireTec.Tests
         [Fact]
         public void AFailedDownloadIsWrittenBack()
         {
-            Download download = WaitFor(GonePath, d => !string.IsNullOrEmpty(d.ErrorMessage));
+            Download download = _run.Gone;
 
             Assert.Equal("Cannot find media 'Gone'", download.ErrorMessage);
             Assert.Equal(1, download.DownloadAttemptedCount);
             Assert.False(download.IsReadyForPlayback);
+        }
+
+        [Fact]
+        public void AnAgentStoppedAndStartedAgainDownloadsAQueuedItem()
+        {
+            _run.Queue(AgainPath);
+            _run.Agent.Start();
+            try
+            {
+                Assert.True(WaitFor(AgainPath, d => Download.IsDownloaded(d.Path)).IsReadyForPlayback);
+            }
+            finally
+            {
+                _run.Agent.Stop();
+            }
+        }
+
+        [Fact]
+        public void ACompletedDownloadIsSavedAsNoLongerDownloading()
+        {
+            Download download = _run.Queue(DirectPath);
+            Mpeg2DvrmsDownload downloader = new Mpeg2DvrmsDownload();
+            downloader.GetDevice += name => _run.Device;
+
+            downloader.Download(download);
+
+            Assert.Equal(100, download.PercentComplete);
+            Assert.False(download.IsDownloading);
+            File.Delete(download.FilePath);
+            Download.Remove(DirectPath);
+        }
+
+        [Fact]
+        public void AnItemRemovedFromTheQueueWhileItDownloadsIsLetGo()
+        {
+            _run.Queue(RemovedPath);
+            DlnaDownloader.Agent.Agent agent = new DlnaDownloader.Agent.Agent();
+            agent.Start();
+            try
+            {
+                string file = WaitFor(RemovedPath, d => d.IsDownloading).FilePath;
+                Utility.GetItemFromPath(_run.Device, RemovedPath).RemoveFromDownloadQueue();
+                _run.Queue(NextPath);
+
+                Assert.True(WaitFor(NextPath, d => Download.IsDownloaded(d.Path)).IsReadyForPlayback);
+                Assert.Null(Download.Get(RemovedPath));
+                File.Delete(file);
+            }
+            finally
+            {
+                agent.Stop();
+            }
         }
 
         private static Download WaitFor(string path, Func<Download, bool> done)
@@ -68,14 +140,12 @@ namespace mireTec.Tests
 
             private readonly Process _server;
 
-            private readonly DlnaDownloader.Agent.Agent _agent = new DlnaDownloader.Agent.Agent();
-
             public AgentRun()
             {
                 Directory.CreateDirectory(_folder);
-                foreach (string name in new[] { "Clip", "Gone" })
+                foreach (string path in Paths)
                 {
-                    Process.Start(new ProcessStartInfo("ffmpeg", "-nostdin -y -loglevel error -f lavfi -i testsrc=duration=3:size=160x120 -c:v mpeg2video -f mpegts \"" + Path.Combine(_folder, name + ".mpg") + "\"") { UseShellExecute = false }).WaitForExit();
+                    Process.Start(new ProcessStartInfo("ffmpeg", "-nostdin -y -loglevel error -f lavfi -i testsrc=duration=3:size=160x120 -c:v mpeg2video -f mpegts \"" + Path.Combine(_folder, path.Split('/').Last() + ".mpg") + "\"") { UseShellExecute = false }).WaitForExit();
                 }
 
                 _server = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MediaServer.exe"), "\"" + _folder + "\" 52130 \"" + ServerName + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
@@ -93,25 +163,53 @@ namespace mireTec.Tests
                     context.SaveDataModel(context.Downloads);
                 }
 
-                UPnPDevice device = DlnaTests.FindDevice(ServerName, MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint);
-                Utility.GetItemFromPath(device, ClipPath).AddToDownloadQueue();
-                Utility.GetItemFromPath(device, GonePath).AddToDownloadQueue();
+                Device = DlnaTests.FindDevice(ServerName, MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint);
+                Queue(ClipPath);
+                Queue(GonePath);
                 File.Delete(Path.Combine(_folder, "Gone.mpg"));
 
-                _agent.Start();
+                Agent.Start();
+                Gone = WaitFor(GonePath, d => !string.IsNullOrEmpty(d.ErrorMessage));
+                Agent.Stop();
+                Download.Remove(GonePath);
+            }
+
+            public DlnaDownloader.Agent.Agent Agent { get; } = new DlnaDownloader.Agent.Agent();
+
+            public UPnPDevice Device { get; private set; }
+
+            /// <summary>
+            /// Gone's row as the agent left it after its first attempt.
+            /// </summary>
+            public Download Gone { get; private set; }
+
+            /// <summary>
+            /// Queues the item as the add-in's Watch Later does; gives its row as the agent takes it.
+            /// </summary>
+            public Download Queue(string path)
+            {
+                Utility.GetItemFromPath(Device, path).AddToDownloadQueue();
+                using (UtilityDataModel context = UtilityDataModel.NewContext())
+                {
+                    Download download = context.Downloads.First(d => d.Path == path);
+                    context.Detach(download);
+                    return download;
+                }
             }
 
             public void Dispose()
             {
-                _agent.Stop();
-                string file = Download.Get(ClipPath).FilePath;
-                if (!string.IsNullOrEmpty(file))
+                Agent.Stop();
+                foreach (Download download in Paths.Select(path => Download.Get(path)).Where(d => d != null))
                 {
-                    File.Delete(file);
+                    if (!string.IsNullOrEmpty(download.FilePath))
+                    {
+                        File.Delete(download.FilePath);
+                    }
+
+                    Download.Remove(download.Path);
                 }
 
-                Download.Remove(ClipPath);
-                Download.Remove(GonePath);
                 _server.Kill();
                 _server.WaitForExit();
                 _server.Dispose();

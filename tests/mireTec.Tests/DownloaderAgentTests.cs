@@ -69,6 +69,7 @@ namespace mireTec.Tests
         [Fact]
         public void AnAgentStoppedAndStartedAgainDownloadsAQueuedItem()
         {
+            // The fixture's agent has been started and stopped once.
             _run.Queue(AgainPath);
             _run.Agent.Start();
             try
@@ -105,6 +106,7 @@ namespace mireTec.Tests
             try
             {
                 string file = WaitFor(RemovedPath, d => d.IsDownloading).FilePath;
+                // Remove from Watch Later, while the item downloads.
                 Utility.GetItemFromPath(_run.Device, RemovedPath).RemoveFromDownloadQueue();
                 _run.Queue(NextPath);
 

@@ -95,6 +95,22 @@ namespace mireTec.Tests
         }
 
         [Fact]
+        public void ASaveOfARowRemovedMeanwhileFails()
+        {
+            AVItem item = ParseItem();
+            item.AddToDownloadQueue();
+
+            using (UtilityDataModel context = UtilityDataModel.NewContext())
+            {
+                Download download = Download.Get(item.Path, context);
+                item.RemoveFromDownloadQueue();
+                download.PercentComplete = 50;
+
+                Assert.Throws<InvalidOperationException>(() => context.SaveDataModel(context.Downloads));
+            }
+        }
+
+        [Fact]
         public void AnItemAddedToThePlaylistGoesToTheDefaultPlaylist()
         {
             AVItem item = ParseItem();

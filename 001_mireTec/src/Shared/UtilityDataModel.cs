@@ -353,7 +353,9 @@ namespace mireTec.Shared
                 catch (OptimisticConcurrencyException ex)
                 {
                     Logger.TraceErr(ex);
-                    Refresh(RefreshMode.ClientWins, entity);
+                    // The conflicting objects themselves are refreshed: one whose row is gone from
+                    // the store throws InvalidOperationException, instead of failing the save again.
+                    Refresh(RefreshMode.ClientWins, ex.StateEntries.Select(e => e.Entity));
                     return SaveDataModel(entity);
                 }
 

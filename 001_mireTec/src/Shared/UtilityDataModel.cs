@@ -327,9 +327,9 @@ namespace mireTec.Shared
         /// </summary>
         /// <param name="entity">The entity.</param>
         /// <returns>The number of objects in an Added, Modified, or Deleted state when SaveChanges was called.</returns>
-        /// <exception cref="System.Data.Entity.Core.OptimisticConcurrencyException">
-        ///     An OptimisticConcurrencyException exception is thrown when a
-        ///     concurrency violation is encountered while saving during an optimistic concurrency operation
+        /// <exception cref="System.InvalidOperationException">
+        ///     A concurrency violation encountered while saving is retried with this context's values;
+        ///     an InvalidOperationException is thrown when a changed object's row is gone from the store
         /// </exception>
         public int SaveDataModel(ObjectQuery entity)
         {

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using mireTec.DLNA.MediaReceiver.Controllers;
 using mireTec.DLNA.MediaReceiver.Models;
 using mireTec.DLNA.MediaReceiver.Models.EventArgs;
+using mireTec.DLNA.MediaReceiver.Models.Interfaces;
 using mireTec.DLNA.MediaReceiver.Models.LegacyEntities;
 using mireTec.Shared;
 using mireTec.Shared.Interfaces;
@@ -337,6 +338,148 @@ namespace mireTec.Tests
                 _server.Dispose();
                 Directory.Delete(_folder, true);
             }
+        }
+
+        // The media receiver's download and buffering actions on the stand-in's Intro (1000 bytes,
+        // no duration).
+
+        [Fact]
+        public void ADownloadReportsItsCompletionWithTheWholeFile()
+        {
+            Guid id = Guid.NewGuid();
+            Assert.Null(DownloadToCompletion(Intro(), id, "whole"));
+            Assert.Equal(1000, new FileInfo(TemporaryMedia(id)).Length);
+            File.Delete(TemporaryMedia(id));
+        }
+
+        [Fact]
+        public void DownloadsWithoutAUserStateRunOneAfterAnother()
+        {
+            Guid first = Guid.NewGuid(), second = Guid.NewGuid();
+            Assert.Null(DownloadToCompletion(Intro(), first, null));
+            Assert.Null(DownloadToCompletion(Intro(), second, null));
+            File.Delete(TemporaryMedia(first));
+            File.Delete(TemporaryMedia(second));
+        }
+
+        [Fact]
+        public void ADownloadWithAnEmptyGuidReportsItsErrorAsItsCompletion()
+        {
+            Assert.IsType<ArgumentException>(DownloadToCompletion(Intro(), Guid.Empty, "empty"));
+        }
+
+        [Fact]
+        public void ADownloadFromAnAddressWithAQueryIsStoredWithTheMediaExtension()
+        {
+            AVItem item = AVItem.Parse(XElement.Parse("<item id=\"q\"><res size=\"1000\">http://127.0.0.1:52110/media/Intro.mpg?start=0</res></item>"), null);
+            Guid id = Guid.NewGuid();
+            Assert.Null(DownloadToCompletion(item, id, "query"));
+            Assert.True(File.Exists(TemporaryMedia(id)));
+            File.Delete(TemporaryMedia(id));
+        }
+
+        [Fact]
+        public void BufferingAnItemWithoutDurationUsesTheDefaultBufferSize()
+        {
+            ulong bufferSize;
+            BufferLocalIntro(LocalIntro(), out bufferSize);
+            Assert.Equal(500UL, bufferSize);
+        }
+
+        [Fact]
+        public void BufferingALocalFileHandsOverThatFile()
+        {
+            string local = LocalIntro();
+            ulong bufferSize;
+            Assert.Equal(local, BufferLocalIntro(local, out bufferSize).MediaFile.FullName);
+        }
+
+        private static AVItem Intro()
+        {
+            UPnPDevice device = FindDevice(MediaServerModel.GetInstance().Actions.ContentDirectory.OnCreateControlPoint);
+            return (AVItem)Utility.GetItemFromPath(device, device.Path() + Sep + "Intro");
+        }
+
+        private static string TemporaryMedia(Guid id)
+        {
+            return Path.Combine(Utility.MediaTemporaryFolder.FullName, id + ".mpg");
+        }
+
+        /// <summary>
+        /// Downloads the item with the model's download action and returns the error its completion reports.
+        /// </summary>
+        private static Exception DownloadToCompletion(AVItem item, Guid id, object userState)
+        {
+            IDownloadAction action = MediaServerModel.GetInstance().Actions.Download;
+            Exception error = null;
+            var done = new ManualResetEvent(false);
+            EventHandler<DownloadCompleteEventArgs> onCompleted = (sender, e) =>
+            {
+                if (Equals(e.UserState, userState))
+                {
+                    error = e.Error;
+                    done.Set();
+                }
+            };
+            action.DownloadCompleted += onCompleted;
+            try
+            {
+                action.DownloadAsync(item, id, userState);
+                Assert.True(done.WaitOne(Timeout), "the download did not complete");
+            }
+            finally
+            {
+                action.DownloadCompleted -= onCompleted;
+            }
+
+            return error;
+        }
+
+        /// <summary>
+        /// A copy of Intro in a local file whose name has a space.
+        /// </summary>
+        private static string LocalIntro()
+        {
+            string local = Path.Combine(Path.GetTempPath(), "mireTec local " + Guid.NewGuid().ToString("N") + ".mpg");
+            File.WriteAllBytes(local, new byte[1000]);
+            return local;
+        }
+
+        /// <summary>
+        /// Buffers Intro from the local copy, as the add-in plays a downloaded item, with a default
+        /// buffer size of 500 bytes; gives the buffer size in use when buffering is complete.
+        /// </summary>
+        private static BufferingCompleteEventArgs BufferLocalIntro(string local, out ulong bufferSize)
+        {
+            AVItem item = Intro();
+            AVItem.ReplacePlaybackUri(item, local);
+            IBufferingAction buffering = MediaServerModel.GetInstance().Actions.Buffering;
+            buffering.DefaultBufferSizeInBytes = 500;
+            BufferingCompleteEventArgs buffered = null;
+            ulong size = 0;
+            var done = new ManualResetEvent(false);
+            EventHandler<BufferingCompleteEventArgs> onBuffered = (sender, e) =>
+            {
+                buffered = e;
+                size = buffering.BufferSizeInBytes;
+            };
+            EventHandler<DownloadCompleteEventArgs> onCompleted = (sender, e) => done.Set();
+            buffering.BufferingComplete += onBuffered;
+            buffering.DownloadAction.DownloadCompleted += onCompleted;
+            try
+            {
+                buffering.StartBuffering(item, Guid.NewGuid(), TimeSpan.FromSeconds(10));
+                Assert.True(done.WaitOne(Timeout), "buffering did not complete");
+            }
+            finally
+            {
+                buffering.BufferingComplete -= onBuffered;
+                buffering.DownloadAction.DownloadCompleted -= onCompleted;
+                File.Delete(local);
+            }
+
+            bufferSize = size;
+            return buffered;
         }
     }
 }

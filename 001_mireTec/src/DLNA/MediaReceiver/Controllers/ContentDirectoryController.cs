@@ -79,8 +79,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
         private AVItemBase _lastReceivedItem;
 
         /// <summary>
-        /// The controller subscribes to view.ViewRequested, and Dispose never unsubscribes, so the
-        /// view keeps a reference to this instance after disposal.
+        /// The controller subscribes to view.ViewRequested until it is disposed.
         /// </summary>
         public ContentDirectoryController(IMediaReceiverView view, bool disableViewStack, UPnPDevice device)
         {
@@ -421,11 +420,11 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
                                                OnOpenAVItemView(name, parent, args.Item, userState);
                                            }
 
-                                           OnAddItemToView(args.Item, userState);
-                                           // Unlike containers, an item's Path is set only after
-                                           // AddItemToView has been raised, so a handler reading
-                                           // Path during that event still sees the earlier value.
+                                           // As for containers, an item's Path is set before
+                                           // AddItemToView is raised, so a handler reading it
+                                           // sees the final value.
                                            args.Item.Path = parentPath + Path.DirectorySeparatorChar + args.Item.Title;
+                                           OnAddItemToView(args.Item, userState);
                                            count++;
                                        });
                     }
@@ -565,13 +564,11 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
             Logger.Trace0("enter.");
             try
             {
-                // Device is replaced immediately, but the queued browse reads it only when it
-                // runs, so a later device selection made before the queue drains applies to
-                // earlier queued browses too.
-                Device = device;
-                
+                // Device is replaced when the queued browse runs, so browses queued before it
+                // still query the device they were made for.
                 ActionQueue.Enqueue(viewItem1 =>
                 {
+                    Device = device;
                     BrowseAndParse("0", userState);
                 });
             }
@@ -584,13 +581,14 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
         }
 
         /// <summary>
-        /// Repeat calls are ignored. Only the action queue is released.
+        /// Repeat calls are ignored. The view is let go and the action queue is released.
         /// </summary>
         public void Dispose()
         {
             if (!_disposed)
             {
                 _disposed = true;
+                _mediaReceiverView.ViewRequested -= OnViewRequested;
                 if (ActionQueue != null) ActionQueue.Dispose();
             }
         }

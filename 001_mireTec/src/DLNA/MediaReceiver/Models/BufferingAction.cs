@@ -221,6 +221,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
             }
             catch (Exception ex)
             {
+                // Nothing is buffering, so a later start is not refused.
+                _downloadGuid = Guid.Empty;
                 Logger.TraceErr(ex);
                 throw new Exception(ex.Message, ex);
             }
@@ -292,10 +294,10 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
                 // Example: a 600,000,000-byte item lasting 600 s with a 10 s buffer time gives
                 // 1,000,000 bytes per second times 10, which is 10,000,000 bytes.
-                if (!OverrideBufferCalculation && file.Item.Size > 0)
+                // Without a known positive duration (missing gives TimeSpan.MinValue) the rate
+                // cannot be computed, so the default is used.
+                if (!OverrideBufferCalculation && file.Item.Size > 0 && file.Item.Duration.TotalSeconds > 0)
                 {
-                    // Duration is not checked here, so a zero duration makes the division yield
-                    // infinity or NaN before the cast.
                     bufferSizeInBytes = (ulong)((file.Item.Size / file.Item.Duration.TotalSeconds) * bufferTimeInSeconds);
                 }
                 else
@@ -571,10 +573,9 @@ namespace mireTec.DLNA.MediaReceiver.Models
             }
             catch (Exception ex)
             {
+                // Not rethrown: on this background thread an unhandled exception would terminate
+                // the process. A failure of the download itself is reported through DownloadCompleted.
                 Logger.TraceErr(ex);
-                // This rethrow happens on a background thread, where an unhandled exception
-                // terminates the process.
-                throw new Exception(ex.Message, ex);
             }
         }
 

@@ -81,7 +81,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
                 string[] segments = device.DeviceURN.Split(':');
                 // The device URN has the form urn:domain:device:type:version, so the fourth
                 // segment is the device type; a URN with fewer than four segments throws and is
-                // swallowed by the catch below, so the device is never reported.
+                // logged by the catch below, so the device is never reported.
                 if (segments[3] == "MediaServer")
                 {
                     Logger.TraceInfo(device.FriendlyName + " is a MediaServer");
@@ -95,6 +95,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
             }
             catch (Exception exc)
             {
+                Logger.TraceErr(exc);
             }
 
             Logger.Trace0(" exit.");

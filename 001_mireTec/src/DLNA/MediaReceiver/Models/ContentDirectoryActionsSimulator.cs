@@ -52,6 +52,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
 			}
 			catch (Exception exc)
 			{
+				Logger.TraceErr(exc);
 			}
 
 			Logger.Trace0(" exit.");
@@ -207,7 +208,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
 		/// <param name="objectID"> The HuluVideo.ID </param>
 		private void CreateBrowseMockData(UPnPDevice device, object objectID)
 		{
-			string result = string.Empty;
+			// The device's own reply, which is recorded.
+			string result = new ContentDirectoryActions().Browse(objectID.ToString(), device);
 
 			// The static flag stops a second capture from starting while one is running, across
 			// every instance.
@@ -340,9 +342,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
 				}
 
 				{
-					// Files are written under the unique device name, while Browse reads them by
-					// friendly name.
-					string mockFilename = string.Format(CultureInfo.CurrentCulture, "{0}+{1}.xml", device.UniqueDeviceName, objectID);
+					// Files are written under the friendly name, by which Browse reads them.
+					string mockFilename = string.Format(CultureInfo.CurrentCulture, "{0}+{1}.xml", device.FriendlyName, objectID);
 					string path = Path.Combine(MediaServerModel.MockPath, mockFilename);
 					if (File.Exists(path))
 					{

@@ -17,6 +17,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
 			Logger.Trace0("enter.");
 
 			this.DownloadInformations = new Dictionary<Object, IDownloadInformation>();
+			// A completed download's entry is removed before other handlers run, so they can start the next one.
+			this.DownloadCompleted += (sender, e) => this.DownloadInformations.Remove(e.UserState ?? Guid.Empty);
 
 			Logger.Trace0("exit.");
 		}
@@ -187,11 +189,11 @@ namespace mireTec.DLNA.MediaReceiver.Models
         
         private static void BackgroundDownloadThreadHandler(Object data)
         {
+            IDownloadInformation di = (IDownloadInformation)data;
+
             try
             {
                 Logger.Trace0("enter.");
-
-                IDownloadInformation di = (IDownloadInformation)data;
 
                 // Start downloading.
                 di.Download();
@@ -203,8 +205,10 @@ namespace mireTec.DLNA.MediaReceiver.Models
             }
             catch (Exception ex)
             {
+                // Reported as the download's completion, not rethrown: on this background thread an
+                // unhandled exception would terminate the process.
                 Logger.TraceErr(ex);
-                throw new Exception(ex.Message, ex);
+                di.Action.OnDownloadCompleted(new DownloadCompleteEventArgs(ex, false, di.UserState));
             }
         }
 

@@ -182,9 +182,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
 					this.Event.Reset();
 
 					String directoryName = this.MediaFolder.FullName;
-					Int32 i = Item.PlaybackUri.AbsoluteUri.LastIndexOf('.');
-					Int32 j = Item.PlaybackUri.AbsoluteUri.Length;
-					String extension = Item.PlaybackUri.AbsoluteUri.Substring(i, j - i);
+					// The extension of the address's path alone, without host, port or query; empty when it has none.
+					String extension = Path.GetExtension(Item.PlaybackUri.AbsolutePath);
 					String fileName = Path.Combine(directoryName, String.Format(CultureInfo.CurrentCulture, @"{0}", ItemId));
 
 					//Check if playback uri is a local file.
@@ -192,7 +191,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
 					{
 						// This is a local file, so skip the download.
 						Logger.TraceInfo("Input is a file. Bypassing download action: {0}", Item.PlaybackUri.AbsoluteUri);
-						this.MediaFile = new FileInfo(Item.PlaybackUri.AbsoluteUri);
+						this.MediaFile = new FileInfo(Item.PlaybackUri.LocalPath);
 
 						try
 						{
@@ -363,6 +362,13 @@ namespace mireTec.DLNA.MediaReceiver.Models
 				if (webClient != null)
 				{
 					webClient.Dispose();
+				}
+
+				// Dispose drops what is still queued, so the notifications, the completion among
+				// them, are let run first.
+				while (this.ActionQueue.Queue.Length > 0)
+				{
+					Thread.Sleep(this.ActionQueue.PauseTimeBetweenQueueCheckInMilliseconds);
 				}
 
 				this.ActionQueue.Dispose();

@@ -80,6 +80,11 @@ namespace mireTec.Tests
             host.Open();
             try
             {
+                // The application ran once and stopped; it is started again in two sessions.
+                INotificationManager stoppedChannel = Connect(host, new Subscriber(), "Twice");
+                stoppedChannel.Stop();
+                ((ICommunicationObject)stoppedChannel).Abort();
+
                 var first = new Subscriber();
                 var second = new Subscriber();
                 var sender = new Subscriber();
@@ -94,35 +99,6 @@ namespace mireTec.Tests
 
                 ((ICommunicationObject)firstChannel).Abort();
                 ((ICommunicationObject)secondChannel).Abort();
-                ((ICommunicationObject)senderChannel).Abort();
-            }
-            finally
-            {
-                host.Close();
-            }
-        }
-
-        [Fact]
-        public void AnApplicationStartedAgainReceivesUpdates()
-        {
-            var host = DatabaseNotificationManagerServiceHost.Instance;
-            host.Open();
-            try
-            {
-                INotificationManager stoppedChannel = Connect(host, new Subscriber(), "Restarted");
-                stoppedChannel.Stop();
-                ((ICommunicationObject)stoppedChannel).Abort();
-
-                var restarted = new Subscriber();
-                var sender = new Subscriber();
-                INotificationManager restartedChannel = Connect(host, restarted, "Restarted");
-                INotificationManager senderChannel = Connect(host, sender, "RestartedSender");
-                Assert.NotEqual(WaitHandle.WaitTimeout, WaitHandle.WaitAny(new WaitHandle[] { restarted.Greeted, sender.Greeted }, 30000));
-                senderChannel.NotifyDatabaseUpdated("mireTec.Shared.Favorite");
-
-                Assert.True(restarted.Updated.WaitOne(30000));
-
-                ((ICommunicationObject)restartedChannel).Abort();
                 ((ICommunicationObject)senderChannel).Abort();
             }
             finally

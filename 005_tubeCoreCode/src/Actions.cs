@@ -16,17 +16,17 @@ namespace tubeCore.Code
         #region Busy icon on the bottom right
 
         /// <summary>
-        /// The flag is set from a new thread that posts to the app thread, so it changes after this
-        /// call returns.
+        /// The flag is set on the app thread, at once when called there, else posted to it in call
+        /// order, so a Busy and the NotBusy after it cannot change places.
         /// </summary>
         public static void Busy()
         {
-            SafeLaunch(args => { Application.Current.IsBusy = true; }, null);
+            SafeInvoke(args => { Application.Current.IsBusy = true; }, null);
         }
 
         public static void NotBusy()
         {
-            SafeLaunch(args => { Application.Current.IsBusy = false; }, null);
+            SafeInvoke(args => { Application.Current.IsBusy = false; }, null);
         }
 
         #endregion

@@ -42,6 +42,8 @@ namespace tubeCore.Code
     {
         private readonly List<DLNA> _channels = new List<DLNA>();
 
+        private int _nextChannelId;
+
         private const double DlnaStaleDeviceTimeoutInSeconds = 45;
 
         private const int WeatherIconSize = 32;
@@ -736,7 +738,7 @@ namespace tubeCore.Code
 
             lock (_channels)
             {
-                channel = _channels[id];
+                channel = _channels.Find(exp => exp.Id == id);
             }
             return channel;
         }
@@ -801,7 +803,6 @@ namespace tubeCore.Code
                      result => { }) == DialogResult.Yes)
                 {
                     CurrentChannel.StopPlayback();
-                    Session.BackPage();
                 }
                 else
                 {
@@ -1610,7 +1611,7 @@ namespace tubeCore.Code
                 // Finally store in channels list...
                 lock (_channels)
                 {
-                    channel.Id = _channels.Count;
+                    channel.Id = _nextChannelId++;
                     _channels.Add(channel);
 
                     // Add thumbnail...
@@ -2146,7 +2147,7 @@ namespace tubeCore.Code
 
                     foreach (var staleDevice in staleDevices)
                     {
-                        RemoveChannel(staleDevice);
+                        Microsoft.MediaCenter.UI.Application.DeferredInvoke(channel => RemoveChannel((DLNA)channel), staleDevice);
                     }
                 }
 

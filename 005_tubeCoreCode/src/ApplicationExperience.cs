@@ -11,7 +11,7 @@ namespace tubeCore.Code
     public abstract class ApplicationExperience : ModelItem
     {
         /// <summary>
-        /// Its place in the application's channel list; its thumbnail on the menu carries the same Id.
+        /// Unique among the application's channels; its thumbnail on the menu carries the same Id.
         /// </summary>
         public int Id { get; set; }
 

@@ -170,8 +170,9 @@ namespace tubeCore.Code
 
          set
          {
-            // Writes whatever object it is given using Kind, without converting it first.
-            Key.SetValue( RegistryValueName, value, Kind );
+            // Writes the object it is given using Kind; a uint, such as the missing value's
+            // uint.MaxValue, goes in as the DWORD of the same bits.
+            Key.SetValue( RegistryValueName, value is uint ? unchecked( (int)(uint)value ) : value, Kind );
          }
       }
 

@@ -465,7 +465,7 @@ namespace tubeCore.Code
         }
 
         /// <summary>
-        /// index selects which command in PlayingCommands runs; failures are only logged.
+        /// index selects which command in NotPlayingCommands runs; failures are only logged.
         /// </summary>
         public void InvokePlay(int index)
         {
@@ -473,9 +473,9 @@ namespace tubeCore.Code
             {
                 if (Application.Current.IsPlaying) return;
 
-                if (PlayingCommands != null && PlayingCommands.Count > 0)
+                if (NotPlayingCommands != null && NotPlayingCommands.Count > 0)
                 {
-                    var com = (AvItemCommand) PlayingCommands[index];
+                    var com = (AvItemCommand) NotPlayingCommands[index];
                     com.Invoke();
                 }
             }
@@ -487,7 +487,7 @@ namespace tubeCore.Code
 
         public void InvokeStop()
         {
-            InvokePlay(0);
+            InvokeStop(0);
         }
 
         public void InvokeStop(int index)
@@ -496,9 +496,9 @@ namespace tubeCore.Code
             {
                 if (!Application.Current.IsPlaying) return;
 
-                if (NotPlayingCommands != null && NotPlayingCommands.Count > 0)
+                if (PlayingCommands != null && PlayingCommands.Count > 0)
                 {
-                    var com = (AvItemCommand)NotPlayingCommands[index];
+                    var com = (AvItemCommand)PlayingCommands[index];
                     com.Invoke();
                 }
             }

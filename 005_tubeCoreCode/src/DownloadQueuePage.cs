@@ -54,10 +54,9 @@ namespace tubeCore.Code
             {
                 try
                 {
-                    // Ids go on from the current row count and are given to updated and new rows
-                    // alike, so they keep growing with each sync instead of being renumbered from
-                    // zero.
-                    int count = content.Count;
+                    // Ids are given to updated and new rows alike in the order of the Downloads
+                    // table, renumbered from zero on each sync, so they match the row positions.
+                    int count = 0;
 
                     using (UtilityDataModel model = UtilityDataModel.NewContext())
                     {

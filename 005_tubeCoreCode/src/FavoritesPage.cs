@@ -35,9 +35,9 @@ namespace tubeCore.Code
             // interleave.
             lock(content)
             {
-                // Ids continue from the current count and advance once per favorite, whether the
-                // result is new or reused. Two stored favorites in a list of 3 get Ids 3 and 4.
-                var oldSize = content.Count;
+                // Ids start from zero on each sync and advance once per favorite, whether the
+                // result is new or reused, so they match the row positions.
+                var oldSize = 0;
 
                 using (var context = UtilityDataModel.NewContext())
                 {

@@ -49,7 +49,7 @@ namespace tubeCore.Code
                 var p = new Pen(BorderColor, BorderWidth);
                 var b = new SolidBrush(Color);
                 var graphic = Graphics.FromImage(bmp);
-                var r = new Rectangle(Rectangle.X + Padding, Rectangle.Y + Padding, Rectangle.Width - Padding, Rectangle.Height - Padding);
+                var r = new Rectangle(Rectangle.X + Padding, Rectangle.Y + Padding, Rectangle.Width - 2 * Padding, Rectangle.Height - 2 * Padding);
 
                 var points = new List<PointF>();
 
@@ -63,15 +63,15 @@ namespace tubeCore.Code
                         break;
 
                     case eShape.Square:
-                        var size = r.Width > r.Height ? Height : Width;
+                        var size = r.Width > r.Height ? r.Height : r.Width;
                         graphic.FillRectangle(b, r.X, r.Y, size, size);
                         graphic.DrawRectangle(p, r.X, r.Y, size, size);
                         break;
 
                     case eShape.Triangle:
-                        points.Add(new PointF(r.Top, r.Size.Width/2F));
-                        points.Add(new PointF(r.Left, r.Size.Height/2F));
-                        points.Add(new PointF(r.Right, r.Size.Height/2F));
+                        points.Add(new PointF(r.Left + r.Size.Width/2F, r.Top));
+                        points.Add(new PointF(r.Left, r.Bottom));
+                        points.Add(new PointF(r.Right, r.Bottom));
                         graphic.FillPolygon(b, points.ToArray());
                         graphic.DrawPolygon(p, points.ToArray());
                         break;
@@ -86,6 +86,10 @@ namespace tubeCore.Code
                         // to eShape.
                         throw new System.ArgumentOutOfRangeException();
                 }
+
+                p.Dispose();
+                b.Dispose();
+                graphic.Dispose();
 
                 // Image keeps only the most recently created bitmap.
                 Image = bmp;

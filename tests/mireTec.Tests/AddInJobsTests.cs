@@ -12,7 +12,8 @@ namespace mireTec.Tests
 {
     /// <summary>
     /// The add-in's jobs on a media server, run as a user runs them: in the stand-in host's shell
-    /// (AddInTests.RunShell), against the media server stand-in on port 52150, serving Intro.mpg,
+    /// (AddInTests.RunShell), against the media server stand-in on port 52150 (and a second one on
+    /// 52152 where a test says so), serving Intro.mpg,
     /// Movies/Clip.mpg and Shows/Ep1.mpg, Ep2.mpg (3 s each, Ep1 10 s) under a new name per test. The shell keeps its
     /// data in the tests' store (testdata), so a test reads what the add-in stored through the
     /// data model; the store is put in a new trial, its favorites and queue emptied, first.
@@ -109,6 +110,68 @@ namespace mireTec.Tests
             // The playback ends by itself at the end of the 3 s video, where the resume point is.
             AssertInOrder(text, "* play state: Playing", "* play state: Finished", "Application.IsPlaying = False", "  |  Resume at 00:00:0");
             Assert.True(TimeSpan.Parse(Regex.Match(text, @"Resume at (\d\d:\d\d:\d\d)").Groups[1].Value) <= TimeSpan.FromSeconds(3));
+        }
+
+        [Fact]
+        public void DetailsPlayAndStopAndLeavingWhilePlayingStopsAndGoesBackOnePage()
+        {
+            string text = AddInTests.RunShell("MediaCenterShell.PlayStop", Settings, OpenServer.Concat(new[]
+            {
+                "9", "show", "?command \"Ep1\"", "8", "show", "?page DetailsPage",
+                "call InvokePlay", "show", "?play state: Playing", "call InvokeStop", "show", "?play state: Undefined",
+                "call InvokePlay", "show", "?play state: Playing", "call GoBackFromDetailsPage", "dialog Yes", "show", "?page GalleryPage"
+            }).ToArray());
+
+            AssertInOrder(text, "called DetailsPage.InvokePlay", "* play state: Playing", "called DetailsPage.InvokeStop", "* play state: Undefined",
+                "called DetailsPage.InvokePlay", "* play state: Playing", "dialog \"Video is playing\"");
+            // Stopped, and back to the gallery the details were opened from, not the one before it.
+            string left = text.Substring(text.IndexOf("dialog \"Video is playing\"", StringComparison.Ordinal));
+            Assert.Contains("* play state: Undefined", left);
+            Assert.Contains("Page = tubeCore.Code.GalleryPage \"Shows\"", left);
+            Assert.DoesNotContain("GalleryPage \"" + _server + "\"", left);
+        }
+
+        [Fact]
+        public void AServerGoneIsDroppedFromTheMenuAndOnceBackIsListedAndDroppedAgain()
+        {
+            // A second server, found first (its location comes first), goes, comes back and goes again.
+            string second = "Second " + _server;
+            string settings = Settings.Replace("value=\"http://127.0.0.1:52150/", "value=\"http://127.0.0.1:52152/description.xml;http://127.0.0.1:52150/");
+            Process server = StartServer(52152, second);
+            Action<string> act = line =>
+            {
+                if (line == "stop")
+                {
+                    server.Kill();
+                    server.WaitForExit();
+                }
+                else
+                {
+                    server = StartServer(52152, second);
+                }
+            };
+
+            string text;
+            try
+            {
+                // A server not found for 45 s is dropped at the next check, every 15 s.
+                text = AddInTests.RunShell("MediaCenterShell.Servers", settings, act, "show", "?command \"" + _server + "\"", "?command \"" + second + "\"",
+                    "!stop", "show", "?Page.Content.Count = 1", "?Page.Content.Count = 1", "!start", "show", "?Page.Content.Count = 2",
+                    "!stop", "show", "?Page.Content.Count = 1", "?Page.Content.Count = 1", "show");
+            }
+            finally
+            {
+                if (!server.HasExited)
+                {
+                    server.Kill();
+                }
+
+                server.WaitForExit();
+            }
+
+            string last = text.Substring(text.LastIndexOf("page MainMenu", StringComparison.Ordinal));
+            Assert.Contains("Page.Content[0]: command \"" + _server + "\"", last);
+            Assert.DoesNotContain(second, last);
         }
 
         [Fact]
@@ -275,6 +338,14 @@ namespace mireTec.Tests
                 File.Delete(servicePath);
                 File.Delete(servicePath + ".config");
             }
+        }
+
+        private Process StartServer(int port, string name)
+        {
+            Process server = Process.Start(new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MediaServer.exe"), "\"" + _folder + "\" " + port + " \"" + name + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            // The stand-in prints its address once it listens.
+            Assert.NotNull(server.StandardOutput.ReadLine());
+            return server;
         }
 
         private static void AssertInOrder(string text, params string[] parts)

@@ -102,11 +102,19 @@ namespace mireTec.Tests
         /// </summary>
         internal static string RunShell(string name, string settings, params string[] lines)
         {
+            return RunShell(name, settings, null, lines);
+        }
+
+        /// <summary>
+        /// RunShell, where a line "!text" is not sent: act is called with the text.
+        /// </summary>
+        internal static string RunShell(string name, string settings, Action<string> act, params string[] lines)
+        {
             string home = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
             try
             {
-                return RunShellAt(home, name, settings, lines);
+                return RunShellAt(home, name, settings, act, lines);
             }
             finally
             {
@@ -118,6 +126,11 @@ namespace mireTec.Tests
         /// RunShell with HOME, and so the registry, in the given folder, which stays for the next run.
         /// </summary>
         internal static string RunShellAt(string home, string name, string settings, params string[] lines)
+        {
+            return RunShellAt(home, name, settings, null, lines);
+        }
+
+        private static string RunShellAt(string home, string name, string settings, Action<string> act, string[] lines)
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             string shellPath = Path.Combine(bin, name + ".exe");
@@ -137,6 +150,12 @@ namespace mireTec.Tests
                 int mark = 0;
                 foreach (string line in lines)
                 {
+                    if (line.StartsWith("!", StringComparison.Ordinal))
+                    {
+                        act(line.Substring(1));
+                        continue;
+                    }
+
                     if (line.StartsWith("?", StringComparison.Ordinal))
                     {
                         DateTime deadline = DateTime.Now.AddSeconds(60);

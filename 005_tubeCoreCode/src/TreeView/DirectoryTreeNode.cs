@@ -45,6 +45,10 @@ namespace tubeCore.Code.TreeView
         {
             if (!string.IsNullOrEmpty(FullPath))
             {
+                foreach (DirectoryTreeNode child in ChildNodes)
+                {
+                    child.StopWatchingCheckedNode();
+                }
                 ((ListDataSet)ChildNodes).Clear();
                 string[] directories = Directory.GetDirectories(FullPath);
                 foreach (string directory in directories)
@@ -54,7 +58,6 @@ namespace tubeCore.Code.TreeView
                         var ele = new DirectoryTreeNode(Path.GetFileName(directory), directory, this.TreeView);
                         ele.Level = Level + 1;
                         ele.TreeView = this.TreeView;
-                        this.TreeView.CheckedNodeChanged += new EventHandler<TreeNodeEventArgs>(TreeView_OnCheckedNodeChanged);
                         ele.HasChildNodes = Directory.GetDirectories(ele.FullPath).Length > 0;
                         ((ListDataSet)ChildNodes).Add(ele);
                     }
@@ -85,6 +88,18 @@ namespace tubeCore.Code.TreeView
         public override string ToString()
         {
             return FullPath;
+        }
+
+        /// <summary>
+        /// Unsubscribes the node and its child nodes from the tree view, once they are discarded.
+        /// </summary>
+        private void StopWatchingCheckedNode()
+        {
+            this.TreeView.CheckedNodeChanged -= new EventHandler<TreeNodeEventArgs>(TreeView_OnCheckedNodeChanged);
+            foreach (DirectoryTreeNode child in ChildNodes)
+            {
+                child.StopWatchingCheckedNode();
+            }
         }
 
         private void TreeView_OnCheckedNodeChanged(object sender, TreeNodeEventArgs e)

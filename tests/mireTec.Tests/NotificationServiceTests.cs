@@ -31,8 +31,11 @@ namespace mireTec.Tests
                 Greeted.Set();
             }
 
+            public readonly ManualResetEvent Left = new ManualResetEvent(false);
+
             public void Bye(string from)
             {
+                Left.Set();
             }
         }
 
@@ -80,18 +83,21 @@ namespace mireTec.Tests
             host.Open();
             try
             {
-                // The application ran once and stopped; it is started again in two sessions.
-                INotificationManager stoppedChannel = Connect(host, new Subscriber(), "Twice");
-                stoppedChannel.Stop();
-                ((ICommunicationObject)stoppedChannel).Abort();
-
                 var first = new Subscriber();
                 var second = new Subscriber();
                 var sender = new Subscriber();
+                INotificationManager senderChannel = Connect(host, sender, "TwiceSender");
+
+                // The application ran once and stopped (the Bye reached the sender); it is started
+                // again in two sessions. Its channel is aborted at the end with the others: an abort
+                // right after a Stop can stall Mono's listener for the next session.
+                INotificationManager stoppedChannel = Connect(host, new Subscriber(), "Twice");
+                stoppedChannel.Stop();
+                Assert.True(sender.Left.WaitOne(30000));
+
                 INotificationManager firstChannel = Connect(host, first, "Twice");
                 INotificationManager secondChannel = Connect(host, second, "Twice");
                 Assert.NotEqual(WaitHandle.WaitTimeout, WaitHandle.WaitAny(new WaitHandle[] { first.Greeted, second.Greeted }, 30000));
-                INotificationManager senderChannel = Connect(host, sender, "TwiceSender");
                 senderChannel.NotifyDatabaseUpdated("mireTec.Shared.Favorite");
 
                 Assert.True(first.Updated.WaitOne(30000));
@@ -100,6 +106,7 @@ namespace mireTec.Tests
                 ((ICommunicationObject)firstChannel).Abort();
                 ((ICommunicationObject)secondChannel).Abort();
                 ((ICommunicationObject)senderChannel).Abort();
+                ((ICommunicationObject)stoppedChannel).Abort();
             }
             finally
             {

@@ -675,12 +675,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
                         resElement.Size = Convert.ToUInt64(value);
                         break;
                     case "duration":
-                        // H+:MM:SS[.F+]: the hours are read apart, as they may be 24 or more, and
-                        // TimeSpan.Parse reads the rest, so "0:03:25.500" is 3 minutes 25.5
-                        // seconds. The rational F0/F1 fraction form is not accepted and throws
-                        // FormatException.
-                        resElement.Duration = TimeSpan.FromHours(int.Parse(value.Split(':')[0], CultureInfo.InvariantCulture))
-                            + TimeSpan.Parse("0" + value.Substring(value.IndexOf(':')), CultureInfo.InvariantCulture);
+                        // "0:03:25.500" is 3 minutes 25.5 seconds; see ParseDuration.
+                        resElement.Duration = ParseDuration(value);
                         break;
                     case "bitrate":
                         // Convert.ToUInt32 throws OverflowException for values above 4294967295 or
@@ -803,8 +799,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
                             resElement.Size = Convert.ToUInt64(value);
                             break;
                         case "duration":
-                            resElement.Duration = TimeSpan.FromHours(int.Parse(value.Split(':')[0], CultureInfo.InvariantCulture))
-                                + TimeSpan.Parse("0" + value.Substring(value.IndexOf(':')), CultureInfo.InvariantCulture);
+                            resElement.Duration = ParseDuration(value);
                             break;
                         case "bitrate":
                             resElement.Bitrate = Convert.ToUInt32(value);
@@ -876,6 +871,18 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
             return resElement;
         }
+
+        /// <summary>
+        /// Reads a duration of the form H+:MM:SS[.F+]: the hours are read apart, as they may be 24
+        /// or more, and TimeSpan.Parse reads the rest. The rational F0/F1 fraction form is not
+        /// accepted and throws FormatException.
+        /// </summary>
+        private static TimeSpan ParseDuration(string value)
+        {
+            return TimeSpan.FromHours(int.Parse(value.Split(':')[0], CultureInfo.InvariantCulture))
+                + TimeSpan.Parse("0" + value.Substring(value.IndexOf(':')), CultureInfo.InvariantCulture);
+        }
+
         #endregion
 
         public override string ToString()

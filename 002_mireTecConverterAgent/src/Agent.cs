@@ -18,13 +18,13 @@ namespace mireTec.Converter.Agent
         private bool _done;
         private Thread _fileWatcherThread;
 
-        // Taken around each read and write of ConversionModels and ConversionFileToThread, which
+        // Taken around each read and write of ConversionModels and ConversionFileOfThread, which
         // the file server threads share.
         private readonly object _conversionsLock = new object();
 
         private Dictionary<string, IMpeg2Dvrms> ConversionModels { get; set; }
 
-        private Dictionary<string, string> ConversionFileToThread { get; set; }
+        private Dictionary<string, string> ConversionFileOfThread { get; set; }
 
         private Queue<Request> ConversionRequestQueue { get; set; }
 
@@ -76,7 +76,7 @@ namespace mireTec.Converter.Agent
             };
 
             ConversionModels = new Dictionary<string, IMpeg2Dvrms>();
-            ConversionFileToThread = new Dictionary<string, string>();
+            ConversionFileOfThread = new Dictionary<string, string>();
             IsStarted = false;
         }
 
@@ -270,17 +270,17 @@ namespace mireTec.Converter.Agent
                                         ConversionModels[Thread.CurrentThread.Name] = CreateConverter();
 
                                         model = ConversionModels[Thread.CurrentThread.Name];
-                                        ConversionFileToThread[Thread.CurrentThread.Name] = req.outputPath;
+                                        ConversionFileOfThread[Thread.CurrentThread.Name] = req.outputPath;
                                     }
 
                                     Write("({0}) Transmitting control to mpeg2dvrms. source: {1}, output: {2}, isurl: {3}, length: {4}",
                                         Thread.CurrentThread.Name, req.source, req.outputPath, req.isUrl, req.contentLength);
                                     status = model.ConvertToDvrms(new Guid(req.fileIdentifier), req.source, req.outputPath, req.isUrl, req.contentLength, req.contentTitle, req.contentDescription, TimeSpan.Parse(req.contentDuration));
-                                    int error2;
-                                    string error3;
-                                    if (!status && model.GetExceptionInfo(out error2, out error3))
+                                    int errorCode;
+                                    string errorMessage;
+                                    if (!status && model.GetExceptionInfo(out errorCode, out errorMessage))
                                     {
-                                        error = error3;
+                                        error = errorMessage;
                                     }
                                     Write("({0}) Control returned from mpeg2dvrms.", Thread.CurrentThread.Name);
                                     requestComplete = true;
@@ -305,17 +305,17 @@ namespace mireTec.Converter.Agent
                                         ConversionModels[Thread.CurrentThread.Name] = CreateConverter();
 
                                         model = ConversionModels[Thread.CurrentThread.Name];
-                                        ConversionFileToThread[Thread.CurrentThread.Name] = req.outputPath;
+                                        ConversionFileOfThread[Thread.CurrentThread.Name] = req.outputPath;
                                     }
 
                                     Write("({0}) Transmitting control to mpeg2dvrms. source: {1}, output: {2}, isurl: {3}, length: {4}",
                                         Thread.CurrentThread.Name, req.source, req.outputPath, req.isUrl, req.contentLength);
                                     status = model.ConvertToWtv(new Guid(req.fileIdentifier), req.source, req.outputPath, req.isUrl, req.contentLength, req.contentTitle, req.contentDescription, TimeSpan.Parse(req.contentDuration));
-                                    int error2;
-                                    string error3; 
-                                    if (!status && model.GetExceptionInfo(out error2, out error3))
+                                    int errorCode;
+                                    string errorMessage; 
+                                    if (!status && model.GetExceptionInfo(out errorCode, out errorMessage))
                                     {
-                                        error = error3;
+                                        error = errorMessage;
                                     }
                                     Write("({0}) Control returned from mpeg2dvrms.", Thread.CurrentThread.Name);
                                     requestComplete = true;
@@ -327,11 +327,11 @@ namespace mireTec.Converter.Agent
                                 {
                                     Write("({0}) Cancel request received for {1}.", Thread.CurrentThread.Name,
                                              req.outputPath);
-                                    var foundit = FindThreadWithFile(req.outputPath);
-                                    if (!string.IsNullOrEmpty(foundit))
+                                    var threadName = FindThreadWithFile(req.outputPath);
+                                    if (!string.IsNullOrEmpty(threadName))
                                     {
                                         result = "Conversion has been cancelled.";
-                                        CleanupConversion(foundit);
+                                        CleanupConversion(threadName);
 
                                         status = true;
                                     }
@@ -406,9 +406,9 @@ namespace mireTec.Converter.Agent
 
                 ConversionModels.Remove(threadName);
 
-                if (ConversionFileToThread.ContainsKey(threadName))
+                if (ConversionFileOfThread.ContainsKey(threadName))
                 {
-                    ConversionFileToThread.Remove(threadName);
+                    ConversionFileOfThread.Remove(threadName);
                 }
             }
 
@@ -425,8 +425,8 @@ namespace mireTec.Converter.Agent
             string threadName = null;
             lock (_conversionsLock)
             {
-                foreach (var source in ConversionFileToThread.Where(obj => obj.Value == fileName))
-                    threadName = source.Key;
+                foreach (var entry in ConversionFileOfThread.Where(pair => pair.Value == fileName))
+                    threadName = entry.Key;
             }
 
             return threadName;

@@ -123,8 +123,7 @@ namespace mireTec.DlnaDownloader.Agent
                 // thread can both call this method; only one item is downloaded at a time.
                 lock (this)
                 {
-                    Download dl = null;
-                    dl = GetNextAvailableItemToDownload();
+                    Download dl = GetNextAvailableItemToDownload();
                     if (dl != null)
                     {
                         Utility.GetMacAddress();
@@ -418,7 +417,7 @@ namespace mireTec.DlnaDownloader.Agent
                     _watcher.EnableRaisingEvents = false;
                 // Set before cancelling the downloader so a conversion in progress sees the
                 // interrupt flag when Cancel unwinds it.
-                Shared.Conversion.Factory.InterruptConversionProcess = true;
+                Factory.InterruptConversionProcess = true;
                 if (_runDownloaderThread != null)
                 {
                     // The loop thread only checks this flag between sleeps and downloads, so the
@@ -456,8 +455,7 @@ namespace mireTec.DlnaDownloader.Agent
                 // Signalled by the discovery handler when a device with the exact friendly name
                 // appears.
                 var doneEvent = new ManualResetEvent(false);
-                var localDeviceName = deviceName;
-                OpenSource.UPnP.UPnPDevice localDeviceFound = null;
+                OpenSource.UPnP.UPnPDevice foundDevice = null;
 
                 // The DlnaDownloader app can use the singleton instance of MediaServerModel, since it is run in the 
                 //  same AppDomain along with the Service. Launching external apps (via LaunchDlnaSearch) to get the MediaServerModel instance
@@ -472,9 +470,9 @@ namespace mireTec.DlnaDownloader.Agent
 
                 EventHandler<NewDeviceFoundEventArgs> deviceFoundHandler = (sender, e) =>
                                                             {
-                                                                if (e.Device.FriendlyName == localDeviceName)
+                                                                if (e.Device.FriendlyName == deviceName)
                                                                 {
-                                                                    localDeviceFound = e.Device;
+                                                                    foundDevice = e.Device;
                                                                     doneEvent.Set();
                                                                 }
                                                             };
@@ -490,9 +488,8 @@ namespace mireTec.DlnaDownloader.Agent
                 // not keep writing to this call's locals.
                 mediaServer.Actions.ContentDirectory.NewDeviceFound -= deviceFoundHandler;
                 doneEvent.Close();
-                var retValue = localDeviceFound;
-                Write(retValue == null ? "No device found." : string.Format("Device {0} found", retValue.FriendlyName));
-                return retValue;
+                Write(foundDevice == null ? "No device found." : string.Format("Device {0} found", foundDevice.FriendlyName));
+                return foundDevice;
             }
 
             private static string ProductName

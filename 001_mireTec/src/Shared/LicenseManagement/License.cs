@@ -128,7 +128,7 @@ namespace mireTec.Shared.LicenseManagement
 
         /// <summary>
         /// The key for the name from the product's key list. The key algorithm goes with the key
-        /// lists, which are hidden data and not here (shared/PLAN.md): no key is made, so the
+        /// lists, which are hidden data and not here: no key is made, so the
         /// answer is always empty and no entered key matches it.
         /// </summary>
         public string GenerateLicenseKey(string licenseName, string licenseEmail, IList<Guid> keys)

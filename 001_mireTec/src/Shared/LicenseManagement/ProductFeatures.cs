@@ -4,7 +4,7 @@ namespace mireTec.Shared.LicenseManagement
 
     /// <summary>
     /// The features a product licence unlocks. Which features a key names is written in the key
-    /// format, which goes with the hidden key lists (shared/PLAN.md); none is known here.
+    /// format, which goes with the hidden key lists; none is known here.
     /// </summary>
     [Flags]
     [Serializable]

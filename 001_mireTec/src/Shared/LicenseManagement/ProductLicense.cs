@@ -6,7 +6,7 @@ namespace mireTec.Shared.LicenseManagement
     /// <summary>
     /// A licence key and the features it claims; License2 stores it and LicenseDto carries it.
     /// The key format and the algorithm that makes keys from the product's key lists are hidden
-    /// data, not here (shared/PLAN.md): no key is made, and no key parses as valid.
+    /// data, not here: no key is made, and no key parses as valid.
     /// </summary>
     [Serializable]
     public class ProductLicense

@@ -59,7 +59,7 @@ namespace tubeCore.Code
                     // 10 children, 3 of them folders, the prompt says 10 and the result says 7.
                     foreach(var subitem in holder.OfType<AVItem>())
                     {
-                        ((AVItemBase)subitem).AddToDownloadQueue();
+                        subitem.AddToDownloadQueue();
                         count++;
                     }
                     NotBusy();
@@ -92,7 +92,7 @@ namespace tubeCore.Code
                     var count = 0;
                     foreach(var subitem in holder.OfType<AVItem>())
                     {
-                        ((AVItemBase)subitem).RemoveFromDownloadQueue();
+                        subitem.RemoveFromDownloadQueue();
                         count++;
                     }
                     NotBusy();

@@ -216,24 +216,20 @@ namespace tubeCore.Code
             if(item != null)
             {
                 // construct the foobar pane
-                DeferredHandler init = null;
-                DeferredHandler restore = null;
-                DeferredHandler init2 = null;
-                DeferredHandler restore2 = null;
                 ThumbnailCommand command = null;
 
                 // From this pool thread both handlers are queued to the app thread. Init is queued
                 // first because restore reads the command it sets.
                 if(item is AVItemCollection)
                 {
-                    init = args =>
+                    DeferredHandler init = args =>
                     {
                         command = dlna.CreateDirectoryGalleryItem(searchResult, (AVItemCollection)item);
                     };
                     SafeInvoke(init);
 
                     // Opens the gallery item only if init created one, and clears busy either way.
-                    restore = args =>
+                    DeferredHandler restore = args =>
                     {
                         if(command != null)
                         {
@@ -246,13 +242,13 @@ namespace tubeCore.Code
 
                 if(item is AVItem)
                 {
-                    init2 = args =>
+                    DeferredHandler init2 = args =>
                                 {
                                     command = dlna.CreateAVItemGalleryItem(searchResult, (AVItem)item);
                                 };
                     SafeInvoke(init2);
 
-                    restore2 = args =>
+                    DeferredHandler restore2 = args =>
                                      {
                                          if(command != null)
                                          {

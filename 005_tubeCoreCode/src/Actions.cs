@@ -218,18 +218,18 @@ namespace tubeCore.Code
                 // construct the foobar pane
                 ThumbnailCommand command = null;
 
-                // From this pool thread both handlers are queued to the app thread. Init is queued
-                // first because restore reads the command it sets.
+                // From this pool thread both handlers are queued to the app thread. createCommand is
+                // queued first because invokeCommand reads the command it sets.
                 if(item is AVItemCollection)
                 {
-                    DeferredHandler init = args =>
+                    DeferredHandler createCommand = args =>
                     {
                         command = dlna.CreateDirectoryGalleryItem(searchResult, (AVItemCollection)item);
                     };
-                    SafeInvoke(init);
+                    SafeInvoke(createCommand);
 
-                    // Opens the gallery item only if init created one, and clears busy either way.
-                    DeferredHandler restore = args =>
+                    // Opens the gallery item only if createCommand made one, and clears busy either way.
+                    DeferredHandler invokeCommand = args =>
                     {
                         if(command != null)
                         {
@@ -237,18 +237,18 @@ namespace tubeCore.Code
                         }   
                         NotBusy();
                     };
-                    SafeInvoke(restore);
+                    SafeInvoke(invokeCommand);
                 }
 
                 if(item is AVItem)
                 {
-                    DeferredHandler init2 = args =>
+                    DeferredHandler createCommand = args =>
                                 {
                                     command = dlna.CreateAVItemGalleryItem(searchResult, (AVItem)item);
                                 };
-                    SafeInvoke(init2);
+                    SafeInvoke(createCommand);
 
-                    DeferredHandler restore2 = args =>
+                    DeferredHandler invokeCommand = args =>
                                      {
                                          if(command != null)
                                          {
@@ -256,7 +256,7 @@ namespace tubeCore.Code
                                          }
                                          NotBusy();
                                      };
-                    SafeInvoke(restore2);
+                    SafeInvoke(invokeCommand);
                 }
             }
             else

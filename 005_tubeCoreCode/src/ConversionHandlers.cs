@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Threading;
@@ -332,18 +331,16 @@ namespace tubeCore.Code
       {
          Logger.Trace0("enter.");
 
-         // The argument is cast to AsyncCompletedEventArgs to reach Error, so
-         // DownloadCompleteEventArgs must derive from it.
-         Logger.TraceInfo( "Download completed {0} error.", ((AsyncCompletedEventArgs)args).Error == null ? "without" : "with an" );
+         Logger.TraceInfo( "Download completed {0} error.", args.Error == null ? "without" : "with an" );
 
-         if ( ((AsyncCompletedEventArgs)args).Error != null )
+         if ( args.Error != null )
          {
-            Logger.TraceErr( ((AsyncCompletedEventArgs)args).Error );
+            Logger.TraceErr( args.Error );
 
-            Application.Current.MessageBox( ((AsyncCompletedEventArgs)args).Error.Message, Resources.MessageBox_Error_Caption, 5, true );
+            Application.Current.MessageBox( args.Error.Message, Resources.MessageBox_Error_Caption, 5, true );
 
             Application.Current.FeedbackText
-               = string.Format( CultureInfo.CurrentCulture, "Error: {0}.", ((AsyncCompletedEventArgs)args).Error.Message );
+               = string.Format( CultureInfo.CurrentCulture, "Error: {0}.", args.Error.Message );
          }
 
          // Runs whether or not there was an error, so a completed download always ends the

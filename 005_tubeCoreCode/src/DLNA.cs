@@ -582,8 +582,7 @@ namespace tubeCore.Code
                                     Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(avitem.Icon, 240, 171);
                                     if (icon != null)
                                     {
-                                        DeferredHandler showUI = null;
-                                        showUI = delegate(object o) { command.Image = icon; };
+                                        DeferredHandler showUI = delegate(object o) { command.Image = icon; };
                                         Microsoft.MediaCenter.UI.Application.DeferredInvoke(showUI);
                                     }
                                 }
@@ -725,8 +724,7 @@ namespace tubeCore.Code
                                 Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(ab.Icon, 240, 171);
                                 if (icon != null)
                                 {
-                                    DeferredHandler showUI = null;
-                                    showUI = delegate { command.Image = icon; };
+                                    DeferredHandler showUI = delegate { command.Image = icon; };
                                     Microsoft.MediaCenter.UI.Application.DeferredInvoke(showUI);
                                 }
                             }
@@ -781,8 +779,7 @@ namespace tubeCore.Code
                                 Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(ab.Icon, 240, 171);
                                 if (icon != null)
                                 {
-                                    DeferredHandler showUI = null;
-                                    showUI = delegate { details.Background = icon; };
+                                    DeferredHandler showUI = delegate { details.Background = icon; };
                                     Microsoft.MediaCenter.UI.Application.DeferredInvoke(showUI);
                                 }
                             }

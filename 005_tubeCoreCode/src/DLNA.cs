@@ -210,14 +210,12 @@ namespace tubeCore.Code
         /// <returns>A playback launcher that starts direct playback from media center</returns>
         private ILaunchDlnaConversion CreateDirectPlaybackLauncher()
         {
-            var launchDirectConversion = new LaunchDirectConversion(this.OnReadyForPlayback)
+            return new LaunchDirectConversion(this.OnReadyForPlayback)
             {
                 OnConversionStopped = this.OnConversionStopped, 
                 OnMessageBox = OnMessageBox, 
                 OnUpdateConversionProgress = OnUpdateConversionProgress
             };
-
-            return launchDirectConversion;
         }
 
         /// <summary>
@@ -227,14 +225,12 @@ namespace tubeCore.Code
         /// <returns>A playback launcher that starts playback of transcoded data using the mireTec service</returns>
         private ILaunchDlnaConversion CreateWindowsServicePlaybackLauncher()
         {
-            var launchMpeg2Dvrms = new LaunchMpeg2DvrmsWindowsService(this.OnReadyForPlayback)
+            return new LaunchMpeg2DvrmsWindowsService(this.OnReadyForPlayback)
             {
                 OnConversionStopped = this.OnConversionStopped, 
                 OnMessageBox = OnMessageBox, 
                 OnUpdateConversionProgress = OnUpdateConversionProgress
             };
-
-            return launchMpeg2Dvrms;
         }
 
         /// <summary>
@@ -243,14 +239,12 @@ namespace tubeCore.Code
         /// <returns>A playback launcher that starts playback of transcoded data using the MediaExperienceLauncher</returns>
         private ILaunchDlnaConversion CreateCommandLinePlaybackLauncher()
         {
-            var launchMpeg2Dvrms = new LaunchMpeg2DvrmsCommandLine(this.OnReadyForPlayback)
+            return new LaunchMpeg2DvrmsCommandLine(this.OnReadyForPlayback)
                 {
                     OnConversionStopped = this.OnConversionStopped, 
                     OnMessageBox = OnMessageBox, 
                     OnUpdateConversionProgress = OnUpdateConversionProgress
                 };
-
-            return launchMpeg2Dvrms;
         }
 
         /// <summary>

@@ -497,7 +497,7 @@ namespace tubeCore.Code
 
                      // PlayMedia must come before GetMediaExperience. The media experience, and so
                      // its transport, may not exist until media has been requested.
-                     me.PlayMedia(Microsoft.MediaCenter.MediaType.Video, mediaPath, false);
+                     me.PlayMedia(MediaType.Video, mediaPath, false);
                      var mePlayback = Application.Current.GetMediaExperience();
 
                      Logger.TraceInfo("Going fullscreen");

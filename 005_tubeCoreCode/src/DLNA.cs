@@ -709,13 +709,13 @@ namespace tubeCore.Code
                 {
                     if (args.PropertyName == "Icon")
                     {
-                        var ab = sender as AVItemBase;
+                        var changedItem = sender as AVItemBase;
 
-                        if (ab != null && ab.Icon != null)
+                        if (changedItem != null && changedItem.Icon != null)
                         {
                             // Update image.
                             {
-                                Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(ab.Icon, 240, 171);
+                                Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(changedItem.Icon, 240, 171);
                                 if (icon != null)
                                 {
                                     DeferredHandler showUI = delegate { command.Image = icon; };
@@ -765,12 +765,12 @@ namespace tubeCore.Code
                 {
                     if (args.PropertyName == "Icon")
                     {
-                        AVItemBase ab = sender as AVItemBase;
-                        if (ab != null && ab.Icon != null)
+                        AVItemBase changedItem = sender as AVItemBase;
+                        if (changedItem != null && changedItem.Icon != null)
                         {
                             // Update background.
                             {
-                                Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(ab.Icon, 240, 171);
+                                Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(changedItem.Icon, 240, 171);
                                 if (icon != null)
                                 {
                                     DeferredHandler showUI = delegate { details.Background = icon; };
@@ -842,7 +842,7 @@ namespace tubeCore.Code
 
                     // The start timeout is measured from this moment, taken once before the loop.
                     // It is not reset on each retry.
-                    var now = DateTime.Now;
+                    var startTime = DateTime.Now;
                     while (!this._monitorPlaybackThreadDone)
                     {
                         if (transport == null)
@@ -860,7 +860,7 @@ namespace tubeCore.Code
                             // Playback hasn't started yet.
                             Thread.Sleep(Constants.PlaybackMonitorInterval);
 
-                            var duration = DateTime.Now - now;
+                            var duration = DateTime.Now - startTime;
                             if (duration.TotalSeconds > PlaybackMonitorStartPlaybackTimeoutInSeconds)
                             {
                                 Logger.TraceInfo("PlayState: {0}, Position: {1}; Playback failed to start. Exiting playback monitor.", transport.PlayState, transport.Position);

@@ -436,8 +436,7 @@ namespace tubeCore.Code
         {
             var original = GetCommandInList(collection, name);
             if (original == null) return;
-            var com = (ICommand) original;
-            collection.Remove(com);
+            collection.Remove(original);
         }
 
         private static bool CommandInList(IList collection, string name)
@@ -452,11 +451,9 @@ namespace tubeCore.Code
         private static object GetCommandInList(IList collection, string name)
         {
             var col = from ICommand cmd in collection
-                      let e = new {cmd, item = cmd}
-                      where e.item.Description == name
-                      select e.cmd;
-            var com = col.FirstOrDefault();
-            return com;
+                      where cmd.Description == name
+                      select cmd;
+            return col.FirstOrDefault();
         }
 
         public void InvokePlay()

@@ -216,12 +216,12 @@ namespace tubeCore.Code
                 {
                     var download = avItem.GetDownload();
 
-                    var error = string.Empty;
+                    var alert = string.Empty;
 
                     if (download != null)
                     {
                         if (!string.IsNullOrEmpty(download.ErrorMessage))
-                            error = download.ErrorMessage;
+                            alert = download.ErrorMessage;
 
                         // The clear-error button is added whenever a download record exists, even
                         // when no error is set.
@@ -236,16 +236,16 @@ namespace tubeCore.Code
                         // order: reset needed, scheduled (not running and 0%), complete (97% or
                         // more, so 97 reads "complete"), or the percentage, e.g. 42 gives
                         // "Download is 42% complete".
-                        if (string.IsNullOrEmpty(error))
+                        if (string.IsNullOrEmpty(alert))
                         {
                             if (download.NeedsReset)
-                                error = "Error Please Redownload";
+                                alert = "Error Please Redownload";
                             else if (!download.IsDownloading && download.PercentComplete == 0)
-                                error = "Download is scheduled";
+                                alert = "Download is scheduled";
                             else if (download.PercentComplete >= 97)
-                                error = string.Format("Download is complete");
+                                alert = string.Format("Download is complete");
                             else
-                                error = string.Format("Download is {0}% complete", download.PercentComplete);
+                                alert = string.Format("Download is {0}% complete", download.PercentComplete);
                         }
                     }
                     else
@@ -256,7 +256,7 @@ namespace tubeCore.Code
                         RemoveCommandFromList(page.NotPlayingCommands, Resources.Downloads_Button_ClearError);
                     }
 
-                    page.Alert = error;
+                    page.Alert = alert;
                     page.Metadata = Application.GetMetaDataString(avItem);
                 }
 
@@ -312,14 +312,14 @@ namespace tubeCore.Code
 
                         if (avItem.CanResume())
                         {
-                            TimeSpan spot = avItem.PlaybackStartPosition();
+                            TimeSpan resumePosition = avItem.PlaybackStartPosition();
                             // Hours use TotalHours so positions past 24 hours are not wrapped;
                             // e.g. 1h 5m 9s gives "01:05:09".
-                            var positionAsString = string.Format("{0:00}:{1:00}:{2:00}", (int)spot.TotalHours, spot.Minutes, spot.Seconds);
+                            var positionAsString = string.Format("{0:00}:{1:00}:{2:00}", (int)resumePosition.TotalHours, resumePosition.Minutes, resumePosition.Seconds);
                             var resumeMessage = string.Format("Press [Yes] to Continue playback from {0}, or [No] to Start Over", positionAsString);
                             if (Application.Current.MessageBoxYN(resumeMessage, "Continue?"))
                             {
-                                avItem.StartPosition = spot;
+                                avItem.StartPosition = resumePosition;
                             }
                             else
                             {
@@ -434,9 +434,9 @@ namespace tubeCore.Code
 
         private static void RemoveCommandFromList(IList collection, string name)
         {
-            var original = GetCommandInList(collection, name);
-            if (original == null) return;
-            collection.Remove(original);
+            var command = GetCommandInList(collection, name);
+            if (command == null) return;
+            collection.Remove(command);
         }
 
         private static bool CommandInList(IList collection, string name)
@@ -450,10 +450,10 @@ namespace tubeCore.Code
         /// </summary>
         private static object GetCommandInList(IList collection, string name)
         {
-            var col = from ICommand cmd in collection
-                      where cmd.Description == name
-                      select cmd;
-            return col.FirstOrDefault();
+            var matches = from ICommand cmd in collection
+                          where cmd.Description == name
+                          select cmd;
+            return matches.FirstOrDefault();
         }
 
         public void InvokePlay()
@@ -472,8 +472,8 @@ namespace tubeCore.Code
 
                 if (NotPlayingCommands != null && NotPlayingCommands.Count > 0)
                 {
-                    var com = (AvItemCommand) NotPlayingCommands[index];
-                    com.Invoke();
+                    var command = (AvItemCommand) NotPlayingCommands[index];
+                    command.Invoke();
                 }
             }
             catch (Exception ex)
@@ -495,8 +495,8 @@ namespace tubeCore.Code
 
                 if (PlayingCommands != null && PlayingCommands.Count > 0)
                 {
-                    var com = (AvItemCommand)PlayingCommands[index];
-                    com.Invoke();
+                    var command = (AvItemCommand)PlayingCommands[index];
+                    command.Invoke();
                 }
             }
             catch (Exception ex)
@@ -511,14 +511,14 @@ namespace tubeCore.Code
         /// </summary>
         private void NotifyPropertyChanged(object val)
         {
-            var s = (string) val;
+            var propertyName = (string) val;
             if (Microsoft.MediaCenter.UI.Application.IsApplicationThread)
             {
-                FirePropertyChanged(s);
+                FirePropertyChanged(propertyName);
             }
             else
             {
-                Microsoft.MediaCenter.UI.Application.DeferredInvoke(NotifyPropertyChanged, s, new TimeSpan(1));
+                Microsoft.MediaCenter.UI.Application.DeferredInvoke(NotifyPropertyChanged, propertyName, new TimeSpan(1));
             }
         }
 

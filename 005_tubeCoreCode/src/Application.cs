@@ -1384,7 +1384,7 @@ namespace tubeCore.Code
         internal void InitializeApplication()
         {
             var appInfo = new AppInfo(Constants.ApplicationName);
-            OpenSource.UPnP.HTTPMessage.DefaultUserAgent = string.Format("{0} {1}.{2}", appInfo.Title, appInfo.Version.Major, appInfo.Version.Minor);
+            HTTPMessage.DefaultUserAgent = string.Format("{0} {1}.{2}", appInfo.Title, appInfo.Version.Major, appInfo.Version.Minor);
 
             MediaServerModel.Start();
             Model = MediaServerModel.GetInstance();

@@ -795,7 +795,7 @@ namespace tubeCore.Code
                 return;
             }
 
-            bool doIt = true;
+            bool goBack = true;
             if (IsPlaying)
             {
                 if (MediaCenterEnvironment.Dialog("Leaving this page will stop the video playback. Do you want to do this?", "Video is playing",
@@ -806,11 +806,11 @@ namespace tubeCore.Code
                 }
                 else
                 {
-                    doIt = false;
+                    goBack = false;
                 }
             }
 
-            if (doIt)
+            if (goBack)
             {
                 Session.BackPage();
             }
@@ -1516,11 +1516,11 @@ namespace tubeCore.Code
 
             WeatherInfo = new WeatherInfo();
 
-            if (!int.TryParse(tubeCoreRegistry.ConversionBufferSizeInMegs, out var temp))
+            if (!int.TryParse(tubeCoreRegistry.ConversionBufferSizeInMegs, out var bufferSizeInMegs))
             {
-                temp = 8;
+                bufferSizeInMegs = 8;
             }
-            tubeCoreRegistry.ConversionBufferSizeInMegs = temp.ToString(CultureInfo.InvariantCulture);
+            tubeCoreRegistry.ConversionBufferSizeInMegs = bufferSizeInMegs.ToString(CultureInfo.InvariantCulture);
             ThreadPool.QueueUserWorkItem(state => StartBackgroundThreads());
 
             ChannelHasBeenChosenBefore = false;
@@ -2084,15 +2084,15 @@ namespace tubeCore.Code
         {
             try
             {
-                var ndfea = (mireTec.DLNA.MediaReceiver.Models.EventArgs.NewDeviceFoundEventArgs)args;
-                Logger.Trace0("Device {0} found.", ndfea.Device.FriendlyName);
+                var deviceFoundArgs = (mireTec.DLNA.MediaReceiver.Models.EventArgs.NewDeviceFoundEventArgs)args;
+                Logger.Trace0("Device {0} found.", deviceFoundArgs.Device.FriendlyName);
 
                 lock (_channels)
                 {
-                    DLNA existingChannel = _channels.Find(exp => exp.Device.Equals(ndfea.Device));
+                    DLNA existingChannel = _channels.Find(exp => exp.Device.Equals(deviceFoundArgs.Device));
                     if (existingChannel == null)
                     {
-                        AddChannel(new DLNA(ndfea.Device) { LastUpdated = DateTime.Now });
+                        AddChannel(new DLNA(deviceFoundArgs.Device) { LastUpdated = DateTime.Now });
                     }
                     else
                     {
@@ -2141,8 +2141,8 @@ namespace tubeCore.Code
             {
                 lock (_channels)
                 {
-                    var staleDevices = _channels.Select(channel => new { channel, ts = DateTime.Now - channel.LastUpdated })
-                        .Where(e => e.ts.TotalSeconds > DlnaStaleDeviceTimeoutInSeconds)
+                    var staleDevices = _channels.Select(channel => new { channel, age = DateTime.Now - channel.LastUpdated })
+                        .Where(e => e.age.TotalSeconds > DlnaStaleDeviceTimeoutInSeconds)
                         .Select(e => e.channel).ToList();
 
                     foreach (var staleDevice in staleDevices)

@@ -59,7 +59,7 @@ namespace tubeCore.Code
                     // 10 children, 3 of them folders, the prompt says 10 and the result says 7.
                     foreach(var subitem in holder.OfType<AVItem>())
                     {
-                        ((AVItemBase)subitem).AddToDownloadQueue();
+                        subitem.AddToDownloadQueue();
                         count++;
                     }
                     NotBusy();
@@ -92,7 +92,7 @@ namespace tubeCore.Code
                     var count = 0;
                     foreach(var subitem in holder.OfType<AVItem>())
                     {
-                        ((AVItemBase)subitem).RemoveFromDownloadQueue();
+                        subitem.RemoveFromDownloadQueue();
                         count++;
                     }
                     NotBusy();
@@ -216,24 +216,20 @@ namespace tubeCore.Code
             if(item != null)
             {
                 // construct the foobar pane
-                DeferredHandler init = null;
-                DeferredHandler restore = null;
-                DeferredHandler init2 = null;
-                DeferredHandler restore2 = null;
                 ThumbnailCommand command = null;
 
-                // From this pool thread both handlers are queued to the app thread. Init is queued
-                // first because restore reads the command it sets.
+                // From this pool thread both handlers are queued to the app thread. createCommand is
+                // queued first because invokeCommand reads the command it sets.
                 if(item is AVItemCollection)
                 {
-                    init = args =>
+                    DeferredHandler createCommand = args =>
                     {
                         command = dlna.CreateDirectoryGalleryItem(searchResult, (AVItemCollection)item);
                     };
-                    SafeInvoke(init);
+                    SafeInvoke(createCommand);
 
-                    // Opens the gallery item only if init created one, and clears busy either way.
-                    restore = args =>
+                    // Opens the gallery item only if createCommand made one, and clears busy either way.
+                    DeferredHandler invokeCommand = args =>
                     {
                         if(command != null)
                         {
@@ -241,18 +237,18 @@ namespace tubeCore.Code
                         }   
                         NotBusy();
                     };
-                    SafeInvoke(restore);
+                    SafeInvoke(invokeCommand);
                 }
 
                 if(item is AVItem)
                 {
-                    init2 = args =>
+                    DeferredHandler createCommand = args =>
                                 {
                                     command = dlna.CreateAVItemGalleryItem(searchResult, (AVItem)item);
                                 };
-                    SafeInvoke(init2);
+                    SafeInvoke(createCommand);
 
-                    restore2 = args =>
+                    DeferredHandler invokeCommand = args =>
                                      {
                                          if(command != null)
                                          {
@@ -260,7 +256,7 @@ namespace tubeCore.Code
                                          }
                                          NotBusy();
                                      };
-                    SafeInvoke(restore2);
+                    SafeInvoke(invokeCommand);
                 }
             }
             else

@@ -210,14 +210,12 @@ namespace tubeCore.Code
         /// <returns>A playback launcher that starts direct playback from media center</returns>
         private ILaunchDlnaConversion CreateDirectPlaybackLauncher()
         {
-            var launchDirectConversion = new LaunchDirectConversion(this.OnReadyForPlayback)
+            return new LaunchDirectConversion(this.OnReadyForPlayback)
             {
                 OnConversionStopped = this.OnConversionStopped, 
                 OnMessageBox = OnMessageBox, 
                 OnUpdateConversionProgress = OnUpdateConversionProgress
             };
-
-            return launchDirectConversion;
         }
 
         /// <summary>
@@ -227,14 +225,12 @@ namespace tubeCore.Code
         /// <returns>A playback launcher that starts playback of transcoded data using the mireTec service</returns>
         private ILaunchDlnaConversion CreateWindowsServicePlaybackLauncher()
         {
-            var launchMpeg2Dvrms = new LaunchMpeg2DvrmsWindowsService(this.OnReadyForPlayback)
+            return new LaunchMpeg2DvrmsWindowsService(this.OnReadyForPlayback)
             {
                 OnConversionStopped = this.OnConversionStopped, 
                 OnMessageBox = OnMessageBox, 
                 OnUpdateConversionProgress = OnUpdateConversionProgress
             };
-
-            return launchMpeg2Dvrms;
         }
 
         /// <summary>
@@ -243,14 +239,12 @@ namespace tubeCore.Code
         /// <returns>A playback launcher that starts playback of transcoded data using the MediaExperienceLauncher</returns>
         private ILaunchDlnaConversion CreateCommandLinePlaybackLauncher()
         {
-            var launchMpeg2Dvrms = new LaunchMpeg2DvrmsCommandLine(this.OnReadyForPlayback)
+            return new LaunchMpeg2DvrmsCommandLine(this.OnReadyForPlayback)
                 {
                     OnConversionStopped = this.OnConversionStopped, 
                     OnMessageBox = OnMessageBox, 
                     OnUpdateConversionProgress = OnUpdateConversionProgress
                 };
-
-            return launchMpeg2Dvrms;
         }
 
         /// <summary>
@@ -503,7 +497,7 @@ namespace tubeCore.Code
 
                      // PlayMedia must come before GetMediaExperience. The media experience, and so
                      // its transport, may not exist until media has been requested.
-                     me.PlayMedia(Microsoft.MediaCenter.MediaType.Video, mediaPath, false);
+                     me.PlayMedia(MediaType.Video, mediaPath, false);
                      var mePlayback = Application.Current.GetMediaExperience();
 
                      Logger.TraceInfo("Going fullscreen");
@@ -582,8 +576,7 @@ namespace tubeCore.Code
                                     Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(avitem.Icon, 240, 171);
                                     if (icon != null)
                                     {
-                                        DeferredHandler showUI = null;
-                                        showUI = delegate(object o) { command.Image = icon; };
+                                        DeferredHandler showUI = delegate(object o) { command.Image = icon; };
                                         Microsoft.MediaCenter.UI.Application.DeferredInvoke(showUI);
                                     }
                                 }
@@ -716,17 +709,16 @@ namespace tubeCore.Code
                 {
                     if (args.PropertyName == "Icon")
                     {
-                        var ab = sender as AVItemBase;
+                        var changedItem = sender as AVItemBase;
 
-                        if (ab != null && ab.Icon != null)
+                        if (changedItem != null && changedItem.Icon != null)
                         {
                             // Update image.
                             {
-                                Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(ab.Icon, 240, 171);
+                                Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(changedItem.Icon, 240, 171);
                                 if (icon != null)
                                 {
-                                    DeferredHandler showUI = null;
-                                    showUI = delegate { command.Image = icon; };
+                                    DeferredHandler showUI = delegate { command.Image = icon; };
                                     Microsoft.MediaCenter.UI.Application.DeferredInvoke(showUI);
                                 }
                             }
@@ -773,16 +765,15 @@ namespace tubeCore.Code
                 {
                     if (args.PropertyName == "Icon")
                     {
-                        AVItemBase ab = sender as AVItemBase;
-                        if (ab != null && ab.Icon != null)
+                        AVItemBase changedItem = sender as AVItemBase;
+                        if (changedItem != null && changedItem.Icon != null)
                         {
                             // Update background.
                             {
-                                Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(ab.Icon, 240, 171);
+                                Image icon = MediaCenterImage.GetMediaCenterCompatibleImage(changedItem.Icon, 240, 171);
                                 if (icon != null)
                                 {
-                                    DeferredHandler showUI = null;
-                                    showUI = delegate { details.Background = icon; };
+                                    DeferredHandler showUI = delegate { details.Background = icon; };
                                     Microsoft.MediaCenter.UI.Application.DeferredInvoke(showUI);
                                 }
                             }
@@ -851,7 +842,7 @@ namespace tubeCore.Code
 
                     // The start timeout is measured from this moment, taken once before the loop.
                     // It is not reset on each retry.
-                    var now = DateTime.Now;
+                    var startTime = DateTime.Now;
                     while (!this._monitorPlaybackThreadDone)
                     {
                         if (transport == null)
@@ -869,7 +860,7 @@ namespace tubeCore.Code
                             // Playback hasn't started yet.
                             Thread.Sleep(Constants.PlaybackMonitorInterval);
 
-                            var duration = DateTime.Now - now;
+                            var duration = DateTime.Now - startTime;
                             if (duration.TotalSeconds > PlaybackMonitorStartPlaybackTimeoutInSeconds)
                             {
                                 Logger.TraceInfo("PlayState: {0}, Position: {1}; Playback failed to start. Exiting playback monitor.", transport.PlayState, transport.Position);

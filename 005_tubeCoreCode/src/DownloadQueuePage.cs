@@ -68,9 +68,9 @@ namespace tubeCore.Code
                                = (UtilityDataModel.ItemType)Enum.Parse( typeof( UtilityDataModel.ItemType ),
                                                                         item.Type );
 
-                            string imagePath;
+                            string typeName;
                             Image image
-                               = MediaCenterImage.GetItemTypeIcon( mediaType, out imagePath );
+                               = MediaCenterImage.GetItemTypeIcon( mediaType, out typeName );
 
                             string path = item.Path;
                             // Removes a trailing title from the path so the path column shows only
@@ -109,7 +109,7 @@ namespace tubeCore.Code
                                 searchResult = new SearchResult( count )
                                                   {
                                                       Description = item.Title,
-                                                      Type = imagePath,
+                                                      Type = typeName,
                                                       Metadata1 = path,
                                                       Metadata2 = message,
                                                       Id = count++,
@@ -128,7 +128,7 @@ namespace tubeCore.Code
                             else
                             {
                                 searchResult.Description = item.Title;
-                                searchResult.Type = imagePath;
+                                searchResult.Type = typeName;
                                 searchResult.Metadata1 = path;
                                 searchResult.Metadata2 = message;
                                 searchResult.Id = count++;
@@ -162,10 +162,10 @@ namespace tubeCore.Code
         private static void Invoke( object sender,
                                     EventArgs eventArgs )
         {
-            var w = (SearchResult)sender;
-            var download = (Download)w.Item;
+            var searchResult = (SearchResult)sender;
+            var download = (Download)searchResult.Item;
 
-            Actions.GoToItem( w, new Actions.ActionItem( download ) );
+            Actions.GoToItem( searchResult, new Actions.ActionItem( download ) );
         }
     }
 

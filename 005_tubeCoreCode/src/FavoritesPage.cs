@@ -37,7 +37,7 @@ namespace tubeCore.Code
             {
                 // Ids start from zero on each sync and advance once per favorite, whether the
                 // result is new or reused, so they match the row positions.
-                var oldSize = 0;
+                var count = 0;
 
                 using (var context = UtilityDataModel.NewContext())
                 {
@@ -69,12 +69,12 @@ namespace tubeCore.Code
 
                         if(result == null)
                         {
-                            result = new SearchResult(oldSize)
+                            result = new SearchResult(count)
                                          {
                                              Description = item.Title,
                                              Type = typeName,
                                              Metadata1 = path,
-                                             Id = oldSize++,
+                                             Id = count++,
                                              DownloadProgress = 0.0f,
                                              Item = item,
                                              Image = img
@@ -90,7 +90,7 @@ namespace tubeCore.Code
                             result.Description = item.Title;
                             result.Type = typeName;
                             result.Metadata1 = path;
-                            result.Id = oldSize++;
+                            result.Id = count++;
                             result.DownloadProgress = 0.0f;
                             result.Item = item;
                             result.Image = img;

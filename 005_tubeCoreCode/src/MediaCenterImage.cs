@@ -57,33 +57,33 @@ namespace tubeCore.Code
 
         public static Image GetMediaCenterCompatibleImage(System.Drawing.Image image, int newWidth, int maxHeight, string cachedName = null)
         {
-            Image im = null;
+            Image mediaCenterImage = null;
             string uriPath;
             // With no cachedName, a fresh GUID name is used. That file never exists yet, so the
             // image is written again on every call.
-            var fp = GetImageFilePath(cachedName, out uriPath);
+            var filePath = GetImageFilePath(cachedName, out uriPath);
 
             try
             {
                 // An existing cache file is reused as it is. The image argument is then ignored,
                 // even if it differs from what was cached.
-                if (!File.Exists(fp))
+                if (!File.Exists(filePath))
                 {
-                    var i = newWidth > 0
+                    var imageToSave = newWidth > 0
                                 ? Utility.ResizeImage(image, newWidth, maxHeight)
                                 : image;
 
                     // When the image or the resize result is null, nothing is written and null is
                     // returned.
-                    if (i != null)
+                    if (imageToSave != null)
                     {
-                        i.Save(fp, ImageFormat.Png);
-                        im = new Image(uriPath);
+                        imageToSave.Save(filePath, ImageFormat.Png);
+                        mediaCenterImage = new Image(uriPath);
                     }
                 }
                 else
                 {
-                    im = new Image(uriPath);
+                    mediaCenterImage = new Image(uriPath);
                 }
             }
             catch (Exception ex)
@@ -93,7 +93,7 @@ namespace tubeCore.Code
                 Logger.TraceErr(ex);
             }
 
-            return im;
+            return mediaCenterImage;
         }
 
         public static string GetImageFilePath(string cachedName, out string uriPath)

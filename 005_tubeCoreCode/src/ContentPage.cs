@@ -74,10 +74,10 @@ namespace tubeCore.Code
         {
             // The parameter is an object so this method can be passed to DeferredInvoke. A
             // non-string argument throws InvalidCastException here.
-            var state = (string)val;
+            var propertyName = (string)val;
             if (Microsoft.MediaCenter.UI.Application.IsApplicationThread)
             {
-                FirePropertyChanged(state);
+                FirePropertyChanged(propertyName);
             }
             else
             {
@@ -85,7 +85,7 @@ namespace tubeCore.Code
                 // after a delay of one tick. FirePropertyChanged therefore only runs on that
                 // thread.
                 Microsoft.MediaCenter.UI.Application.DeferredInvoke(
-                    NotifyPropertyChanged, state, new TimeSpan(1));
+                    NotifyPropertyChanged, propertyName, new TimeSpan(1));
             }
         }
 

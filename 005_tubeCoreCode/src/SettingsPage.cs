@@ -45,14 +45,14 @@ namespace tubeCore.Code
         /// </summary>
         internal void NotifyPropertyChanged(object val)
         {
-            var s = (string)val;
+            var propertyName = (string)val;
             if (Microsoft.MediaCenter.UI.Application.IsApplicationThread)
             {
-                FirePropertyChanged(s);
+                FirePropertyChanged(propertyName);
             }
             else
             {
-                Microsoft.MediaCenter.UI.Application.DeferredInvoke(NotifyPropertyChanged, s, new TimeSpan(1));
+                Microsoft.MediaCenter.UI.Application.DeferredInvoke(NotifyPropertyChanged, propertyName, new TimeSpan(1));
             }
         }
     }

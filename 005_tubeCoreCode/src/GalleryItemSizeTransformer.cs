@@ -12,8 +12,7 @@ namespace tubeCore.Code
                 throw new ArgumentException("value must be a string");
             }
 
-            var val = Enum.Parse(typeof(GalleryItemSize), value.ToString());
-            return val;
+            return Enum.Parse(typeof(GalleryItemSize), value.ToString());
         }
     }
 }

@@ -55,11 +55,11 @@ namespace tubeCore.Code.TreeView
                 {
                     try
                     {
-                        var ele = new DirectoryTreeNode(Path.GetFileName(directory), directory, this.TreeView);
-                        ele.Level = Level + 1;
-                        ele.TreeView = this.TreeView;
-                        ele.HasChildNodes = Directory.GetDirectories(ele.FullPath).Length > 0;
-                        ((ListDataSet)ChildNodes).Add(ele);
+                        var childNode = new DirectoryTreeNode(Path.GetFileName(directory), directory, this.TreeView);
+                        childNode.Level = Level + 1;
+                        childNode.TreeView = this.TreeView;
+                        childNode.HasChildNodes = Directory.GetDirectories(childNode.FullPath).Length > 0;
+                        ((ListDataSet)ChildNodes).Add(childNode);
                     }
                     catch (UnauthorizedAccessException)
                     {

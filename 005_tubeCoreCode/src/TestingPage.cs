@@ -103,13 +103,13 @@ namespace tubeCore.Code
                 {
                     using (var stream = webclient.OpenRead(Server.AbsoluteUri + "default.htm"))
                     {
-                        var ret = new byte[1024];
+                        var buffer = new byte[1024];
 
                         Logger.TraceInfo("reading default page.");
 
                         // A single read of up to 1024 bytes is enough to prove the page is
                         // reachable.
-                        count = stream.Read(ret, 0, 1024);
+                        count = stream.Read(buffer, 0, 1024);
                     }
                 }
 

@@ -46,10 +46,10 @@ namespace tubeCore.Code
                 // Each call makes a new bitmap. Bitmap rejects a zero or negative width or height
                 // with an ArgumentException.
                 var bmp = new Bitmap(Width, Height);
-                var p = new Pen(BorderColor, BorderWidth);
-                var b = new SolidBrush(Color);
+                var pen = new Pen(BorderColor, BorderWidth);
+                var brush = new SolidBrush(Color);
                 var graphic = Graphics.FromImage(bmp);
-                var r = new Rectangle(Rectangle.X + Padding, Rectangle.Y + Padding, Rectangle.Width - 2 * Padding, Rectangle.Height - 2 * Padding);
+                var area = new Rectangle(Rectangle.X + Padding, Rectangle.Y + Padding, Rectangle.Width - 2 * Padding, Rectangle.Height - 2 * Padding);
 
                 var points = new List<PointF>();
 
@@ -58,27 +58,27 @@ namespace tubeCore.Code
                     case eShape.Circle:
                         // Fill comes before outline in every case, so the border is painted over
                         // the fill's edge.
-                        graphic.FillEllipse(b, r);
-                        graphic.DrawEllipse(p, r);
+                        graphic.FillEllipse(brush, area);
+                        graphic.DrawEllipse(pen, area);
                         break;
 
                     case eShape.Square:
-                        var size = r.Width > r.Height ? r.Height : r.Width;
-                        graphic.FillRectangle(b, r.X, r.Y, size, size);
-                        graphic.DrawRectangle(p, r.X, r.Y, size, size);
+                        var size = area.Width > area.Height ? area.Height : area.Width;
+                        graphic.FillRectangle(brush, area.X, area.Y, size, size);
+                        graphic.DrawRectangle(pen, area.X, area.Y, size, size);
                         break;
 
                     case eShape.Triangle:
-                        points.Add(new PointF(r.Left + r.Size.Width/2F, r.Top));
-                        points.Add(new PointF(r.Left, r.Bottom));
-                        points.Add(new PointF(r.Right, r.Bottom));
-                        graphic.FillPolygon(b, points.ToArray());
-                        graphic.DrawPolygon(p, points.ToArray());
+                        points.Add(new PointF(area.Left + area.Size.Width/2F, area.Top));
+                        points.Add(new PointF(area.Left, area.Bottom));
+                        points.Add(new PointF(area.Right, area.Bottom));
+                        graphic.FillPolygon(brush, points.ToArray());
+                        graphic.DrawPolygon(pen, points.ToArray());
                         break;
 
                     case eShape.Rectangle:
-                        graphic.FillRectangle(b, r);
-                        graphic.DrawRectangle(p, r);
+                        graphic.FillRectangle(brush, area);
+                        graphic.DrawRectangle(pen, area);
                         break;
 
                     default:
@@ -87,8 +87,8 @@ namespace tubeCore.Code
                         throw new System.ArgumentOutOfRangeException();
                 }
 
-                p.Dispose();
-                b.Dispose();
+                pen.Dispose();
+                brush.Dispose();
                 graphic.Dispose();
 
                 // Image keeps only the most recently created bitmap.

@@ -18,7 +18,7 @@ namespace tubeCore.Code
     /// Flags combine bitwise, so Bold | Italic gives 3, and None (0) means neither.
     /// </summary>
     [Flags]
-    [Microsoft.MediaCenter.UI.MarkupVisibleAttribute]
+    [MarkupVisible]
     public enum FontStyles
     {
         None = 0,

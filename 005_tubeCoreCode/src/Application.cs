@@ -732,7 +732,7 @@ namespace tubeCore.Code
             GoToPurchaseOutcomePage("Please wait...");
         }
 
-        public DLNA GetChannelGetFromId(int id)
+        public DLNA GetChannelFromId(int id)
         {
             DLNA channel;
 

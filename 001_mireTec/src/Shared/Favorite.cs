@@ -17,8 +17,7 @@ namespace mireTec.Shared {
 
         public Favorite()
         {
-            DateTime now = DateTime.Now;
-            Updated = now;
+            Updated = DateTime.Now;
         }
         [GeneratedCode("System.Data.Entity.Design.EntityClassGenerator", "4.0.0.0")]
         private string _Path;

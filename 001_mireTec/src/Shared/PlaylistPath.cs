@@ -31,8 +31,7 @@ namespace mireTec.Shared
         /// </summary>
         public PlaylistPath()
         {
-            var now = DateTime.Now;
-            Updated = now;
+            Updated = DateTime.Now;
         }
 
         /// <summary>

@@ -133,9 +133,9 @@ namespace mireTec.Shared {
 
         public static void Remove(string path) {
             UtilityDataModel.SmartContextAction(context: null, action: ctx => {
-                Favorite d = Get(path, ctx);
-                if(d != null) {
-                    ctx.DeleteObject(d);
+                Favorite f = Get(path, ctx);
+                if(f != null) {
+                    ctx.DeleteObject(f);
                     ctx.SaveAndRefreshDataModel(ctx.Favorites, RefreshMode.ClientWins);
                 }
             });

@@ -63,8 +63,8 @@ namespace mireTec.Shared
             {
                 // Passes ctx on so the lookup and any new row belong to the same context that is
                 // saved on the next line.
-                var itemAlias = GetOrCreate(item, ctx);
-                itemAlias.DisableImageDisplay = true;
+                var pathItem = GetOrCreate(item, ctx);
+                pathItem.DisableImageDisplay = true;
                 ctx.SaveAndRefreshDataModel(ctx.PathItems, RefreshMode.ClientWins);
             });
         }
@@ -75,10 +75,10 @@ namespace mireTec.Shared
             {
                 // Only an existing row is changed. A missing row already reads as "not disabled",
                 // so no row is created here.
-                var itemAlias = ctx.PathItems.FirstOrDefault(pi => pi.Path == item.Path);
-                if (itemAlias != null)
+                var pathItem = ctx.PathItems.FirstOrDefault(pi => pi.Path == item.Path);
+                if (pathItem != null)
                 {
-                    itemAlias.DisableImageDisplay = false;
+                    pathItem.DisableImageDisplay = false;
                     ctx.SaveAndRefreshDataModel(ctx.PathItems, RefreshMode.ClientWins);
                 }
             });
@@ -88,9 +88,9 @@ namespace mireTec.Shared
             return UtilityDataModel.SmartContextFunc(context,
             ctx =>
             {
-                var itemAlias = ctx.PathItems.FirstOrDefault(pi => pi.Path == item.Path);
+                var pathItem = ctx.PathItems.FirstOrDefault(pi => pi.Path == item.Path);
                 // An item with no row counts as having image display enabled.
-                return itemAlias != null && itemAlias.DisableImageDisplay;
+                return pathItem != null && pathItem.DisableImageDisplay;
             });
         }
         public static void Remove(string path)
@@ -115,25 +115,25 @@ namespace mireTec.Shared
             return UtilityDataModel.SmartContextFunc(context,
             ctx =>
             {
-                var itemAlias = ctx.PathItems.FirstOrDefault(pi => pi.Path == item.Path);
-                if (itemAlias == null)
+                var pathItem = ctx.PathItems.FirstOrDefault(pi => pi.Path == item.Path);
+                if (pathItem == null)
                 {
-                    itemAlias = new PathItem
+                    pathItem = new PathItem
                     {
                         Path = item.Path,
                         Title = item.Title,
                         Type = item.ItemType().ToString(),
                         Updated = DateTime.Now
                     };
-                    ctx.AddToPathItems(itemAlias);
+                    ctx.AddToPathItems(pathItem);
                 }
                 else
                 {
-                    itemAlias.Title = item.Title;
-                    itemAlias.Type = item.ItemType().ToString();
-                    itemAlias.Updated = DateTime.Now;
+                    pathItem.Title = item.Title;
+                    pathItem.Type = item.ItemType().ToString();
+                    pathItem.Updated = DateTime.Now;
                 }
-                return itemAlias;
+                return pathItem;
             });
         }
 

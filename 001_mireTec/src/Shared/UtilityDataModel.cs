@@ -341,13 +341,13 @@ namespace mireTec.Shared
                         ObjectStateManager.GetObjectStateEntries(EntityState.Added | EntityState.Deleted | EntityState.Modified);
                     if (changedEntities.Any())
                     {
-                        int i = SaveChanges();
+                        int savedCount = SaveChanges();
                         Refresh(RefreshMode.StoreWins, entity);
                         
                         Utility.TriggerUtilityDataWatchers();
                         InvokeSavedChanges();
 
-                        return i;
+                        return savedCount;
                     }
                 }
                 catch (OptimisticConcurrencyException ex)

@@ -290,11 +290,9 @@ namespace mireTec.Shared
             const string resourceNameFormat = "{0}.{1}.dll";
            
                 
-            Assembly assemblyResource = Utility.LoadAssemblyResource(
+            return Utility.LoadAssemblyResource(
                 string.Format(resourceNameFormat, LibraryNamespace, providerName)
                 );
-
-            return assemblyResource;
         }
 
         /// <summary>

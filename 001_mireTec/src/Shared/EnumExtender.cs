@@ -62,9 +62,8 @@ namespace mireTec.Shared
             // Throws ArgumentException unless the type is an enum. Duplicate-valued members each
             // get an entry.
             Array array = Enum.GetValues(type);
-            var enumValues = array.Cast<Enum>().Select(value =>
+            return array.Cast<Enum>().Select(value =>
                                         new KeyValuePair<Enum, string>(value, GetDescription(value))).ToList();
-            return enumValues;
         }
 
         public static int ToInt(this Enum value)

@@ -96,7 +96,7 @@ namespace mireTec.Shared
                     {
                         if (_items.Count == 0)
                         {
-                            Monitor.Wait(_items, 1);
+                            Monitor.Wait(_items, _pauseTimeBetweenCheckingForItems);
                             continue;
                         }
                     }
@@ -134,7 +134,7 @@ namespace mireTec.Shared
                     // held.
                     if(isLocked) Monitor.Exit(_thread);
                 }
-                Thread.Sleep(1);
+                Thread.Sleep(_pauseTimeBetweenCheckingForItems);
             }
         }
 

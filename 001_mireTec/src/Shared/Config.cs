@@ -18,7 +18,7 @@ namespace mireTec.Shared
         #region Factory Method
         
         [GeneratedCode("System.Data.Entity.Design.EntityClassGenerator", "4.0.0.0")]
-        public static Config CreateConfig(global::System.String applicationName, global::System.String name, global::System.DateTime lastUpdated)
+        public static Config CreateConfig(string applicationName, string name, DateTime lastUpdated)
         {
             Config config = new Config();
             config.ApplicationName = applicationName;
@@ -232,7 +232,7 @@ namespace mireTec.Shared
         [GeneratedCode("System.Data.Entity.Design.EntityClassGenerator", "4.0.0.0")]
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public global::System.DateTime LastUpdated
+        public DateTime LastUpdated
         {
             get
             {
@@ -246,7 +246,7 @@ namespace mireTec.Shared
             }
         }
         [GeneratedCode("System.Data.Entity.Design.EntityClassGenerator", "4.0.0.0")]
-        private global::System.DateTime _LastUpdated;
+        private DateTime _LastUpdated;
 
         #region Navigation Properties
     
@@ -255,32 +255,32 @@ namespace mireTec.Shared
         [SoapIgnore()]
         [DataMember()]
         [EdmRelationshipNavigationProperty("mireTec.Shared", "FK_ApplicationName", "Application")]
-        public global::mireTec.Shared.Application Application
+        public Application Application
         {
             get
             {
-                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<global::mireTec.Shared.Application>("mireTec.Shared.FK_ApplicationName", "Application").Value;
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Application>("mireTec.Shared.FK_ApplicationName", "Application").Value;
             }
             set
             {
-                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<global::mireTec.Shared.Application>("mireTec.Shared.FK_ApplicationName", "Application").Value = value;
+                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Application>("mireTec.Shared.FK_ApplicationName", "Application").Value = value;
             }
         }
 
         [GeneratedCode("System.Data.Entity.Design.EntityClassGenerator", "4.0.0.0")]
         [DataMember()]
         [Browsable(false)]
-        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<global::mireTec.Shared.Application> ApplicationReference
+        public EntityReference<Application> ApplicationReference
         {
             get
             {
-                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<global::mireTec.Shared.Application>("mireTec.Shared.FK_ApplicationName", "Application");
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Application>("mireTec.Shared.FK_ApplicationName", "Application");
             }
             set
             {
                 if ((value != null))
                 {
-                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<global::mireTec.Shared.Application>("mireTec.Shared.FK_ApplicationName", "Application", value);
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Application>("mireTec.Shared.FK_ApplicationName", "Application", value);
                 }
             }
         }

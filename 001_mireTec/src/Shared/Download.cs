@@ -54,7 +54,7 @@ namespace mireTec.Shared {
         private DateTime _Updated;
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public System.DateTime Updated {
+        public DateTime Updated {
             get {
                 return _Updated;
             }
@@ -69,7 +69,7 @@ namespace mireTec.Shared {
         private double _PercentComplete;
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public System.Double PercentComplete {
+        public double PercentComplete {
             get {
                 return _PercentComplete;
             }
@@ -112,7 +112,7 @@ namespace mireTec.Shared {
         private DateTime _LastDownloadUpdate;
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public System.DateTime LastDownloadUpdate {
+        public DateTime LastDownloadUpdate {
             get {
                 return _LastDownloadUpdate;
             }
@@ -126,7 +126,7 @@ namespace mireTec.Shared {
         private bool _IsDownloading;
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public System.Boolean IsDownloading {
+        public bool IsDownloading {
             get {
                 return _IsDownloading;
             }
@@ -168,7 +168,7 @@ namespace mireTec.Shared {
         private bool _IsReadyForPlayback;
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public System.Boolean IsReadyForPlayback {
+        public bool IsReadyForPlayback {
             get {
                 return _IsReadyForPlayback;
             }
@@ -224,7 +224,7 @@ namespace mireTec.Shared {
         private bool _NeedsReset;
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public System.Boolean NeedsReset {
+        public bool NeedsReset {
             get {
                 return _NeedsReset;
             }
@@ -238,7 +238,7 @@ namespace mireTec.Shared {
         private DateTime _Created;
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public System.DateTime Created {
+        public DateTime Created {
             get {
                 return _Created;
             }

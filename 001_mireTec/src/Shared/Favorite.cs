@@ -51,7 +51,7 @@ namespace mireTec.Shared {
         private DateTime _Updated;
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public System.DateTime Updated {
+        public DateTime Updated {
             get {
                 return _Updated;
             }

@@ -17,8 +17,7 @@ namespace mireTec.Shared {
 
         public Favorite()
         {
-            DateTime now = DateTime.Now;
-            Updated = now;
+            Updated = DateTime.Now;
         }
         [GeneratedCode("System.Data.Entity.Design.EntityClassGenerator", "4.0.0.0")]
         private string _Path;
@@ -52,7 +51,7 @@ namespace mireTec.Shared {
         private DateTime _Updated;
         [EdmScalarProperty(IsNullable=false)]
         [DataMember()]
-        public System.DateTime Updated {
+        public DateTime Updated {
             get {
                 return _Updated;
             }
@@ -134,9 +133,9 @@ namespace mireTec.Shared {
 
         public static void Remove(string path) {
             UtilityDataModel.SmartContextAction(context: null, action: ctx => {
-                Favorite d = Get(path, ctx);
-                if(d != null) {
-                    ctx.DeleteObject(d);
+                Favorite f = Get(path, ctx);
+                if(f != null) {
+                    ctx.DeleteObject(f);
                     ctx.SaveAndRefreshDataModel(ctx.Favorites, RefreshMode.ClientWins);
                 }
             });

@@ -290,11 +290,9 @@ namespace mireTec.Shared
             const string resourceNameFormat = "{0}.{1}.dll";
            
                 
-            Assembly assemblyResource = Utility.LoadAssemblyResource(
+            return Utility.LoadAssemblyResource(
                 string.Format(resourceNameFormat, LibraryNamespace, providerName)
                 );
-
-            return assemblyResource;
         }
 
         /// <summary>
@@ -341,13 +339,13 @@ namespace mireTec.Shared
                         ObjectStateManager.GetObjectStateEntries(EntityState.Added | EntityState.Deleted | EntityState.Modified);
                     if (changedEntities.Any())
                     {
-                        int i = SaveChanges();
+                        int savedCount = SaveChanges();
                         Refresh(RefreshMode.StoreWins, entity);
                         
                         Utility.TriggerUtilityDataWatchers();
                         InvokeSavedChanges();
 
-                        return i;
+                        return savedCount;
                     }
                 }
                 catch (OptimisticConcurrencyException ex)

@@ -220,17 +220,17 @@ namespace mireTec.Shared.Conversion
             try
             {
                 Logger.TraceInfo("Cleaning up conversion files...");
-                var lpcFile = GetPlaybackFile();
+                var playbackFile = GetPlaybackFile();
 
-                if (File.Exists(lpcFile.FullName))
+                if (File.Exists(playbackFile.FullName))
                 {
-                    Logger.TraceInfo("Cleaning up {0}", lpcFile.FullName);
-                    RequestConversionCancellation(lpcFile.FullName);
+                    Logger.TraceInfo("Cleaning up {0}", playbackFile.FullName);
+                    RequestConversionCancellation(playbackFile.FullName);
                 }
 
                 try
                 {
-                    var files = lpcFile.Directory.GetFiles(lpcFile.Name);
+                    var files = playbackFile.Directory.GetFiles(playbackFile.Name);
                     foreach (var file in files)
                     {
                         Logger.TraceInfo("Deleting {0}", file.FullName);

@@ -258,8 +258,7 @@ namespace mireTec.Shared.Conversion
                 return CachedConversionActivity;
             }
             
-            var reader = ConversionActivity;
-            if (!reader.Refresh())
+            if (!ConversionActivity.Refresh())
             {
                 return null;
             }

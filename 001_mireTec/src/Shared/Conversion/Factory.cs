@@ -55,13 +55,13 @@ namespace mireTec.Shared.Conversion
             Factory.WriteData(filename, response, MessageConstants.DataSetFileType.Response);
         }
 
-        public static void WriteData<T>(string filename, EntityBase<T> response, MessageConstants.DataSetFileType fileType)
+        public static void WriteData<T>(string filename, EntityBase<T> entity, MessageConstants.DataSetFileType fileType)
         {
             Logger.TraceInfo("({0}) writing dataset filetype: {1}", Thread.CurrentThread.Name, fileType);
 
             string fileFullPath = GetDataSetFilePath(filename, fileType);
 
-            response.SaveToFile(fileFullPath);
+            entity.SaveToFile(fileFullPath);
         }
 
         public static ConversionRequest ReadRequest(string filename)

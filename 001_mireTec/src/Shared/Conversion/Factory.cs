@@ -135,8 +135,8 @@ namespace mireTec.Shared.Conversion
         {
             Logger.TraceInfo("Sending Request for conversion...");
 
-            ConversionRequest ConversionRequestIn = new ConversionRequest();
-            ConversionRequestIn.Items.Add(new ConversionRequestConvertTo()
+            ConversionRequest conversionRequest = new ConversionRequest();
+            conversionRequest.Items.Add(new ConversionRequestConvertTo()
                 {
                     fileIdentifier = fileIdentifier.ToString(),
                     type = conversionRequestType.ToString(),
@@ -152,7 +152,7 @@ namespace mireTec.Shared.Conversion
                 }
             );
 
-            Factory.WriteData(fileIdentifier.ToString(), ConversionRequestIn);
+            Factory.WriteData(fileIdentifier.ToString(), conversionRequest);
         }
 
         public static void WriteConversionResponseFile(string fileIdentifier, bool responseSuccessful, string responseMessage, string responseErrorMessage)
@@ -176,8 +176,8 @@ namespace mireTec.Shared.Conversion
         {
             Logger.TraceInfo("Sending Request conversion cancellation...");
 
-            ConversionRequest ConversionRequestIn = new ConversionRequest();
-            ConversionRequestIn.Items.Add(new ConversionRequestConvertTo()
+            ConversionRequest conversionRequest = new ConversionRequest();
+            conversionRequest.Items.Add(new ConversionRequestConvertTo()
                 {
                     fileIdentifier = fileIdentifier.ToString(),
                     type = MessageConstants.ConversionRequestType.Cancel.ToString(),
@@ -192,15 +192,15 @@ namespace mireTec.Shared.Conversion
                 }
             );
 
-            Factory.WriteData(fileIdentifier.ToString(), ConversionRequestIn);
+            Factory.WriteData(fileIdentifier.ToString(), conversionRequest);
         }
 
         public static void WriteConversionCancellationAllFile(Guid fileIdentifier)
         {
             Logger.TraceInfo("Sending Request conversion cancellation...");
 
-            ConversionRequest ConversionRequestIn = new ConversionRequest();
-            ConversionRequestIn.Items.Add(new ConversionRequestConvertTo()
+            ConversionRequest conversionRequest = new ConversionRequest();
+            conversionRequest.Items.Add(new ConversionRequestConvertTo()
                 {
                     fileIdentifier = fileIdentifier.ToString(),
                     type = MessageConstants.ConversionRequestType.CancelAll.ToString(),
@@ -215,7 +215,7 @@ namespace mireTec.Shared.Conversion
                 }
             );
 
-            Factory.WriteData(fileIdentifier.ToString(), ConversionRequestIn);
+            Factory.WriteData(fileIdentifier.ToString(), conversionRequest);
         }
 
         public static void ClearRequestFiles()

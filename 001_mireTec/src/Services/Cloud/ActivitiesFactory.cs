@@ -9,19 +9,19 @@ namespace mireTec.Services.Cloud
         public static TActivity A<TActivity>() where TActivity : IActivities
         {
             var expectedType = typeof (TActivity);
-            IActivities returner = null;
+            IActivities activities = null;
 
             if (expectedType == typeof (IMediaActivities))
             {
-                returner = new MediaActivities();
+                activities = new MediaActivities();
             }
 
             if (expectedType == typeof (ITenCentMailActivities))
             {
-                returner = new TenCentMailActivities();
+                activities = new TenCentMailActivities();
             }
 
-            return (TActivity) returner;
+            return (TActivity) activities;
         }
     }
 }

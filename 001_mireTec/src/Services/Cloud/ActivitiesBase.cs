@@ -39,17 +39,17 @@ namespace mireTec.Services.Cloud
 
         public bool Hello()
         {
-            var assemblyInfo = "Unknown";
+            var version = "Unknown";
             try
             {
                 var info = new AppInfo(Assembly.GetEntryAssembly());
-                assemblyInfo = info.Version.ToString();
+                version = info.Version.ToString();
             }
             catch (Exception ex)
             {
                 Logger.TraceErr(ex);
             }
-            return SendActivity(string.Format("Activity=Hello;Version={0};", assemblyInfo));
+            return SendActivity(string.Format("Activity=Hello;Version={0};", version));
         }
 
         public bool Bye()

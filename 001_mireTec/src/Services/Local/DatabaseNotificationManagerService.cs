@@ -111,12 +111,12 @@ namespace mireTec.Services.Local
                 Client client = null;
 
                 // The break means at most one matching Client gets the new session id.
-                foreach (Client client2 in Clients.Where((Func<Client, bool>)delegate (Client client1)
+                foreach (Client match in Clients.Where((Func<Client, bool>)delegate (Client candidate)
                 {
-                    return client1.Name == applicationName && client1.NotificationCallback == callback;
+                    return candidate.Name == applicationName && candidate.NotificationCallback == callback;
                 }))
                 {
-                    client = client2;
+                    client = match;
                     client.SessionIds.Add(sessionId);
                     break;
                 }

@@ -111,7 +111,7 @@ namespace mireTec.Services.Local
                 Client client = null;
 
                 // The break means at most one matching Client gets the new session id.
-                foreach (Client match in Clients.Where((Func<Client, bool>)delegate (Client candidate)
+                foreach (Client match in Clients.Where(delegate (Client candidate)
                 {
                     return candidate.Name == applicationName && candidate.NotificationCallback == callback;
                 }))

@@ -313,7 +313,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
             object parent = null;
             var parentPath = string.Empty;
 
-            var yy = Utility.Watch(null);
+            var stopwatch = Utility.Watch(null);
 
             Logger.Trace0(" enter.");
             try
@@ -464,7 +464,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
                 throw;
             }
             Logger.Trace0("exit.");
-            Utility.Logwatch(yy, "");
+            Utility.Logwatch(stopwatch, "");
 
         }
 
@@ -546,7 +546,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
                 OnClearView();
 
 
-                ActionQueue.Enqueue(viewItem1 =>
+                ActionQueue.Enqueue(o =>
                 {
                     BrowseAndParse(container, userState);
                 });
@@ -566,7 +566,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
             {
                 // Device is replaced when the queued browse runs, so browses queued before it
                 // still query the device they were made for.
-                ActionQueue.Enqueue(viewItem1 =>
+                ActionQueue.Enqueue(o =>
                 {
                     Device = device;
                     BrowseAndParse("0", userState);

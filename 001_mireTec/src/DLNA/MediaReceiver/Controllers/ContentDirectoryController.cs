@@ -318,9 +318,6 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
             Logger.Trace0(" enter.");
             try
             {
-                EventHandler<ParsedAVItemCollectionEventArgs> onOpenContainerView = null;
-                EventHandler<ParsedAVItemEventArgs> onOpenAVItemView = null;
-
                 if (ParseBegin != null)
                 {
                     Logger.TraceInfo("ParseBegin");
@@ -387,7 +384,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
                     {
                         DIDL.Parse(browseResults,
                                    Device,
-                                   onOpenContainerView = (sender, args) =>
+                                   (sender, args) =>
                                        {
                                            
                                            _lastReceivedItem = args.ItemCollection; // for debugging  
@@ -411,7 +408,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
                                            OnAddContainerToView(args.ItemCollection, userState);
                                            count++;
                                        },
-                                   onOpenAVItemView = (sender, args) =>
+                                   (sender, args) =>
                                        {
                                            _lastReceivedItem = args.Item; // for debugging
                                            if (!gotFirstItem)

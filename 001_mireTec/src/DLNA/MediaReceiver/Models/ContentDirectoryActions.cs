@@ -147,10 +147,10 @@ namespace mireTec.DLNA.MediaReceiver.Models
         /// </summary>
         /// <param name="ObjectID">Search condition.</param>
         /// <param name="device">SmartControlPoint device.</param>
-        /// <param name="StartingIndex">Lowest matched item.</param>
-        /// <param name="RequestedCount">Number of items wanted.</param>
+        /// <param name="startingIndex">Lowest matched item.</param>
+        /// <param name="requestedCount">Number of items wanted.</param>
         /// <returns>The result of the query.</returns>
-        public string Browse(string objectID, UPnPDevice device, uint StartingIndex, uint RequestedCount)
+        public string Browse(string objectID, UPnPDevice device, uint startingIndex, uint requestedCount)
         {
             // Sorting by class first groups containers ahead of items before ordering each group
             // by title; "*" asks for every metadata property.
@@ -159,8 +159,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
                 objectID, 
                 eBrowseFlags.BrowseDirectChildren, 
                 "*", 
-                StartingIndex, 
-                RequestedCount, 
+                startingIndex, 
+                requestedCount, 
                 "+upnp:class,+dc:title");
         }
 
@@ -189,46 +189,46 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
             try
             {
-                UPnPService UPnPService = device.GetService(SERVICE_NAME);
-                UPnPAction GetCapabilities = UPnPService.GetAction("Browse");
-                UPnPArgument Arg = GetCapabilities.GetArg("ObjectID");
-                Arg.DataValue = objectID;
-                Arg = GetCapabilities.GetArg("BrowseFlag");
+                UPnPService service = device.GetService(SERVICE_NAME);
+                UPnPAction action = service.GetAction("Browse");
+                UPnPArgument arg = action.GetArg("ObjectID");
+                arg.DataValue = objectID;
+                arg = action.GetArg("BrowseFlag");
                 // The enum member name is sent as-is, so its spelling must match the protocol
                 // value, for example "BrowseDirectChildren".
-                Arg.DataValue = browseFlag.ToString();
-                Arg = GetCapabilities.GetArg("Filter");
-                Arg.DataValue = filter;
-                Arg = GetCapabilities.GetArg("StartingIndex");
-                Arg.DataValue = startingIndex;
-                Arg = GetCapabilities.GetArg("RequestedCount");
-                Arg.DataValue = requestedCount;
-                Arg = GetCapabilities.GetArg("SortCriteria");
-                Arg.DataValue = sortCriteria;
+                arg.DataValue = browseFlag.ToString();
+                arg = action.GetArg("Filter");
+                arg.DataValue = filter;
+                arg = action.GetArg("StartingIndex");
+                arg.DataValue = startingIndex;
+                arg = action.GetArg("RequestedCount");
+                arg.DataValue = requestedCount;
+                arg = action.GetArg("SortCriteria");
+                arg.DataValue = sortCriteria;
                 // Blocks until the server replies; the output arguments are read back from the
                 // same argument list afterwards.
-                UPnPService.InvokeSync(GetCapabilities.Name, GetCapabilities.ArgumentList);
+                service.InvokeSync(action.Name, action.ArgumentList);
 
-                Arg = GetCapabilities.GetArg("Result");
-                result = (string)Arg.DataValue;
+                arg = action.GetArg("Result");
+                result = (string)arg.DataValue;
                 // Result keeps the last successful response; on failure it is left unchanged while
                 // the method returns an empty string.
                 this.Result = result;
 
-                Arg = GetCapabilities.GetArg("NumberReturned");
+                arg = action.GetArg("NumberReturned");
                 // Reset first so a missing output argument reads as 0 instead of the value from an
                 // earlier call.
                 this.NumberReturned = 0;
-                if (Arg != null && Arg.DataValue != null)
+                if (arg != null && arg.DataValue != null)
                 {
-                    this.NumberReturned = Convert.ToUInt32(Arg.DataValue);
+                    this.NumberReturned = Convert.ToUInt32(arg.DataValue);
                 }
 
-                Arg = GetCapabilities.GetArg("TotalMatches");
+                arg = action.GetArg("TotalMatches");
                 this.TotalMatches = 0;
-                if (Arg != null && Arg.DataValue != null)
+                if (arg != null && arg.DataValue != null)
                 {
-                    this.TotalMatches = Convert.ToUInt32(Arg.DataValue);
+                    this.TotalMatches = Convert.ToUInt32(arg.DataValue);
                 }
             }
             catch
@@ -254,17 +254,17 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
             try
             {
-                UPnPService UPnPService = device.GetService(SERVICE_NAME);
+                UPnPService service = device.GetService(SERVICE_NAME);
 
                 // A device without a content directory gives an empty string instead of an
                 // exception.
-                if (UPnPService != null)
+                if (service != null)
                 {
-                    UPnPAction GetCapabilities = UPnPService.GetAction("GetSearchCapabilities");
-                    UPnPService.InvokeSync(GetCapabilities.Name, GetCapabilities.ArgumentList);
+                    UPnPAction action = service.GetAction("GetSearchCapabilities");
+                    service.InvokeSync(action.Name, action.ArgumentList);
 
-                    UPnPArgument Arg = GetCapabilities.GetArg("SearchCaps");
-                    result = (string)Arg.DataValue;
+                    UPnPArgument arg = action.GetArg("SearchCaps");
+                    result = (string)arg.DataValue;
                 }
             }
             catch
@@ -288,15 +288,15 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
             try
             {
-                UPnPService UPnPService = device.GetService(SERVICE_NAME);
+                UPnPService service = device.GetService(SERVICE_NAME);
 
-                if (UPnPService != null)
+                if (service != null)
                 {
-                    UPnPAction GetCapabilities = UPnPService.GetAction("GetSortCapabilities");
-                    UPnPService.InvokeSync(GetCapabilities.Name, GetCapabilities.ArgumentList);
+                    UPnPAction action = service.GetAction("GetSortCapabilities");
+                    service.InvokeSync(action.Name, action.ArgumentList);
 
-                    UPnPArgument Arg = GetCapabilities.GetArg("SortCaps");
-                    result = (string)Arg.DataValue;
+                    UPnPArgument arg = action.GetArg("SortCaps");
+                    result = (string)arg.DataValue;
                 }
             }
             catch
@@ -322,17 +322,17 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
             try
             {
-                UPnPService UPnPService = device.GetService(SERVICE_NAME);
+                UPnPService service = device.GetService(SERVICE_NAME);
 
-                if (UPnPService != null)
+                if (service != null)
                 {
-                    UPnPAction GetCapabilities = UPnPService.GetAction("GetSystemUpdateID");
-                    UPnPService.InvokeSync(GetCapabilities.Name, GetCapabilities.ArgumentList);
+                    UPnPAction action = service.GetAction("GetSystemUpdateID");
+                    service.InvokeSync(action.Name, action.ArgumentList);
 
-                    UPnPArgument Arg = GetCapabilities.GetArg("Id");
+                    UPnPArgument arg = action.GetArg("Id");
                     // The unboxing cast requires the argument to already hold a uint; any other
                     // boxed type throws and gives uint.MaxValue.
-                    result = (uint)Arg.DataValue;
+                    result = (uint)arg.DataValue;
                 }
             }
             catch

@@ -88,25 +88,25 @@ namespace mireTec.DLNA.MediaReceiver.Models
 		/// <summary>
 		/// Method to browse a device's content directory for media.
 		/// </summary>
-		/// <param name="ObjectID"> Search condition. </param>
+		/// <param name="objectID"> Search condition. </param>
 		/// <param name="device"> SmartControlPoint device. </param>
 		/// <returns> The result of the query. </returns>
-		public string Browse(string ObjectID, UPnPDevice device)
+		public string Browse(string objectID, UPnPDevice device)
 		{
-			return this.Browse(ObjectID, device, 0, 0);
+			return this.Browse(objectID, device, 0, 0);
 		}
 
 		/// <summary>
 		/// Method to browse a device's content directory for media.
 		/// </summary>
-		/// <param name="ObjectID"> Search condition. </param>
+		/// <param name="objectID"> Search condition. </param>
 		/// <param name="device"> SmartControlPoint device. </param>
-		/// <param name="StartingIndex"> Lowest matched item. </param>
-		/// <param name="RequestedCount"> Number of items wanted. </param>
+		/// <param name="startingIndex"> Lowest matched item. </param>
+		/// <param name="requestedCount"> Number of items wanted. </param>
 		/// <returns> The result of the query. </returns>
-		public string Browse(string ObjectID, UPnPDevice device, uint StartingIndex, uint RequestedCount)
+		public string Browse(string objectID, UPnPDevice device, uint startingIndex, uint requestedCount)
 		{
-			return this.Browse(device, ObjectID, eBrowseFlags.BrowseDirectChildren, "*", StartingIndex, RequestedCount, "+upnp:class,+dc:title");
+			return this.Browse(device, objectID, eBrowseFlags.BrowseDirectChildren, "*", startingIndex, requestedCount, "+upnp:class,+dc:title");
 		}
 
 		/// <summary>

@@ -217,16 +217,15 @@ namespace mireTec.DLNA.MediaReceiver.Models
 			{
 				Directory.CreateDirectory(MediaServerModel.MockPath);
 
-				string origonal = result;
 				bool success = false;
 				System.Xml.Linq.XDocument xmlDocument = null;
 				try
 				{
 					BrowseProcessing = true;
 
-					// Parses the response text captured into origonal; the images it points to are
+					// Parses the response text captured into result; the images it points to are
 					// downloaded and the XML is rewritten to point at local copies.
-					xmlDocument = System.Xml.Linq.XDocument.Load(new StringReader(origonal));
+					xmlDocument = System.Xml.Linq.XDocument.Load(new StringReader(result));
 
 					System.Xml.Linq.XNamespace didl2 = "urn:schemas-upnp-org:metadata-1-0/DIDL-Lite/";
 					System.Xml.Linq.XNamespace dc = "http://purl.org/dc/elements/1.1/";
@@ -358,7 +357,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
 					}
 					else
 					{
-						File.WriteAllText(path, origonal);
+						File.WriteAllText(path, result);
 					}
 				}
 			}

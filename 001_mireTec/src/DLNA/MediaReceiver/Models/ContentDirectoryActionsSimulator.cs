@@ -227,19 +227,19 @@ namespace mireTec.DLNA.MediaReceiver.Models
 					// downloaded and the XML is rewritten to point at local copies.
 					xmlDocument = System.Xml.Linq.XDocument.Load(new StringReader(result));
 
-					System.Xml.Linq.XNamespace didl2 = "urn:schemas-upnp-org:metadata-1-0/DIDL-Lite/";
+					System.Xml.Linq.XNamespace didl = "urn:schemas-upnp-org:metadata-1-0/DIDL-Lite/";
 					System.Xml.Linq.XNamespace dc = "http://purl.org/dc/elements/1.1/";
 					System.Xml.Linq.XNamespace upnp = "urn:schemas-upnp-org:metadata-1-0/upnp/";
 
 					if (xmlDocument.Root != null)
 					{
-						var result2 = from e in xmlDocument.Root.Descendants(didl2 + "container") select e;
+						var elements = from e in xmlDocument.Root.Descendants(didl + "container") select e;
 
 						// Containers get their own art, or a show picture looked up by title; only
 						// when there are no containers are the items handled.
-						if (result2.ToArray().Length > 0)
+						if (elements.ToArray().Length > 0)
 						{
-							foreach (var item in result2)
+							foreach (var item in elements)
 							{
 								System.Xml.Linq.XElement albumArtURIElement = item.Element(upnp + "albumArtURI");
 								if (albumArtURIElement != null)
@@ -287,8 +287,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
 						}
 						else
 						{
-							result2 = from e in xmlDocument.Root.Descendants(didl2 + "item") select e;
-							foreach (var item in result2)
+							elements = from e in xmlDocument.Root.Descendants(didl + "item") select e;
+							foreach (var item in elements)
 							{
 								System.Xml.Linq.XElement albumArtURIElement = item.Element(upnp + "albumArtURI");
 								if (albumArtURIElement != null)
@@ -301,16 +301,16 @@ namespace mireTec.DLNA.MediaReceiver.Models
 									AVItem avItem = AVItem.Parse(item, device);
 									avItem.Id = Utility.GetXElementAttribute(item, "id");
 									avItem.ParentId = Utility.GetXElementAttribute(item, "parentID");
-									AVItem avItem2 = AVItem.HuluProcessing(avItem, MediaServerModel.GetInstance());
+									AVItem huluItem = AVItem.HuluProcessing(avItem, MediaServerModel.GetInstance());
 									string filename;
-									if (!string.IsNullOrEmpty(avItem2.ShowTitle))
+									if (!string.IsNullOrEmpty(huluItem.ShowTitle))
 									{
-										filename = avItem2.ShowTitle + "+" +
-										     avItem2.ShowSeasonID;
+										filename = huluItem.ShowTitle + "+" +
+										     huluItem.ShowSeasonID;
 									}
 									else
 									{
-										filename = avItem2.EpisodeTitle + "+" + avItem2.ShowSeasonID;
+										filename = huluItem.EpisodeTitle + "+" + huluItem.ShowSeasonID;
 									}
 
 									filename += ".jpg";

@@ -46,23 +46,23 @@ namespace mireTec.DLNA.MediaReceiver.Models
             try
             {
                 // A device without this service is not an error: the result stays false.
-                UPnPService s = device.GetService(SERVICE_NAME);
+                UPnPService service = device.GetService(SERVICE_NAME);
 
-                if (s != null)
+                if (service != null)
                 {
-                    UPnPAction isAuthorizedAction = s.GetAction("IsAuthorized");
-                    UPnPArgument argsArg = isAuthorizedAction.GetArg("DeviceID");
-                    argsArg.DataValue = deviceUDN;
+                    UPnPAction isAuthorizedAction = service.GetAction("IsAuthorized");
+                    UPnPArgument arg = isAuthorizedAction.GetArg("DeviceID");
+                    arg.DataValue = deviceUDN;
 
                     // InvokeSync fills the out arguments on the same action object, so Result is
                     // read back from isAuthorizedAction after the call.
-                    s.InvokeSync(isAuthorizedAction.Name, isAuthorizedAction.ArgumentList);
+                    service.InvokeSync(isAuthorizedAction.Name, isAuthorizedAction.ArgumentList);
 
-                    argsArg = isAuthorizedAction.GetArg("Result");
+                    arg = isAuthorizedAction.GetArg("Result");
                     // The result is an int, such as 1 (any number but 0 is true); a reply that is
                     // neither a number nor "True"/"False" in any case throws and is reported as
                     // not authorized.
-                    retVal = ParseResult(argsArg.DataValue);
+                    retVal = ParseResult(arg.DataValue);
                 }
             }
             catch
@@ -99,20 +99,20 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
             try
             {
-                UPnPService s = device.GetService(SERVICE_NAME);
+                UPnPService service = device.GetService(SERVICE_NAME);
 
-                if (s != null)
+                if (service != null)
                 {
-                    UPnPAction isValidatedAction = s.GetAction("IsValidated");
-                    UPnPArgument argsArg = isValidatedAction.GetArg("DeviceID");
-                    argsArg.DataValue = deviceUDN;
+                    UPnPAction isValidatedAction = service.GetAction("IsValidated");
+                    UPnPArgument arg = isValidatedAction.GetArg("DeviceID");
+                    arg.DataValue = deviceUDN;
 
-                    s.InvokeSync(isValidatedAction.Name, isValidatedAction.ArgumentList);
+                    service.InvokeSync(isValidatedAction.Name, isValidatedAction.ArgumentList);
 
-                    argsArg = isValidatedAction.GetArg("Result");
+                    arg = isValidatedAction.GetArg("Result");
                     // As in IsAuthorized, a reply that is neither a number nor a boolean counts
                     // as not validated.
-                    retVal = ParseResult(argsArg.DataValue);
+                    retVal = ParseResult(arg.DataValue);
                 }
             }
             catch
@@ -138,22 +138,22 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
             try
             {
-                UPnPService s = device.GetService(SERVICE_NAME);
+                UPnPService service = device.GetService(SERVICE_NAME);
 
-                if (s != null)
+                if (service != null)
                 {
-                    UPnPAction registerdeviceAction = s.GetAction("RegisterDevice");
-                    UPnPArgument argsArg = registerdeviceAction.GetArg("RegistrationReqMsg");
+                    UPnPAction registerDeviceAction = service.GetAction("RegisterDevice");
+                    UPnPArgument arg = registerDeviceAction.GetArg("RegistrationReqMsg");
                     // The request is passed through as given, so the caller must already have
                     // base64-encoded it.
-                    argsArg.DataValue = base64RequestMessage;
+                    arg.DataValue = base64RequestMessage;
 
-                    s.InvokeSync(registerdeviceAction.Name, registerdeviceAction.ArgumentList);
+                    service.InvokeSync(registerDeviceAction.Name, registerDeviceAction.ArgumentList);
 
-                    argsArg = registerdeviceAction.GetArg("RegistrationRespMsg");
+                    arg = registerDeviceAction.GetArg("RegistrationRespMsg");
                     // The reply arrives base64-encoded and is decoded to the plain XML response
                     // before being returned.
-                    retVal = OpenSource.UPnP.Base64.Base64ToString((string)argsArg.DataValue);
+                    retVal = OpenSource.UPnP.Base64.Base64ToString((string)arg.DataValue);
                 }
             }
             catch

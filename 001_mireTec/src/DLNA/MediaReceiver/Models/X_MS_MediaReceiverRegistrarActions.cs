@@ -153,7 +153,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
                     arg = registerDeviceAction.GetArg("RegistrationRespMsg");
                     // The reply arrives base64-encoded and is decoded to the plain XML response
                     // before being returned.
-                    retVal = OpenSource.UPnP.Base64.Base64ToString((string)arg.DataValue);
+                    retVal = Base64.Base64ToString((string)arg.DataValue);
                 }
             }
             catch

@@ -243,7 +243,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
 						// Default to download buffer size.
 						if (TriggerAmount < 1)
 						{
-							TriggerAmount = (ulong)Defaults.DefaultBufferBytes;
+							TriggerAmount = Defaults.DefaultBufferBytes;
 						}
 						Logger.TraceInfo("Byte trigger at {0:n} bytes downloaded.", TriggerAmount);
 						this.InvokeTriggerProgressChanged(this.TotalBytesDownloaded, TriggerAmount);

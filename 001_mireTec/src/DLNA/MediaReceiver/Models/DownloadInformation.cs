@@ -163,7 +163,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
 			this.CancelDownload = false;
 			Boolean byteTriggerFired = false;
 			WebClient webClient = null;
-			UInt64 TriggerAmount = byteTrigger;
+			UInt64 triggerAmount = byteTrigger;
 			this.OutputStream = null;
 
 			#region Threaded action queue 
@@ -241,12 +241,12 @@ namespace mireTec.DLNA.MediaReceiver.Models
 						this.InvokeProgressChanged(this.TotalBytesDownloaded);
 
 						// Default to download buffer size.
-						if (TriggerAmount < 1)
+						if (triggerAmount < 1)
 						{
-							TriggerAmount = Defaults.DefaultBufferBytes;
+							triggerAmount = Defaults.DefaultBufferBytes;
 						}
-						Logger.TraceInfo("Byte trigger at {0:n} bytes downloaded.", TriggerAmount);
-						this.InvokeTriggerProgressChanged(this.TotalBytesDownloaded, TriggerAmount);
+						Logger.TraceInfo("Byte trigger at {0:n} bytes downloaded.", triggerAmount);
+						this.InvokeTriggerProgressChanged(this.TotalBytesDownloaded, triggerAmount);
 						
 
 						this.OutputStream = new FileStream(this.MediaFile.FullName, FileMode.Create, FileAccess.Write, FileShare.Read | FileShare.Write | FileShare.Delete);
@@ -293,15 +293,15 @@ namespace mireTec.DLNA.MediaReceiver.Models
 								// Fire byte trigger if we have enough data (one time only).
 								if (byteTriggerFired == false)
 								{
-									if (TotalBytesDownloaded >= TriggerAmount)
+									if (TotalBytesDownloaded >= triggerAmount)
 									{
 										byteTriggerFired = true;
-										Logger.TraceInfo("Firing trigger at {0:n} bytes.", TriggerAmount);
+										Logger.TraceInfo("Firing trigger at {0:n} bytes.", triggerAmount);
 										this.InvokeByteTrigger();
 									}
 									else
 									{
-										this.InvokeTriggerProgressChanged(this.TotalBytesDownloaded, TriggerAmount);
+										this.InvokeTriggerProgressChanged(this.TotalBytesDownloaded, triggerAmount);
 									}
 								}
 

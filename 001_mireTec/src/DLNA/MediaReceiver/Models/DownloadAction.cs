@@ -26,7 +26,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
         #region Class Instance Properties
 
-        private System.Threading.Thread Thread
+        private Thread Thread
         {
             get;
             set;
@@ -145,10 +145,10 @@ namespace mireTec.DLNA.MediaReceiver.Models
                 this.DownloadInformations.Add(userState == null ? Guid.Empty : userState, di);
                 di.PreAllocateDownloadFile = this.PreAllocateFile;
 
-                this.Thread = new System.Threading.Thread(new ParameterizedThreadStart(BackgroundDownloadThreadHandler));
+                this.Thread = new Thread(new ParameterizedThreadStart(BackgroundDownloadThreadHandler));
                 
                 this.Thread.IsBackground = true;
-                this.Thread.Priority = System.Threading.ThreadPriority.Lowest;
+                this.Thread.Priority = ThreadPriority.Lowest;
 				this.Thread.Name = "Downloading (" + baseFileNameGuid.ToString() + ")";
 
                 this.Thread.Start(di);
@@ -174,7 +174,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
             if (di == null)
             {
-                throw new System.ApplicationException("Could not find the download.");
+                throw new ApplicationException("Could not find the download.");
             }
 
             di.CancelDownload = true;

@@ -152,7 +152,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
             {
                 // A non-empty guid is the only marker of an active download; CleanupDownload
                 // resets it to Guid.Empty.
-                return _downloadGuid.ToString() != Guid.Empty.ToString();
+                return _downloadGuid != Guid.Empty;
             }
         }
 
@@ -168,7 +168,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
             {
                 // The size is computed lazily only while a download is active, and reset to the
                 // ulong.MaxValue marker when idle.
-                if (_downloadGuid.ToString() != Guid.Empty.ToString())
+                if (_downloadGuid != Guid.Empty)
                 {
                     if (_bufferSizeInBytes == ulong.MaxValue)
                     {
@@ -206,7 +206,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
         {
             // Only one buffered download can run per instance, because all state is tied to the
             // single _downloadGuid.
-            if (_downloadGuid.ToString() != Guid.Empty.ToString()) throw new InvalidOperationException("Downloading should be explicitly stopped before starting a new buffered download.");
+            if (_downloadGuid != Guid.Empty) throw new InvalidOperationException("Downloading should be explicitly stopped before starting a new buffered download.");
 
             try
             {
@@ -233,7 +233,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
         /// </summary>
         public void Stop()
         {
-            if (_downloadGuid.ToString() == Guid.Empty.ToString()) throw new InvalidOperationException("No buffering download activity is present.");
+            if (_downloadGuid == Guid.Empty) throw new InvalidOperationException("No buffering download activity is present.");
 
             try
             {
@@ -284,7 +284,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
         {
             ulong bufferSizeInBytes = ulong.MaxValue;
 
-            if (_downloadGuid.ToString() != Guid.Empty.ToString())
+            if (_downloadGuid != Guid.Empty)
             {
                 IDownloadInformation file = DownloadInformations[_downloadGuid];
 
@@ -383,7 +383,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
         {
             // The DownloadCompleted handler cleans up the entry of the current guid, so a buffered
             // download must not be running.
-            if (_downloadGuid.ToString() != Guid.Empty.ToString()) throw new InvalidOperationException("Downloading should be explicitly stopped before starting a new download.");
+            if (_downloadGuid != Guid.Empty) throw new InvalidOperationException("Downloading should be explicitly stopped before starting a new download.");
 
             try
             {

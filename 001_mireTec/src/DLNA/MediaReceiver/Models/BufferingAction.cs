@@ -516,10 +516,10 @@ namespace mireTec.DLNA.MediaReceiver.Models
 
                 // Only the first entry with a matching ItemId is removed; the break also prevents
                 // changing the dictionary while it is being enumerated.
-                foreach (var downloadInformation in DownloadInformations
-                    .Where(downloadInformation => downloadInformation.Value.ItemId == download.ItemId))
+                foreach (var entry in DownloadInformations
+                    .Where(entry => entry.Value.ItemId == download.ItemId))
                 {
-                    DownloadInformations.Remove(downloadInformation.Key);
+                    DownloadInformations.Remove(entry.Key);
                     break;
                 }
 

@@ -859,15 +859,15 @@ namespace mireTec.DLNA.MediaReceiver.Models
                 }
             }
 
-            Uri uri2;
+            Uri valueUri;
             // The attribute loop leaves the reader on the last attribute, so it has to return
             // to the owning element before the content can be read.
             reader.MoveToElement();
             // ReadElementContentAsString needs the reader on an element node and leaves it
             // after the element's end tag. Callers must continue reading from there, not from
             // the res start tag.
-            Uri.TryCreate(reader.ReadElementContentAsString(), UriKind.RelativeOrAbsolute, out uri2);
-            resElement.Value = uri2;
+            Uri.TryCreate(reader.ReadElementContentAsString(), UriKind.RelativeOrAbsolute, out valueUri);
+            resElement.Value = valueUri;
 
             return resElement;
         }

@@ -2,7 +2,6 @@ namespace mireTec.DLNA.MediaReceiver.Models
 {
     using System;
     using System.ComponentModel;
-    using System.Linq;
     using System.Xml;
     using System.Xml.Linq;
 
@@ -94,7 +93,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
             // raised while parsing.
             var desc = new DescElement();
 
-            foreach (var att in element.Attributes().Select(att => att)) 
+            foreach (var att in element.Attributes()) 
             {
                 var value = att.Value;
                 if (String.IsNullOrEmpty(value)) { continue; }

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.ComponentModel;
 using System.Xml;
 using System.Xml.Linq;
@@ -638,10 +637,9 @@ namespace mireTec.DLNA.MediaReceiver.Models
             // are assigned.
             var resElement = new ResElement();
 
-            // The Select passes each attribute through unchanged. Attributes are visited in
-            // document order, and XML allows each name only once per element, so every property is
-            // assigned at most once.
-            var attributes = element.Attributes().Select(att => att);
+            // Attributes are visited in document order, and XML allows each name only once per
+            // element, so every property is assigned at most once.
+            var attributes = element.Attributes();
 
             foreach (var attribute in attributes)
             {

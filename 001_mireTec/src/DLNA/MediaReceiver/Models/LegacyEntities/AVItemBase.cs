@@ -702,11 +702,10 @@ namespace mireTec.DLNA.MediaReceiver.Models.LegacyEntities
                     break;
 
                 case "albumArtURI":
-                    temp = value;
                     // RelativeOrAbsolute accepts relative URIs too. Calling AbsoluteUri on a
                     // relative Uri throws InvalidOperationException, which RequestIcon catches and
                     // logs.
-                    if (Uri.TryCreate(temp, UriKind.RelativeOrAbsolute, out uri))
+                    if (Uri.TryCreate(value, UriKind.RelativeOrAbsolute, out uri))
                     {
                         AlbumArtUrl = uri;
                         // The URL is stored before the item is queued, so the queued request sees
@@ -718,8 +717,7 @@ namespace mireTec.DLNA.MediaReceiver.Models.LegacyEntities
                     break;
 
                 case "icon":
-                    temp = value;
-                    if (Uri.TryCreate(temp, UriKind.RelativeOrAbsolute, out uri))
+                    if (Uri.TryCreate(value, UriKind.RelativeOrAbsolute, out uri))
                     {
                         IconUri = uri;
                         ScheduleToGetAVItemImages(this);

@@ -601,7 +601,7 @@ namespace mireTec.DLNA.MediaReceiver.Models.LegacyEntities
             string name = element.Name.LocalName;
             string temp;
             Uri uri;
-            long i;
+            long storageUsed;
 
             // XElement.Value joins the text of all descendants, so nested markup is flattened into
             // one string.
@@ -683,10 +683,10 @@ namespace mireTec.DLNA.MediaReceiver.Models.LegacyEntities
                     break;
 
                 case "storageUsed":
-                    // If parsing fails, TryParse leaves i at 0, so a missing or non-numeric
-                    // storageUsed becomes 0 rather than an error.
-                    long.TryParse(value, out i);
-                    StorageUsed = i;
+                    // If parsing fails, TryParse leaves storageUsed at 0, so a missing or
+                    // non-numeric storageUsed becomes 0 rather than an error.
+                    long.TryParse(value, out storageUsed);
+                    StorageUsed = storageUsed;
                     break;
 
                 case "type":

@@ -137,13 +137,13 @@ namespace mireTec.DLNA.MediaReceiver.Models
                         // "0,3,7", which gives [0, 3, 7].
                         string connectionIDString = (string)arg.DataValue;
 
-                        string[] strings = connectionIDString.Split(',');
+                        string[] pieces = connectionIDString.Split(',');
 
                         int connectionID;
-                        foreach (string s in strings)
+                        foreach (string piece in pieces)
                         {
                             // Empty or non-numeric pieces are skipped, so "1,,x,2" gives [1, 2].
-                            if (!string.IsNullOrEmpty(s) && int.TryParse(s, out connectionID))
+                            if (!string.IsNullOrEmpty(piece) && int.TryParse(piece, out connectionID))
                             {
                                 connectionIDs.Add(connectionID);
                             }

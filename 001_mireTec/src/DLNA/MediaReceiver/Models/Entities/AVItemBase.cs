@@ -547,9 +547,9 @@ namespace mireTec.DLNA.MediaReceiver.Models.Entities
         /// Schedules an action to get an image from a UPnP service through HTTP
         /// </summary>
         /// <param name="actionList"></param>
-        /// <param name="avItemCollection"></param>
+        /// <param name="avItem"></param>
         /// <param name="uri"></param>
-        protected static void ScheduleToGetAVItemImages(ICollection<Action> actionList, AVItemBase avItemCollection, string uri)
+        protected static void ScheduleToGetAVItemImages(ICollection<Action> actionList, AVItemBase avItem, string uri)
         {
             // Schedule a request for an icon
             actionList.Add(() =>
@@ -564,8 +564,8 @@ namespace mireTec.DLNA.MediaReceiver.Models.Entities
                     // IconUri is assigned before the download, so it changes even when fetching
                     // the image fails. A relative or malformed uri throws here and leaves Icon
                     // unchanged.
-                    avItemCollection.IconUri = new Uri(uri);
-                    avItemCollection.Icon = Utility.GetImageFromUri(uri);
+                    avItem.IconUri = new Uri(uri);
+                    avItem.Icon = Utility.GetImageFromUri(uri);
                 }
                 catch (Exception ex)
                 {

@@ -313,14 +313,11 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
             object parent = null;
             var parentPath = string.Empty;
 
-            var yy = Utility.Watch(null);
+            var stopwatch = Utility.Watch(null);
 
             Logger.Trace0(" enter.");
             try
             {
-                EventHandler<ParsedAVItemCollectionEventArgs> onOpenContainerView = null;
-                EventHandler<ParsedAVItemEventArgs> onOpenAVItemView = null;
-
                 if (ParseBegin != null)
                 {
                     Logger.TraceInfo("ParseBegin");
@@ -387,7 +384,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
                     {
                         DIDL.Parse(browseResults,
                                    Device,
-                                   onOpenContainerView = (sender, args) =>
+                                   (sender, args) =>
                                        {
                                            
                                            _lastReceivedItem = args.ItemCollection; // for debugging  
@@ -411,7 +408,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
                                            OnAddContainerToView(args.ItemCollection, userState);
                                            count++;
                                        },
-                                   onOpenAVItemView = (sender, args) =>
+                                   (sender, args) =>
                                        {
                                            _lastReceivedItem = args.Item; // for debugging
                                            if (!gotFirstItem)
@@ -464,7 +461,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
                 throw;
             }
             Logger.Trace0("exit.");
-            Utility.Logwatch(yy, "");
+            Utility.Logwatch(stopwatch, "");
 
         }
 
@@ -546,7 +543,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
                 OnClearView();
 
 
-                ActionQueue.Enqueue(viewItem1 =>
+                ActionQueue.Enqueue(o =>
                 {
                     BrowseAndParse(container, userState);
                 });
@@ -566,7 +563,7 @@ namespace mireTec.DLNA.MediaReceiver.Controllers
             {
                 // Device is replaced when the queued browse runs, so browses queued before it
                 // still query the device they were made for.
-                ActionQueue.Enqueue(viewItem1 =>
+                ActionQueue.Enqueue(o =>
                 {
                     Device = device;
                     BrowseAndParse("0", userState);

@@ -88,25 +88,25 @@ namespace mireTec.DLNA.MediaReceiver.Models
 		/// <summary>
 		/// Method to browse a device's content directory for media.
 		/// </summary>
-		/// <param name="ObjectID"> Search condition. </param>
+		/// <param name="objectID"> Search condition. </param>
 		/// <param name="device"> SmartControlPoint device. </param>
 		/// <returns> The result of the query. </returns>
-		public string Browse(string ObjectID, UPnPDevice device)
+		public string Browse(string objectID, UPnPDevice device)
 		{
-			return this.Browse(ObjectID, device, 0, 0);
+			return this.Browse(objectID, device, 0, 0);
 		}
 
 		/// <summary>
 		/// Method to browse a device's content directory for media.
 		/// </summary>
-		/// <param name="ObjectID"> Search condition. </param>
+		/// <param name="objectID"> Search condition. </param>
 		/// <param name="device"> SmartControlPoint device. </param>
-		/// <param name="StartingIndex"> Lowest matched item. </param>
-		/// <param name="RequestedCount"> Number of items wanted. </param>
+		/// <param name="startingIndex"> Lowest matched item. </param>
+		/// <param name="requestedCount"> Number of items wanted. </param>
 		/// <returns> The result of the query. </returns>
-		public string Browse(string ObjectID, UPnPDevice device, uint StartingIndex, uint RequestedCount)
+		public string Browse(string objectID, UPnPDevice device, uint startingIndex, uint requestedCount)
 		{
-			return this.Browse(device, ObjectID, eBrowseFlags.BrowseDirectChildren, "*", StartingIndex, RequestedCount, "+upnp:class,+dc:title");
+			return this.Browse(device, objectID, eBrowseFlags.BrowseDirectChildren, "*", startingIndex, requestedCount, "+upnp:class,+dc:title");
 		}
 
 		/// <summary>
@@ -217,30 +217,29 @@ namespace mireTec.DLNA.MediaReceiver.Models
 			{
 				Directory.CreateDirectory(MediaServerModel.MockPath);
 
-				string origonal = result;
 				bool success = false;
 				System.Xml.Linq.XDocument xmlDocument = null;
 				try
 				{
 					BrowseProcessing = true;
 
-					// Parses the response text captured into origonal; the images it points to are
+					// Parses the response text captured into result; the images it points to are
 					// downloaded and the XML is rewritten to point at local copies.
-					xmlDocument = System.Xml.Linq.XDocument.Load(new StringReader(origonal));
+					xmlDocument = System.Xml.Linq.XDocument.Load(new StringReader(result));
 
-					System.Xml.Linq.XNamespace didl2 = "urn:schemas-upnp-org:metadata-1-0/DIDL-Lite/";
+					System.Xml.Linq.XNamespace didl = "urn:schemas-upnp-org:metadata-1-0/DIDL-Lite/";
 					System.Xml.Linq.XNamespace dc = "http://purl.org/dc/elements/1.1/";
 					System.Xml.Linq.XNamespace upnp = "urn:schemas-upnp-org:metadata-1-0/upnp/";
 
 					if (xmlDocument.Root != null)
 					{
-						var result2 = from e in xmlDocument.Root.Descendants(didl2 + "container") select e;
+						var elements = from e in xmlDocument.Root.Descendants(didl + "container") select e;
 
 						// Containers get their own art, or a show picture looked up by title; only
 						// when there are no containers are the items handled.
-						if (result2.ToArray().Length > 0)
+						if (elements.ToArray().Length > 0)
 						{
-							foreach (var item in result2)
+							foreach (var item in elements)
 							{
 								System.Xml.Linq.XElement albumArtURIElement = item.Element(upnp + "albumArtURI");
 								if (albumArtURIElement != null)
@@ -288,8 +287,8 @@ namespace mireTec.DLNA.MediaReceiver.Models
 						}
 						else
 						{
-							result2 = from e in xmlDocument.Root.Descendants(didl2 + "item") select e;
-							foreach (var item in result2)
+							elements = from e in xmlDocument.Root.Descendants(didl + "item") select e;
+							foreach (var item in elements)
 							{
 								System.Xml.Linq.XElement albumArtURIElement = item.Element(upnp + "albumArtURI");
 								if (albumArtURIElement != null)
@@ -302,16 +301,16 @@ namespace mireTec.DLNA.MediaReceiver.Models
 									AVItem avItem = AVItem.Parse(item, device);
 									avItem.Id = Utility.GetXElementAttribute(item, "id");
 									avItem.ParentId = Utility.GetXElementAttribute(item, "parentID");
-									AVItem avItem2 = AVItem.HuluProcessing(avItem, MediaServerModel.GetInstance());
+									AVItem huluItem = AVItem.HuluProcessing(avItem, MediaServerModel.GetInstance());
 									string filename;
-									if (!string.IsNullOrEmpty(avItem2.ShowTitle))
+									if (!string.IsNullOrEmpty(huluItem.ShowTitle))
 									{
-										filename = avItem2.ShowTitle + "+" +
-										     avItem2.ShowSeasonID;
+										filename = huluItem.ShowTitle + "+" +
+										     huluItem.ShowSeasonID;
 									}
 									else
 									{
-										filename = avItem2.EpisodeTitle + "+" + avItem2.ShowSeasonID;
+										filename = huluItem.EpisodeTitle + "+" + huluItem.ShowSeasonID;
 									}
 
 									filename += ".jpg";
@@ -358,7 +357,7 @@ namespace mireTec.DLNA.MediaReceiver.Models
 					}
 					else
 					{
-						File.WriteAllText(path, origonal);
+						File.WriteAllText(path, result);
 					}
 				}
 			}

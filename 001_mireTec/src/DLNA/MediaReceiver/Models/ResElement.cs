@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.ComponentModel;
 using System.Xml;
 using System.Xml.Linq;
@@ -638,10 +637,9 @@ namespace mireTec.DLNA.MediaReceiver.Models
             // are assigned.
             var resElement = new ResElement();
 
-            // The Select passes each attribute through unchanged. Attributes are visited in
-            // document order, and XML allows each name only once per element, so every property is
-            // assigned at most once.
-            var attributes = element.Attributes().Select(att => att);
+            // Attributes are visited in document order, and XML allows each name only once per
+            // element, so every property is assigned at most once.
+            var attributes = element.Attributes();
 
             foreach (var attribute in attributes)
             {
@@ -859,15 +857,15 @@ namespace mireTec.DLNA.MediaReceiver.Models
                 }
             }
 
-            Uri uri2;
+            Uri valueUri;
             // The attribute loop leaves the reader on the last attribute, so it has to return
             // to the owning element before the content can be read.
             reader.MoveToElement();
             // ReadElementContentAsString needs the reader on an element node and leaves it
             // after the element's end tag. Callers must continue reading from there, not from
             // the res start tag.
-            Uri.TryCreate(reader.ReadElementContentAsString(), UriKind.RelativeOrAbsolute, out uri2);
-            resElement.Value = uri2;
+            Uri.TryCreate(reader.ReadElementContentAsString(), UriKind.RelativeOrAbsolute, out valueUri);
+            resElement.Value = valueUri;
 
             return resElement;
         }

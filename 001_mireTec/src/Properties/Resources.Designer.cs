@@ -37,7 +37,7 @@ namespace mireTec.Properties
         }
 
         /// <summary>
-        /// The product's hidden key lists are not in Resources.resx (shared/PLAN.md): an absent list
+        /// The product's hidden key lists are not in Resources.resx: an absent list
         /// reads as empty, a list with no keys.
         /// </summary>
         public static string tubeCoreV1_Keys

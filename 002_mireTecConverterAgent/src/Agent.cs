@@ -42,7 +42,7 @@ namespace mireTec.Converter.Agent
         {
             ConversionRequestQueue = new Queue<Request>();
             _threads = new List<Thread>();
-            for (var c = 0; c < 7; c++)
+            for (var c = 0; c < MessageConstants.MAX_SERVER_INSTANCES; c++)
             {
                 var name = string.Concat("File Server ", c);
                 Write("({0}) creating thread {1}", Thread.CurrentThread.Name, name);
